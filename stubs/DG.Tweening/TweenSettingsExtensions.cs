@@ -1,0 +1,43 @@
+// Stand-in for DOTween's DG.Tweening.TweenSettingsExtensions: chainable tween settings.
+using UnityEngine;
+
+namespace DG.Tweening {
+    public static class TweenSettingsExtensions {
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween {
+            t.easeType = ease;
+            return t;
+        }
+
+        public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween {
+            t.easeType = Ease.INTERNAL_Custom;
+            t.easeCurve = animCurve;
+            return t;
+        }
+
+        public static T SetDelay<T>(this T t, float delay) where T : Tween {
+            t.delay = delay;
+            return t;
+        }
+
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween {
+            t.loops = loops;
+            t.loopType = loopType;
+            return t;
+        }
+
+        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween {
+            t.onStart = action;
+            return t;
+        }
+
+        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween {
+            t.onComplete = action;
+            return t;
+        }
+
+        public static T From<T>(this T t) where T : Tweener {
+            t.SetFrom();
+            return t;
+        }
+    }
+}

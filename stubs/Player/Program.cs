@@ -1,0 +1,219 @@
+// Stand-in for the engine's player: loads the start-up scene, runs frames and takes typed commands.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Player {
+    public static class Program {
+        private const int DefaultUntilFrames = 600;
+
+        public static int Main(string[] args) {
+            string data = Path.Combine(Path.GetTempPath(), "pangolin-player");
+            string env = null;
+            string platform = null;
+            string script = null;
+            for (int i = 0; i < args.Length; i++) {
+                if (args[i] == "--data" && i + 1 < args.Length) {
+                    data = args[++i];
+                } else if (args[i] == "--env" && i + 1 < args.Length) {
+                    env = args[++i];
+                } else if (args[i] == "--platform" && i + 1 < args.Length) {
+                    platform = args[++i];
+                } else {
+                    script = args[i];
+                }
+            }
+
+            Directory.CreateDirectory(data);
+            Application.persistentDataPath = Path.GetFullPath(data);
+            if (platform != null) {
+                Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), platform, true);
+            }
+            if (env != null) {
+                // The game's EnvironmentPrefs.environment: the login environment chosen for this install.
+                PlayerPrefs.SetString("environment", env);
+                PlayerPrefs.Save();
+            }
+
+            string game = Path.Combine(AppContext.BaseDirectory, "Pangolin.dll");
+            if (File.Exists(game)) {
+                Assembly.LoadFrom(game);
+            }
+
+            SceneManager.Scenes["Startup"] = () => Build(new[] { "App", "App" }, new[] { "UnityInitializer", "Amazon.UnityInitializer" });
+            SceneManager.Scenes["Blank"] = () => { };
+            SceneManager.LoadScene("Startup");
+            EngineLoop.RunFrame();
+
+            TextReader input = script != null ? new StreamReader(script) : Console.In;
+            string line;
+            while ((line = input.ReadLine()) != null) {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) {
+                    continue;
+                }
+                Console.WriteLine("> " + line);
+                if (!Run(line)) {
+                    break;
+                }
+            }
+            EngineLoop.Quit();
+            PlayerPrefs.Save();
+            return 0;
+        }
+
+        /// <summary>Each entry is { object name, script type name }. Scripts are added first, then the objects wake.</summary>
+        private static void Build(params string[][] objects) {
+            var made = new List<GameObject>();
+            foreach (string[] o in objects) {
+                GameObject go = new GameObject(o[0]);
+                go.SetActive(false);
+                Type type = Resources.FindType(o[1]);
+                if (type == null) {
+                    Console.WriteLine("Startup: script " + o[1] + " is not in the build");
+                } else {
+                    go.AddComponent(type);
+                }
+                made.Add(go);
+            }
+            foreach (GameObject go in made) {
+                go.SetActive(true);
+            }
+        }
+
+        private static bool Run(string line) {
+            string[] parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            try {
+                switch (parts[0]) {
+                    case "frames":
+                        Frames(int.Parse(parts[1]));
+                        break;
+                    case "until":
+                        Until(parts[1], parts.Length > 2 ? int.Parse(parts[2]) : DefaultUntilFrames);
+                        break;
+                    case "tap":
+                        Tap(parts[1]);
+                        break;
+                    case "type":
+                        TypeText(parts[1], parts.Length > 2 ? parts[2] : "");
+                        break;
+                    case "screen":
+                        foreach (GameObject root in EngineLoop.Roots()) {
+                            Print(root.transform, 0);
+                        }
+                        break;
+                    case "quit":
+                        return false;
+                    default:
+                        Console.WriteLine("unknown command: " + parts[0]);
+                        break;
+                }
+            } catch (Exception e) {
+                Console.WriteLine("command failed: " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e));
+            }
+            return true;
+        }
+
+        private static void Frames(int n) {
+            for (int i = 0; i < n; i++) {
+                EngineLoop.RunFrame();
+            }
+        }
+
+        private static void Until(string path, int max) {
+            for (int i = 0; i < max; i++) {
+                GameObject go = Find(path);
+                if (go != null && go.activeInHierarchy) {
+                    Console.WriteLine("until " + path + ": active after " + i + " frames");
+                    return;
+                }
+                EngineLoop.RunFrame();
+            }
+            GameObject last = Find(path);
+            Console.WriteLine("until " + path + ": " + (last != null && last.activeInHierarchy ? "active" : "not active") + " after " + max + " frames");
+        }
+
+        /// <summary>Slash-separated names from a root object.</summary>
+        private static GameObject Find(string path) {
+            string[] names = path.Trim('/').Split(new[] { '/' }, 2);
+            foreach (GameObject root in EngineLoop.Roots()) {
+                if (root.name != names[0]) {
+                    continue;
+                }
+                Transform t = names.Length > 1 ? root.transform.Find(names[1]) : root.transform;
+                if (t != null) {
+                    return t.gameObject;
+                }
+            }
+            return null;
+        }
+
+        private static Component Named(GameObject go, string typeName) {
+            foreach (Component c in go.GetComponents<Component>()) {
+                for (Type t = c.GetType(); t != null; t = t.BaseType) {
+                    if (t.Name == typeName) {
+                        return c;
+                    }
+                }
+            }
+            return null;
+        }
+
+        private static object Member(object target, string name) {
+            PropertyInfo p = target.GetType().GetProperty(name);
+            return p != null ? p.GetValue(target) : target.GetType().GetField(name).GetValue(target);
+        }
+
+        private static void Tap(string path) {
+            GameObject go = Find(path);
+            if (go == null) {
+                Console.WriteLine("tap: no object at " + path);
+                return;
+            }
+            Component button = Named(go, "Button");
+            if (button != null) {
+                object onClick = Member(button, "onClick");
+                onClick.GetType().GetMethod("Invoke", Type.EmptyTypes).Invoke(onClick, null);
+                return;
+            }
+            Component toggle = Named(go, "Toggle");
+            if (toggle != null) {
+                PropertyInfo isOn = toggle.GetType().GetProperty("isOn");
+                isOn.SetValue(toggle, !(bool)isOn.GetValue(toggle));
+                return;
+            }
+            Console.WriteLine("tap: no Button or Toggle at " + path);
+        }
+
+        private static void TypeText(string path, string text) {
+            GameObject go = Find(path);
+            Component field = go == null ? null : Named(go, "InputField");
+            if (field == null) {
+                Console.WriteLine("type: no InputField at " + path);
+                return;
+            }
+            field.GetType().GetProperty("text").SetValue(field, text);
+        }
+
+        private static void Print(Transform t, int depth) {
+            if (!t.gameObject.activeSelf) {
+                return;
+            }
+            var sb = new StringBuilder(new string(' ', depth * 2)).Append(t.name);
+            foreach (Component c in t.GetComponents<Component>()) {
+                PropertyInfo p = c.GetType().GetProperty("text", typeof(string));
+                if (p != null) {
+                    sb.Append("  \"").Append(p.GetValue(c)).Append('"');
+                }
+            }
+            Console.WriteLine(sb);
+            for (int i = 0; i < t.childCount; i++) {
+                Print(t.GetChild(i), depth + 1);
+            }
+        }
+    }
+}

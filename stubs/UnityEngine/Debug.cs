@@ -1,0 +1,26 @@
+// Stand-in for the engine's UnityEngine.Debug: writes the log to standard output.
+using System;
+
+namespace UnityEngine {
+    public static class Debug {
+        public static void Log(object message) {
+            Console.WriteLine(message);
+        }
+
+        public static void LogFormat(string format, params object[] args) {
+            Console.WriteLine(format, args);
+        }
+
+        public static void LogWarning(object message) {
+            Console.WriteLine("Warning: " + message);
+        }
+
+        public static void LogError(object message) {
+            Console.WriteLine("Error: " + message);
+        }
+
+        public static void LogException(Exception exception) {
+            Console.WriteLine("Exception: " + exception);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the engine's UnityEngine.NetworkReachability.
+namespace UnityEngine {
+    public enum NetworkReachability {
+        NotReachable = 0,
+        ReachableViaCarrierDataNetwork = 1,
+        ReachableViaLocalAreaNetwork = 2
+    }
+}

@@ -1,0 +1,216 @@
+// Stand-in for the engine's UnityEngine.Resources: data files from Resources/, blank art, placeholder prefabs.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine {
+    public static class Resources {
+        private static readonly string[] TextExtensions = { ".json", ".txt", ".bytes", ".xml", ".csv" };
+        private const int FillDepth = 3;
+
+        private static string _root;
+        private static Dictionary<string, string> _prefabTypes;
+        private static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
+
+        /// <summary>The Resources folder; by default the one beside Pangolin.csproj above the current or program folder.</summary>
+        public static string Root {
+            get {
+                if (_root == null) {
+                    _root = FindRoot(Directory.GetCurrentDirectory()) ?? FindRoot(AppContext.BaseDirectory);
+                }
+                return _root;
+            }
+            set {
+                _root = value;
+                _prefabTypes = null;
+                _loaded.Clear();
+            }
+        }
+
+        private static string FindRoot(string start) {
+            for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent) {
+                if (File.Exists(Path.Combine(d.FullName, "Pangolin.csproj"))) {
+                    return Path.Combine(d.FullName, "Resources");
+                }
+            }
+            return null;
+        }
+
+        public static Object Load(string path) {
+            return Load(path, typeof(Object));
+        }
+
+        public static T Load<T>(string path) where T : Object {
+            return (T)Load(path, typeof(T));
+        }
+
+        public static Object Load(string path, Type systemTypeInstance) {
+            string key = path + "|" + systemTypeInstance.FullName;
+            Object found;
+            if (_loaded.TryGetValue(key, out found)) {
+                return found;
+            }
+            found = Create(path, systemTypeInstance);
+            _loaded[key] = found;
+            return found;
+        }
+
+        public static void UnloadUnusedAssets() {
+        }
+
+        private static Object Create(string path, Type type) {
+            bool untyped = type == typeof(Object);
+            if (untyped || typeof(TextAsset).IsAssignableFrom(type)) {
+                string file = FindFile(path);
+                if (file != null) {
+                    return new TextAsset(Path.GetFileName(path), File.ReadAllBytes(file));
+                }
+                if (!untyped) {
+                    return null;
+                }
+            }
+
+            Type component = typeof(Component).IsAssignableFrom(type) ? type : PrefabType(path);
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || (untyped && component != null)) {
+                GameObject prefab = Prefab(path);
+                if (component != null && prefab.GetComponent(component) == null) {
+                    Component c = prefab.AddComponent(component);
+                    Fill(c, 0);
+                }
+                return type == typeof(GameObject) || untyped ? prefab : (Object)prefab.GetComponent(type);
+            }
+
+            if (!untyped && !type.IsAbstract && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) {
+                Object art = (Object)Activator.CreateInstance(type, true);
+                art.name = Path.GetFileName(path);
+                Fill(art, 0);
+                return art;
+            }
+            return null;
+        }
+
+        private static string FindFile(string path) {
+            if (Root == null) {
+                return null;
+            }
+            foreach (string ext in TextExtensions) {
+                string file = Path.Combine(Root, path + ext);
+                if (File.Exists(file)) {
+                    return file;
+                }
+            }
+            return null;
+        }
+
+        private static GameObject Prefab(string path) {
+            Object found;
+            if (_loaded.TryGetValue(path + "|prefab", out found)) {
+                return (GameObject)found;
+            }
+            GameObject prefab = new GameObject(Path.GetFileName(path), true, true);
+            _loaded[path + "|prefab"] = prefab;
+            return prefab;
+        }
+
+        /// <summary>The component type Resources/prefabs.txt names for a path ("path: TypeName"; # starts a comment).</summary>
+        private static Type PrefabType(string path) {
+            if (_prefabTypes == null) {
+                _prefabTypes = new Dictionary<string, string>();
+                string file = Root == null ? null : Path.Combine(Root, "prefabs.txt");
+                if (file != null && File.Exists(file)) {
+                    foreach (string raw in File.ReadAllLines(file)) {
+                        string line = raw.Trim();
+                        int colon = line.LastIndexOf(':');
+                        if (line.Length == 0 || line.StartsWith("#") || colon < 0) {
+                            continue;
+                        }
+                        _prefabTypes[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
+                    }
+                }
+            }
+            string typeName;
+            return _prefabTypes.TryGetValue(path, out typeName) ? FindType(typeName) : null;
+        }
+
+        /// <summary>A component type by full or short name from the loaded assemblies.</summary>
+        public static Type FindType(string typeName) {
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
+                Type t = a.GetType(typeName);
+                if (t != null) {
+                    return t;
+                }
+            }
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
+                Type[] types;
+                try {
+                    types = a.GetTypes();
+                } catch (ReflectionTypeLoadException e) {
+                    types = e.Types;
+                }
+                foreach (Type t in types) {
+                    if (t != null && t.Name == typeName && typeof(Component).IsAssignableFrom(t)) {
+                        return t;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Gives the serialized fields what the engine's loading would: a child object of the field's name carrying the
+        /// component (or the child itself for a GameObject field), blank art, empty arrays and lists, "" for strings.
+        /// </summary>
+        private static void Fill(object target, int depth) {
+            for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Object) && t != typeof(object); t = t.BaseType) {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.GetValue(target) != null) {
+                        continue;
+                    }
+                    object value = FieldValue(target, f.Name, f.FieldType, depth);
+                    if (value != null) {
+                        f.SetValue(target, value);
+                    }
+                }
+            }
+        }
+
+        private static object FieldValue(object owner, string fieldName, Type type, int depth) {
+            if (type == typeof(string)) {
+                return "";
+            }
+            if (type.IsArray) {
+                return Array.CreateInstance(type.GetElementType(), 0);
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) {
+                return Activator.CreateInstance(type);
+            }
+            if (type.IsAbstract || type.IsInterface || typeof(Delegate).IsAssignableFrom(type) || depth >= FillDepth) {
+                return null;
+            }
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) {
+                Component holder = owner as Component;
+                GameObject child = new GameObject(fieldName, true, true);
+                if (holder != null) {
+                    child.transform.SetParentRaw(holder.transform);
+                }
+                if (type == typeof(GameObject)) {
+                    return child;
+                }
+                Component c = child.AddComponent(type) ?? child.GetComponent(type);
+                if (c != null) {
+                    Fill(c, depth + 1);
+                }
+                return c;
+            }
+            if (type.IsClass && (typeof(Object).IsAssignableFrom(type) || ((type.Attributes & System.Reflection.TypeAttributes.Serializable) != 0 && type.Assembly != typeof(object).Assembly))
+                && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) {
+                object value = Activator.CreateInstance(type, true);
+                Fill(value, depth + 1);
+                return value;
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for the engine's UnityEngine.UI.Graphic: holds its colour and material, draws nothing.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI {
+    public abstract class Graphic : UIBehaviour {
+        private Color _color = Color.white;
+        private Material _material;
+
+        public virtual Color color {
+            get { return _color; }
+            set { _color = value; }
+        }
+
+        public virtual Material material {
+            get { return _material; }
+            set { _material = value; }
+        }
+
+        public RectTransform rectTransform {
+            get { return GetComponent<RectTransform>(); }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+// Stand-in for the engine's UnityEngine.UI.GridLayoutGroup: holds its grid settings, lays out nothing.
+namespace UnityEngine.UI {
+    public class GridLayoutGroup : LayoutGroup {
+        public enum Constraint {
+            Flexible = 0,
+            FixedColumnCount = 1,
+            FixedRowCount = 2
+        }
+
+        public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
+
+        public Vector2 spacing { get; set; }
+
+        public Constraint constraint { get; set; }
+
+        public int constraintCount { get; set; } = 2;
+
+        public override void CalculateLayoutInputVertical() {
+        }
+
+        public override void SetLayoutHorizontal() {
+        }
+
+        public override void SetLayoutVertical() {
+        }
+    }
+}
