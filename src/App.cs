@@ -514,7 +514,7 @@ public class App : MonoBehaviour
 
     void PrecacheCommonResources() {        
         // The precache setting is read from a cached PlayerPrefs value. Off skips every preload.
-        if ((PrecacheType)PlayerPrefKeys.PrecachingValueCached == PrecacheType.Off) {
+        if ((PlayerPrefKeys.PrecachingTypes)PlayerPrefKeys.PrecachingValueCached == PlayerPrefKeys.PrecachingTypes.Off) {
             return;
         }
         var config = GameConfigHandler.Instance;

@@ -1,5 +1,6 @@
 using Pangolin;
 using UnityEngine;
+using com.torvinex.pangolin.config;
 
 public class AutoPlayVehicleController : BaseVehicleController {
 	float handlingVelocity;

@@ -257,7 +257,7 @@ public class ConnectionProvider : IConnectionProvider, IRpcServicesHandler, INet
                     loginCallback(LoginResult.OfflineMode);
                     break;
 
-                case AuthResult.Code.Success:
+                case AuthResult.Code.Ok:
                     CoroutineRunner.StartProfiledCoroutine("OnAuthenticated", OnAuthenticated(result.clide, result.cinta, loginCallback));
                     break;
             }

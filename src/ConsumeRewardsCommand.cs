@@ -5,6 +5,7 @@ using com.torvinex.pangolin.config;
 using com.torvinex.pangolin.events;
 using com.torvinex.pangolin.model;
 using com.torvinex.rpc;
+using raksha;
 
 /// <summary>
 /// Applies rewards locally before the server confirms them. A profile snapshot taken before the

@@ -619,7 +619,7 @@ public class EventsDisplayWidget : MonoBehaviour
 		int playerLevelAtRewardTime = Profile.Resources.Level;
 		// Rewards, effects and animations run only when resolving succeeds; any other AppError
 		// ends the sequence with nothing granted or shown.
-		if (Profile.Missions.ResolveMission(mission, OpTypes.Real) == AppError.None)
+		if (Profile.Missions.ResolveMission(mission, OpTypes.Real) == PlayerMissions.ResolveMissionResult.Success)
 		{
 			if (mission.Template != null && mission.Template.Rewards != null)
 			{

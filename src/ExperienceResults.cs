@@ -123,8 +123,8 @@ public class ExperienceResults : BaseResults {
         }
 
         List<PlayerMissions.MissionEntry> missionResolvedEntries = new List<PlayerMissions.MissionEntry>();
-        GameSession.Player.Missions.ResolveMissions(ref missionResolvedEntries, MissionCategoryType.Legacy);
-        GameSession.Player.Missions.ResolveMissions(ref missionResolvedEntries, MissionCategoryType.Tutorial, completeLimitedTime: true);
+        GameSession.Player.Missions.ResolveMissions(ref missionResolvedEntries, MissionCategoryType.Legacy, true);
+        GameSession.Player.Missions.ResolveMissions(ref missionResolvedEntries, MissionCategoryType.Tutorial, true);
 
         if (GameSession.XPRival.XP > 0) {
             SequenceRunner.QueueAppend(BonusXPGainedSequence, GameSession.XPRival);

@@ -73,7 +73,7 @@ public class FinishedHUD : BaseHUD
         
 		// The interstitial is tried only when the race-results video was not triggered.
 		VideoResult = GameSession.Player.Videos.TriggerVideoEvent(VideoEventType.OnRaceResults);
-        if (VideoResult != PlayerAds.TriggerVideoEventResult.Triggered)
+        if (VideoResult != PlayerAds.TriggerVideoEventResult.Success)
         {
             InterstitialResult = GameSession.Player.Videos.TriggerVideoEvent(VideoEventType.Interstitial);
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using com.torvinex.pangolin.config;
+using com.torvinex.pangolin.model;
 using System.Linq;
 
 /// <summary>

@@ -4,7 +4,6 @@ using com.torvinex.pangolin.model;
 using com.torvinex.pangolin.util;
 using com.torvinex.sharedlang;
 using UnityEngine;
-using Logger = TorviNex.Logger.Logger;
 
 /// <summary>
 /// Translation config that also answers text lookups; constructing any instance makes it the global

@@ -300,12 +300,12 @@ public static class PangolinIAP
             yield break;
         }
 
-        if (App.Instance.Network.State == Network.NetworkManager.NetworkState.Disconnected)
+        if (App.Instance.Network.State == NetworkManager.NetworkState.Disconnected)
         {
             yield return App.Instance.Network.TryConnectNow(3);
         }
 
-        if (App.Instance.Network.State != Network.NetworkManager.NetworkState.Connected)
+        if (App.Instance.Network.State != NetworkManager.NetworkState.Connected)
         {
             HideTransition();
             BasicDialog.Show(App.Instance.CoroutineRunner, Lang.Tran("iap-not-connected",

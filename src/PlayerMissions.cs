@@ -437,7 +437,7 @@ public class PlayerMissions : IProfileComponent, IDisposable
 
 			foreach(var reward in template.Rewards)
 			{
-				Profile.Resources.Add(reward, scaleWithLevel:template.RewardsScaleWithLevel, playPopup:fromRefresh, reportToServer: true);		
+				Profile.Resources.Add(reward, template.RewardsScaleWithLevel, fromRefresh, true);		
 
 				// report rewards earned to analytics
 				PangolinAnalytics.TrackReward(null, "Mission", reward.type.ToString (), reward.amount);
@@ -484,8 +484,7 @@ public class PlayerMissions : IProfileComponent, IDisposable
 				count++;
 			}
 		}
-		// autofire is false, so this count change does not raise a stat update event.
-		Profile.Stats.Set(StatType.MissionsPendingResolution, count, autofire: false);
+		Profile.Stats.Set(StatType.MissionsPendingResolution, count);
 	}
 
 	public bool CheckMissionComplete(MissionEntry mission)

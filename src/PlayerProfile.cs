@@ -167,7 +167,7 @@ public class PlayerProfile : IPlayerProfile, IDisposable
 	private void InitMusicStats()
 	{
 		Stats.Set(StatType.IsIosPlatform, (Application.platform == RuntimePlatform.IPhonePlayer) ? (long) 1 : (long) 0, null, false);
-		Stats.Set(StatType.AppleMusicSub, IsMusicSetup() ? 1 : 0, scopedIdentifier: null, autoUpdateUI: false);
+		Stats.Set(StatType.AppleMusicSub, IsMusicSetup() ? 1 : 0, null, false);
 
 		CheckMusicGift();
 	}
@@ -191,14 +191,14 @@ public class PlayerProfile : IPlayerProfile, IDisposable
 			    "AppleMusic", true) == AwardChestResult.Success)
 			{
 				PangolinAnalytics.TrackAppleMusicSync();
-				Stats.Set(StatType.AppleMusicGiftClaimed, 1, scopedIdentifier: null, autoUpdateUI: false);
+				Stats.Set(StatType.AppleMusicGiftClaimed, 1, null, false);
 			}
 		}
 	}
 
 	private void HandleAppleMusicStateChanged(eIOSMusicLibraryStatus iosMusicStatus, eAppleMusicStatus appleMusicStatus, eStoreCountryCodeState storeCountryCodeState, string musicStoreCountry)
 	{
-		Stats.Set(StatType.AppleMusicSub, IsMusicSetup() ? 1 : 0, scopedIdentifier: null, autoUpdateUI: false);
+		Stats.Set(StatType.AppleMusicSub, IsMusicSetup() ? 1 : 0, null, false);
 		CheckMusicGift();
 	}
 
@@ -296,10 +296,10 @@ public class PlayerProfile : IPlayerProfile, IDisposable
 	{
 		// The client version stats come from this fixed string, and any missing part becomes 0.
 		int[] parsedVersion = VersionCompare.ParseVersion("1.35.1.5168");
-		Stats.Set(StatType.ClientVersionMajor, parsedVersion.ElementAtOrDefault(0), scopedIdentifier: null, autoUpdateUI: false);
-		Stats.Set(StatType.ClientVersionMinor, parsedVersion.ElementAtOrDefault(1), scopedIdentifier: null, autoUpdateUI: false);
-		Stats.Set(StatType.ClientVersionBugfix, parsedVersion.ElementAtOrDefault(2), scopedIdentifier: null, autoUpdateUI: false);
-		Stats.Set(StatType.ClientVersionBuild, parsedVersion.ElementAtOrDefault(3), scopedIdentifier: null, autoUpdateUI: false);
+		Stats.Set(StatType.ClientVersionMajor, parsedVersion.ElementAtOrDefault(0), null, false);
+		Stats.Set(StatType.ClientVersionMinor, parsedVersion.ElementAtOrDefault(1), null, false);
+		Stats.Set(StatType.ClientVersionBugfix, parsedVersion.ElementAtOrDefault(2), null, false);
+		Stats.Set(StatType.ClientVersionBuild, parsedVersion.ElementAtOrDefault(3), null, false);
 	
 	}
 

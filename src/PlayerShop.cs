@@ -474,7 +474,7 @@ public class PlayerShop : IProfileComponent, IDisposable
   public int CountActiveTimedShopItems()
   {
     int num = 0;
-    using (List<ShopItemTemplate>.Enumerator enumerator = GameConfigHandler.Instance.Data.ShopItems.GetEnumerator())
+    using (IEnumerator<ShopItemTemplate> enumerator = GameConfigHandler.Instance.Data.ShopItems.AsEnumerable().GetEnumerator())
     {
       while (enumerator.MoveNext())
       {
@@ -494,7 +494,7 @@ public class PlayerShop : IProfileComponent, IDisposable
   public void GetActiveShopItems(List<ShopItemTemplate> shopItems)
   {
     shopItems.Clear();
-    using (List<ShopItemTemplate>.Enumerator enumerator = GameConfigHandler.Instance.Data.ShopItems.GetEnumerator())
+    using (IEnumerator<ShopItemTemplate> enumerator = GameConfigHandler.Instance.Data.ShopItems.AsEnumerable().GetEnumerator())
     {
       while (enumerator.MoveNext())
       {

@@ -367,7 +367,7 @@ public class PlayerStats : IProfileComponent, IDisposable
         ScopeRemoved.Fire(scope);
     }
 
-    public void Add(StatType stat, long amount, Predicate<long> predicate = null)
+    public void Add(StatType stat, long amount = 1, Predicate<long> predicate = null)
     {
         Set(stat, amount, predicate, true);
     }

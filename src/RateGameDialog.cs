@@ -50,7 +50,7 @@ public class RateGameDialog : BaseDialog
 
 	    var resource = GameConfigHandler.Instance.GlobalConfig.RewardForRating;
 
-	    App.Instance.Profile.ApplyResource(resource.type, resource.amount);
+	    App.Instance.Profile.ApplyResource(resource.type, resource.amount, false, false, true);
 	    App.Instance.Profile.MarkDirty();
 
         if (IsGoodCandidateToRate)
@@ -70,7 +70,7 @@ public class RateGameDialog : BaseDialog
 	{
         // The market: scheme opens the store app on the game's page.
         Application.OpenURL("market://details?id="
-                                 + FeatureFlags.MarketId);
+                                 + Application.identifier);
 
 		yield return App.Instance.Profile.ProcessReward(this.RewardEffects, new RewardEffects.RewardEffectParameters(resource.type, resource.amount, 0, kRewardDelay));
 

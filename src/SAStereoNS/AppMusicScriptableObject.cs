@@ -1,5 +1,7 @@
 using System;
 using UnityEngine;
+using Station = Radio.Station;
+using Track = Radio.Track;
 
 namespace SAStereoNS
 {

@@ -34,6 +34,10 @@ namespace DG.Tweening {
             return this;
         }
 
+        public Sequence AppendCallback(TweenCallback callback) {
+            return InsertCallback(duration, callback);
+        }
+
         /// <summary>Adds a callback at time 0, before everything added so far.</summary>
         public Sequence PrependCallback(TweenCallback callback) {
             _items.Insert(0, new Item { Start = 0f, Callback = callback });

@@ -21,6 +21,10 @@ namespace DG.Tweening {
             t.Goto(t.FullDuration);
         }
 
+        public static float Duration(this Tween t, bool includeLoops = true) {
+            return includeLoops ? t.FullDuration : t.duration;
+        }
+
         public static bool IsPlaying(this Tween t) {
             return t.isActive && t.isPlaying;
         }

@@ -1,6 +1,4 @@
 // Stand-in for OpenIAB's SkuDetails: a store price.
-using System.Globalization;
-
 namespace OnePF
 {
     public class SkuDetails
@@ -11,10 +9,9 @@ namespace OnePF
         public string StoreCountry { get; set; }
         public string PriceValue { get; set; }
 
-        public float GetPriceValue()
+        public string GetPriceValue()
         {
-            float value;
-            return float.TryParse(PriceValue, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : 0f;
+            return PriceValue;
         }
     }
 }

@@ -2,6 +2,7 @@
 namespace UnityEngine {
     public enum KeyCode {
         Tab = 9,
+        Escape = 27,
         B = 98,
         I = 105,
         K = 107,

@@ -2,7 +2,7 @@ using System.Collections;
 using com.torvinex.pangolin.commands;
 using com.torvinex.pangolin.model;
 using com.torvinex.rpc;
-using com.torvinex.Util;
+using Util;
 using UnityEngine;
 
 namespace com.torvinex.pangolin.network {

@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using com.torvinex.logging;
+using TorviNex.Analytics;
+using UnityEngine;
+
+/// <summary>
+/// The analytics session: its id and start time, the player and connection state, and the
+/// loggers that events go to.
+/// </summary>
+public class Analytics
+{
+	private static Analytics instance;
+
+	public static BaseApplicationAnalytics ApplicationAnalytics { get; set; }
+
+	public Guid SessionId { get; private set; }
+	public DateTime SessionStartTime { get; private set; }
+	public string PlayerId { get; private set; }
+	public bool IsOnline { get; private set; }
+
+	public static Analytics GetInstance()
+	{
+		if (instance == null)
+		{
+			instance = new Analytics();
+		}
+		return instance;
+	}
+
+	public static void StartSession()
+	{
+		Analytics analytics = GetInstance();
+		analytics.SessionId = Guid.NewGuid();
+		analytics.SessionStartTime = DateTime.UtcNow;
+		Debug.Log("Analytics: session " + analytics.SessionId + " started");
+	}
+
+	public static void EndSession()
+	{
+		Debug.Log("Analytics: session " + GetInstance().SessionId + " ended");
+	}
+
+	public static void OnLoggedIn(string playerId)
+	{
+		GetInstance().PlayerId = playerId;
+		Debug.Log("Analytics: player " + playerId);
+	}
+
+	public static void SetOnline(bool online)
+	{
+		GetInstance().IsOnline = online;
+	}
+
+	public static void AddSessionParameters(Dictionary<string, object> parameters)
+	{
+		Analytics analytics = GetInstance();
+		parameters["session:session_id"] = analytics.SessionId.ToString();
+		parameters["session:start_time"] = DateUtils.DateTimeToUnixMs(analytics.SessionStartTime);
+	}
+
+	public static void AddSessionEndParameters(Dictionary<string, object> parameters)
+	{
+		AddSessionParameters(parameters);
+		parameters["session:end_time"] = DateUtils.DateTimeToUnixMs(DateTime.UtcNow);
+	}
+
+	/// <summary>
+	/// Creates a logger of type TLogger with these settings and schema and adds it to the loggers.
+	/// </summary>
+	public static void AddLogger<TLogger, TSettings>(TSettings settings, CommonObjectSchema schema) where TLogger : AnalyticsLogger<TSettings>, new()
+	{
+		TLogger logger = new TLogger();
+		logger.Init(settings, schema);
+		AnalyticsLoggerManager.instance.Add(logger);
+	}
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using JsonFx.Json;
+using UnityEngine;
+
+/// <summary>
+/// Handles the attribution service's conversion data for the first install.
+/// </summary>
+public static class FastLaneAppsFlyerTrackerCallbacks
+{
+	private const string FirstInstallConversionDataKey = "APPS_FLYER_FIRST_INSTALL_CONVERSION_DATA";
+
+	/// <summary>
+	/// Only the first conversion data is kept. Its af_dp deep link goes to the app's listener, or is
+	/// buffered until there is one. Data that does not parse is logged and dropped.
+	/// </summary>
+	public static void RespondToFirstTimeInstallDeepLink(string conversionData)
+	{
+		if (PlayerPrefs.HasKey(FirstInstallConversionDataKey))
+		{
+			return;
+		}
+
+		Dictionary<string, object> data;
+		try
+		{
+			data = JsonReader.Deserialize<Dictionary<string, object>>(conversionData);
+		}
+		catch (Exception e)
+		{
+			Debug.LogWarning("AppsFlyer: conversion data does not parse: " + e.Message);
+			return;
+		}
+		PlayerPrefs.SetString(FirstInstallConversionDataKey, conversionData);
+
+		object deepLink;
+		if (data != null && data.TryGetValue("af_dp", out deepLink) && deepLink != null)
+		{
+			if (AppsFlyerUtils.OnDeepLinkAttributionRecieved != null)
+			{
+				AppsFlyerUtils.OnDeepLinkAttributionRecieved(deepLink.ToString());
+			}
+			else
+			{
+				AppsFlyerUtils.DeepLinkAttributionReferences.Add(deepLink.ToString());
+			}
+		}
+	}
+}

@@ -1,0 +1,4 @@
+public interface IAIVehicleSpawnStrategy
+{
+	void Init(GameSessionModel gameSession, IPangolinCoroutineRunner coroutineRunner);
+}

@@ -1,0 +1,4 @@
+public interface ICameraController
+{
+	void LateTick(float deltaTime);
+}

@@ -1,0 +1,6 @@
+public interface ICollidable
+{
+	void OnCollision(ICollidable other);
+
+	DamageSource GetDamageSource();
+}

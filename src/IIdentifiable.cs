@@ -1,0 +1,4 @@
+public interface IIdentifiable
+{
+	uint InstanceId { get; }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Advanced after every ITickable of the frame (cameras).
+/// </summary>
+public interface ILateTickable
+{
+	void LateTick(float deltaTime);
+}

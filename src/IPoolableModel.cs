@@ -1,0 +1,6 @@
+public interface IPoolableModel
+{
+	uint InstanceId { get; set; }
+
+	void PoolReset();
+}

@@ -1,0 +1,4 @@
+public interface IRoadRunner
+{
+	RoadRunner Runner { get; }
+}

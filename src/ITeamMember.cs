@@ -1,0 +1,4 @@
+public interface ITeamMember
+{
+	Teams Team { get; }
+}

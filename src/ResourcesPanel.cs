@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The bar of currency amounts shown over the menus.
+/// </summary>
+public class ResourcesPanel : MonoBehaviour
+{
+	public int PremiumCurrencyAmount
+	{
+		get { throw new NotImplementedException(); }
+	}
+
+	public int SoftCurrency1Amount
+	{
+		get { throw new NotImplementedException(); }
+	}
+
+	public int SoftCurrency2Amount
+	{
+		get { throw new NotImplementedException(); }
+	}
+
+	public int EventCurrency1Amount
+	{
+		get { throw new NotImplementedException(); }
+	}
+}

@@ -1,0 +1,10 @@
+namespace SAAppleMusic_Unity
+{
+	/// <summary>
+	/// Values of the native music plugin; the numbers must agree with the native side.
+	/// </summary>
+	public enum eDeviceMusicState
+	{
+		NOT_PLAYING,
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The last results panel: the race score.
+/// </summary>
+public class ScoreResults : BaseResults
+{
+}

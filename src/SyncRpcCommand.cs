@@ -1,0 +1,21 @@
+using com.torvinex.pangolin.commands;
+
+/// <summary>
+/// First game service call after login: fetches the account's stored profile (null for a new
+/// account) and its league room. Nothing else in the queue is sent until it has finished.
+/// </summary>
+public class SyncRpcCommand : AbstractGameServiceRpc<SyncReq, SyncResp>
+{
+	public override RpcType RpcEnumType { get { return RpcType.Sync; } }
+
+	protected override void PopulateRequest(SyncReq request) { }
+
+	protected override void HandleResponse(SyncResp response)
+	{
+		NetworkManager network = App.Instance.Network;
+		network.RecievedPlayerProfile(response.userProfile, response.applyProfile, response.isDebug, response.isHacker, response.hasIAPBlocked);
+		network.RecievedLeagueRoom(response.leagueRoom);
+		network.CheckRequestLeagueRoom();
+		network.SyncCommandCompleted();
+	}
+}

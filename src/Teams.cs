@@ -1,0 +1,6 @@
+public enum Teams
+{
+	Friendly,
+	Player,
+	Enemy
+}

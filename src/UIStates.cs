@@ -1,0 +1,8 @@
+/// <summary>
+/// Which screen the UI shows.
+/// </summary>
+public enum UIStates
+{
+	None,
+	Shop,
+}

@@ -1,0 +1,12 @@
+namespace com.torvinex.network
+{
+	/// <summary>
+	/// Why the connection failed.
+	/// </summary>
+	public enum NetworkErrorType
+	{
+		ConnectFailed,
+		ConnectionLost,
+		Timeout,
+	}
+}

@@ -1,0 +1,8 @@
+namespace com.torvinex.pangolin.commands
+{
+	public enum ConsumeRewardResultStatus
+	{
+		Success,
+		Failed,
+	}
+}

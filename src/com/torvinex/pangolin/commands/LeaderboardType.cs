@@ -1,0 +1,7 @@
+namespace com.torvinex.pangolin.commands
+{
+	public enum LeaderboardType
+	{
+		Global,
+	}
+}

@@ -1,0 +1,8 @@
+namespace com.torvinex.pangolin.config {
+	public enum AISpawnMode {
+		Random,
+		RightSideLanes,
+		BottomLanes,
+		LeftSideLanes
+	}
+}

@@ -1,0 +1,45 @@
+using System.ComponentModel;
+using raksha;
+
+namespace com.torvinex.pangolin.config {
+	public partial class CurrencyReward : Reward {
+		private bool _rwself;
+		[DefaultValue(null)]
+		public Resource Currency = null;
+		
+		public CurrencyReward() {
+		}
+		
+		public CurrencyReward(RakshaRoot root) : base(root) {
+		}
+
+		protected override void ReadKey(int _key, ProtoInput _input) {
+			if(_rwself) {
+				switch(_key) {
+					case 1:
+						Currency = (Resource)_input.ReadObject(typeof(Resource));
+						break;
+					default:
+						_input.Skip();
+						break;
+				}
+			} else if(_key == 3) {
+				_rwself = true;
+				_input.ReadObject(this);
+				_rwself = false;
+			} else
+				base.ReadKey(_key, _input);
+		}
+
+		public override void Write(ProtoOutput _output) {
+			if(_rwself) {
+				if(Currency != null) _output.Write(1, Currency, encodeType:true);
+			} else {
+				base.Write(_output);
+				_rwself = true;
+				_output.Write(3, this, encodeType:true);
+				_rwself = false;
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace com.torvinex.pangolin.config {
+	public enum EventPrefabOverrideType {
+		None,
+		Vehicle,
+		BigVehicle
+	}
+}

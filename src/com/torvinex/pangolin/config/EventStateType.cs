@@ -1,0 +1,8 @@
+namespace com.torvinex.pangolin.config {
+	public enum EventStateType {
+		Inactive,
+		Starting,
+		Active,
+		Finished
+	}
+}

@@ -1,0 +1,9 @@
+namespace com.torvinex.pangolin.config {
+	public enum LaunchType {
+		Fixed,
+		Random,
+		Enemy,
+		Input,
+		Wave
+	}
+}

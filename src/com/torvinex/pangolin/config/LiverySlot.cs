@@ -1,0 +1,5 @@
+namespace com.torvinex.pangolin.config {
+	public enum LiverySlot {
+		None
+	}
+}

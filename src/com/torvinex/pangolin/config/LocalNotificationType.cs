@@ -1,0 +1,8 @@
+namespace com.torvinex.pangolin.config {
+	public enum LocalNotificationType {
+		Constant,
+		KeyRecharge,
+		JobRecharge,
+		ShopItemExpiry
+	}
+}

@@ -1,0 +1,36 @@
+using System.ComponentModel;
+using raksha;
+
+namespace com.torvinex.pangolin.config {
+	public partial class MinMax : RakshaItem {
+		[DefaultValue(0)]
+		public int Min = 0;
+		[DefaultValue(0)]
+		public int Max = 0;
+		
+		public MinMax() {
+		}
+		
+		public MinMax(RakshaRoot root) : base(root) {
+		}
+
+		protected override void ReadKey(int _key, ProtoInput _input) {
+			switch(_key) {
+				case 1:
+					Min = _input.ReadInt();
+					break;
+				case 2:
+					Max = _input.ReadInt();
+					break;
+				default:
+					_input.Skip();
+					break;
+			}
+		}
+
+		public override void Write(ProtoOutput _output) {
+			if(Min != 0) _output.Write(1, Min);
+			if(Max != 0) _output.Write(2, Max);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace com.torvinex.pangolin.config {
+	public enum MissionCategoryType {
+		Legacy,
+		Daily,
+		Tutorial,
+		Event
+	}
+}

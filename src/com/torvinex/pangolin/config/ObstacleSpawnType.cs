@@ -1,0 +1,7 @@
+namespace com.torvinex.pangolin.config {
+	public enum ObstacleSpawnType {
+		FixedPosition,
+		RandomPosition,
+		PlayerPosition
+	}
+}

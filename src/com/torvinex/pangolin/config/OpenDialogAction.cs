@@ -1,0 +1,39 @@
+using System.ComponentModel;
+using raksha;
+
+namespace com.torvinex.pangolin.config {
+	public partial class OpenDialogAction : TutorialPhaseAction {
+		private bool _rwself;
+		
+		public OpenDialogAction() {
+		}
+		
+		public OpenDialogAction(RakshaRoot root) : base(root) {
+		}
+
+		protected override void ReadKey(int _key, ProtoInput _input) {
+			if(_rwself) {
+				switch(_key) {
+					default:
+						_input.Skip();
+						break;
+				}
+			} else if(_key == 3) {
+				_rwself = true;
+				_input.ReadObject(this);
+				_rwself = false;
+			} else
+				base.ReadKey(_key, _input);
+		}
+
+		public override void Write(ProtoOutput _output) {
+			if(_rwself) {
+			} else {
+				base.Write(_output);
+				_rwself = true;
+				_output.Write(3, this, encodeType:true);
+				_rwself = false;
+			}
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace com.torvinex.pangolin.config
+{
+	/// <summary>
+	/// The transformation vehicles, by their position in TransformationVehicleDatabase.
+	/// </summary>
+	public enum VehicleBodyType
+	{
+		Dart,
+		Chopper,
+		JetPlane,
+	}
+}

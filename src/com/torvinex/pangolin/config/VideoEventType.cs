@@ -1,0 +1,8 @@
+namespace com.torvinex.pangolin.config {
+	public enum VideoEventType {
+		AfterFirstRace,
+		OnMainMenu,
+		OnRaceResults,
+		Interstitial
+	}
+}

@@ -1,0 +1,7 @@
+namespace com.torvinex.pangolin.events
+{
+	public class LeaguePromotionEvent
+	{
+		public int League;
+	}
+}

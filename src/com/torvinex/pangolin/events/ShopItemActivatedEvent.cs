@@ -1,0 +1,16 @@
+namespace com.torvinex.pangolin.events
+{
+	public class ShopItemActivatedEvent
+	{
+		public string shopItemId;
+	}
+
+	public class ShopItemRemovedEvent
+	{
+		public string shopItemId;
+	}
+
+	public class ShopItemNotificationUpdate
+	{
+	}
+}

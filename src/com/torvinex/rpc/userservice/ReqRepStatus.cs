@@ -1,0 +1,8 @@
+namespace com.torvinex.rpc.userservice
+{
+	public enum ReqRepStatus
+	{
+		OK,
+		FAILED,
+	}
+}
