@@ -233,8 +233,8 @@ public class PlayerProfile : IPlayerProfile, IDisposable
         Version = userProfile.Version;
         SendId = userProfile.SendId;
         Name = userProfile.Name;
-		// A missing sanitized name is rebuilt from Name. When the save already has one,
-		// sanitizedName is not updated from the save here.
+		sanitizedName = userProfile.SanitisedName;
+		// A missing sanitized name is rebuilt from Name.
 		if (string.IsNullOrEmpty(userProfile.SanitisedName))
 		{
 			Util.NameSanitizer sanitizer = new Util.NameSanitizer(GameConfigHandler.Instance.Data.NameConfig);

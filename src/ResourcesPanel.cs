@@ -6,6 +6,10 @@ using UnityEngine;
 /// </summary>
 public class ResourcesPanel : MonoBehaviour
 {
+	public ResourceSymbol PremiumCurrency;
+	public ResourceSymbol SoftCurrency1;
+	public ResourceSymbol SoftCurrency2;
+
 	public int PremiumCurrencyAmount
 	{
 		get { throw new NotImplementedException(); }

@@ -100,6 +100,7 @@ public class RootUI : MonoBehaviour
 
 	protected void Awake()
 	{
+		DontDestroyOnLoad(transform.root.gameObject);
 		Dialogs = new DialogStack(this);
 		Transitions = new TransitionRegistry(this);
 	}

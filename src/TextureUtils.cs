@@ -12,10 +12,26 @@ public static class TextureUtils
 	}
 
 	/// <summary>
-	/// A new texture with the colour of colorTexture and the alpha of alphaTexture times alphaScale.
+	/// A new texture with the colour of colorTexture and, as alpha, the grey level (red channel) of
+	/// alphaTexture times alphaScale, sampled at the same relative position.
 	/// </summary>
 	public static Texture2D CombineTexture2D(Texture2D colorTexture, Texture2D alphaTexture, float alphaScale)
 	{
-		throw new NotImplementedException();
+		Color[] colors = colorTexture.GetPixels();
+		Color[] alphas = alphaTexture.GetPixels();
+		for (int y = 0; y < colorTexture.height; y++)
+		{
+			int alphaY = y * alphaTexture.height / colorTexture.height;
+			for (int x = 0; x < colorTexture.width; x++)
+			{
+				int alphaX = x * alphaTexture.width / colorTexture.width;
+				colors[y * colorTexture.width + x].a = alphas[alphaY * alphaTexture.width + alphaX].r * alphaScale;
+			}
+		}
+
+		Texture2D combined = new Texture2D(colorTexture.width, colorTexture.height, TextureFormat.RGBA32, false, false);
+		combined.SetPixels(colors);
+		combined.Apply();
+		return combined;
 	}
 }

@@ -33,7 +33,15 @@ namespace raksha {
 			_limit = buffer.Length;
 		}
 
+		/// <summary>
+		/// A DerivedRakshaItem type is created through its ReadAndCreate, as ReadObject(Type) does, so
+		/// the subtype written is the one read back.
+		/// </summary>
 		public static T FromBytes<T>(byte[] bytes, RakshaRoot root) where T : ProtoItem, new() {
+			Func<ProtoInput, ProtoItem> factory = FactoryOf(typeof(T));
+			if (factory != null) {
+				return (T) factory(new ProtoInput(ProtoOutput.AsNested(bytes), root));
+			}
 			T item = new T();
 			new ProtoInput(bytes, root).ReadInto(item);
 			return item;
@@ -121,6 +129,14 @@ namespace raksha {
 		public string ReadString() {
 			int length = (int) ReadVarint();
 			string value = Encoding.UTF8.GetString(_buffer, _pos, length);
+			_pos += length;
+			return value;
+		}
+
+		public byte[] ReadBytes() {
+			int length = (int) ReadVarint();
+			byte[] value = new byte[length];
+			Array.Copy(_buffer, _pos, value, 0, length);
 			_pos += length;
 			return value;
 		}

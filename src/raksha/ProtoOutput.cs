@@ -69,6 +69,12 @@ namespace raksha {
 			Varint((ulong) ((value << 1) ^ (value >> 63)));
 		}
 
+		public void Write(uint key, byte[] value) {
+			if (value == null) return;
+			Header(key, ProtoInput.WireLength);
+			LengthPrefixed(value);
+		}
+
 		public void Write(uint key, string[] values) {
 			if (values == null) return;
 			ProtoOutput inner = new ProtoOutput();
@@ -126,6 +132,15 @@ namespace raksha {
 
 		private void Header(uint key, int wireType) {
 			Varint(((ulong) key << 3) | (uint) wireType);
+		}
+
+		/// <summary>
+		/// The bytes as one nested message (its length first), the form ReadAndCreate starts at.
+		/// </summary>
+		internal static byte[] AsNested(byte[] bytes) {
+			ProtoOutput output = new ProtoOutput();
+			output.LengthPrefixed(bytes);
+			return output._stream.ToArray();
 		}
 
 		private void LengthPrefixed(byte[] bytes) {

@@ -44,8 +44,7 @@ namespace Player {
                 Assembly.LoadFrom(game);
             }
 
-            SceneManager.Scenes["Startup"] = () => Build(new[] { "App", "App" }, new[] { "UnityInitializer", "Amazon.UnityInitializer" });
-            SceneManager.Scenes["Blank"] = () => { };
+            SetupScenes();
             SceneManager.LoadScene("Startup");
             EngineLoop.RunFrame();
 
@@ -64,6 +63,12 @@ namespace Player {
             EngineLoop.Quit();
             PlayerPrefs.Save();
             return 0;
+        }
+
+        /// <summary>The game's scenes: "Startup" (the App object and the Amazon initializer object) and the empty "Blank".</summary>
+        public static void SetupScenes() {
+            SceneManager.Scenes["Startup"] = () => Build(new[] { "App", "App" }, new[] { "UnityInitializer", "Amazon.UnityInitializer" });
+            SceneManager.Scenes["Blank"] = () => { };
         }
 
         /// <summary>Each entry is { object name, script type name }. Scripts are added first, then the objects wake.</summary>
@@ -138,7 +143,7 @@ namespace Player {
         }
 
         /// <summary>Slash-separated names from a root object.</summary>
-        private static GameObject Find(string path) {
+        public static GameObject Find(string path) {
             string[] names = path.Trim('/').Split(new[] { '/' }, 2);
             foreach (GameObject root in EngineLoop.Roots()) {
                 if (root.name != names[0]) {

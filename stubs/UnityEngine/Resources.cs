@@ -72,12 +72,15 @@ namespace UnityEngine {
                 }
             }
 
-            Type component = typeof(Component).IsAssignableFrom(type) ? type : PrefabType(path);
+            // A typed load finds the prefab's own component when prefabs.txt names one of that type (a MainMenu for BaseDialog).
+            Type named = PrefabType(path);
+            Type component = typeof(Component).IsAssignableFrom(type) ? (named != null && type.IsAssignableFrom(named) ? named : type) : named;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || (untyped && component != null)) {
                 GameObject prefab = Prefab(path);
                 if (component != null && prefab.GetComponent(component) == null) {
                     Component c = prefab.AddComponent(component);
                     Fill(c, 0);
+                    Values(path, c);
                 }
                 return type == typeof(GameObject) || untyped ? prefab : (Object)prefab.GetComponent(type);
             }
@@ -86,6 +89,7 @@ namespace UnityEngine {
                 Object art = (Object)Activator.CreateInstance(type, true);
                 art.name = Path.GetFileName(path);
                 Fill(art, 0);
+                Values(path, art);
                 return art;
             }
             return null;
@@ -102,6 +106,17 @@ namespace UnityEngine {
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// The values an asset's serialized fields carry: Resources/PATH.prefab.json, if there, sets those fields over the
+        /// filled ones (an object value sets fields of the child component already there).
+        /// </summary>
+        private static void Values(string path, object target) {
+            string file = Root == null ? null : Path.Combine(Root, path + ".prefab.json");
+            if (file != null && File.Exists(file)) {
+                Newtonsoft.Json.JsonConvert.PopulateObject(File.ReadAllText(file), target);
+            }
         }
 
         private static GameObject Prefab(string path) {
@@ -192,7 +207,8 @@ namespace UnityEngine {
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) {
                 Component holder = owner as Component;
                 GameObject child = new GameObject(fieldName, true, true);
-                if (holder != null) {
+                // A field named ...Prefab points at another prefab asset, which lies outside the hierarchy and does not run.
+                if (holder != null && !fieldName.EndsWith("Prefab", StringComparison.OrdinalIgnoreCase)) {
                     child.transform.SetParentRaw(holder.transform);
                 }
                 if (type == typeof(GameObject)) {

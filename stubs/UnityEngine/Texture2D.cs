@@ -42,6 +42,28 @@ namespace UnityEngine {
             _data = data;
         }
 
+        /// <summary>The pixels, bottom row first; a texture never written is transparent black.</summary>
+        public Color[] GetPixels() {
+            int bpp = BytesPerPixel(format);
+            byte[] data = GetRawTextureData();
+            Color[] colors = new Color[width * height];
+            for (int i = 0; i < colors.Length; i++) {
+                int o = i * bpp;
+                switch (format) {
+                    case TextureFormat.ARGB4444:
+                        colors[i] = new Color((data[o] & 0x0F) / 15f, (data[o + 1] >> 4) / 15f, (data[o + 1] & 0x0F) / 15f, (data[o] >> 4) / 15f);
+                        break;
+                    case TextureFormat.RGB24:
+                        colors[i] = new Color(data[o] / 255f, data[o + 1] / 255f, data[o + 2] / 255f, 1f);
+                        break;
+                    default:
+                        colors[i] = new Color(data[o] / 255f, data[o + 1] / 255f, data[o + 2] / 255f, data[o + 3] / 255f);
+                        break;
+                }
+            }
+            return colors;
+        }
+
         /// <summary>Uploads to the GPU in the engine; nothing to do here.</summary>
         public void Apply() {
         }

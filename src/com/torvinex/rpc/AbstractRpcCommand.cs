@@ -1,3 +1,4 @@
+using System;
 using raksha;
 
 namespace com.torvinex.rpc
@@ -25,6 +26,20 @@ namespace com.torvinex.rpc
 		public virtual bool ReceivedError(RpcError error)
 		{
 			return false;
+		}
+
+		public byte[] WriteRequest()
+		{
+			ReqType request = new ReqType();
+			PopulateRequest(request);
+			return request.ToBytes();
+		}
+
+		public void ReadResponse(byte[] body)
+		{
+			RespType response = (RespType) Activator.CreateInstance(typeof(RespType));
+			new ProtoInput(body ?? new byte[0], null).ReadInto(response);
+			HandleResponse(response);
 		}
 	}
 }

@@ -1,0 +1,302 @@
+// Stand-in for the game's server: listens on 127.0.0.1 and answers the game's rpc messages from its accounts.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using com.torvinex.cms;
+using com.torvinex.network.proto;
+using com.torvinex.pangolin.commands;
+using com.torvinex.pangolin.config;
+using com.torvinex.pangolin.model;
+using com.torvinex.rpc;
+using com.torvinex.rpc.userservice;
+using raksha;
+
+namespace GameServer {
+    /// <summary>
+    /// One message in, one reply out, on the connection it came from; the reply repeats the id and
+    /// answers the calls in order. The connection is the session: game and content calls need a
+    /// login on it first.
+    /// </summary>
+    public class Server {
+        /// <summary>Error codes of this stand-in: a call before any login, a call it does not know.</summary>
+        public const int ErrorNoSession = 1;
+        public const int ErrorUnknownCall = 2;
+
+        private readonly TcpListener listener;
+        private readonly Accounts accounts;
+        private readonly string cmsDir;
+        private readonly Action<string> log;
+        private readonly object gate = new object();
+        private readonly List<TcpClient> clients = new List<TcpClient>();
+
+        public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
+
+        private Server(int port, string dataDir, Action<string> log) {
+            this.log = log;
+            accounts = new Accounts(dataDir);
+            cmsDir = Path.Combine(dataDir, "cms");
+            listener = new TcpListener(IPAddress.Loopback, port);
+        }
+
+        public static Server Start(int port, string dataDir, Action<string> log) {
+            var server = new Server(port, dataDir, log);
+            server.listener.Start();
+            server.log("server: listening on 127.0.0.1:" + server.Port + ", data " + Path.GetFullPath(dataDir));
+            new Thread(server.Accept) { IsBackground = true, Name = "GameServer accept" }.Start();
+            return server;
+        }
+
+        public void Stop() {
+            listener.Stop();
+            lock (gate) {
+                foreach (TcpClient client in clients) {
+                    client.Close();
+                }
+            }
+        }
+
+        private void Accept() {
+            while (true) {
+                TcpClient client;
+                try {
+                    client = listener.AcceptTcpClient();
+                } catch (Exception) {
+                    return;
+                }
+                lock (gate) {
+                    clients.Add(client);
+                }
+                new Thread(() => Serve(client)) { IsBackground = true, Name = "GameServer connection" }.Start();
+            }
+        }
+
+        private class Session {
+            public string Clide;
+        }
+
+        private void Serve(TcpClient client) {
+            var session = new Session();
+            try {
+                using (client) {
+                    NetworkStream stream = client.GetStream();
+                    RpcMessage message;
+                    while ((message = RpcConnection.ReadFrame(stream)) != null) {
+                        RpcMessage reply;
+                        lock (gate) {
+                            reply = Answer(message, session);
+                        }
+                        RpcConnection.WriteFrame(stream, reply);
+                    }
+                }
+            } catch (Exception e) when (e is IOException || e is ObjectDisposedException) {
+            }
+            lock (gate) {
+                clients.Remove(client);
+            }
+        }
+
+        private RpcMessage Answer(RpcMessage message, Session session) {
+            var header = new ServerClientMessageHeader {
+                timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                status = GatewayStatus.OK,
+                newversion = null,
+            };
+            var reply = new RpcMessage { id = message.id, service = message.service, batchHeader = new byte[0] };
+            var calls = new RpcCall[message.calls.Length];
+            for (int i = 0; i < calls.Length; i++) {
+                RpcCall call = message.calls[i];
+                calls[i] = new RpcCall { code = call.code, header = new byte[0] };
+                if (message.service == "userservice") {
+                    calls[i].body = UserCall(call, session).ToBytes();
+                } else if (session.Clide == null) {
+                    header.status = GatewayStatus.INVALID_SESSION;
+                    calls[i].error = ErrorNoSession;
+                } else if (message.service == "gameservice") {
+                    ProtoItem body = GameCall(call, accounts.ByClide(session.Clide));
+                    if (body == null) {
+                        calls[i].error = ErrorUnknownCall;
+                    } else {
+                        calls[i].body = body.ToBytes();
+                    }
+                } else if (message.service == "cms" && call.code == GetConfigCommand.RpcCode) {
+                    calls[i].body = ConfigCall(ProtoItem.FromBytes<GetConfigReq>(call.body)).ToBytes();
+                } else {
+                    calls[i].error = ErrorUnknownCall;
+                }
+                log("server: " + message.service + " " + CallName(message.service, call.code) + " -> " + (calls[i].error != 0 ? "error " + calls[i].error : "ok"));
+            }
+            reply.calls = calls;
+            reply.header = header.ToBytes();
+            return reply;
+        }
+
+        private static string CallName(string service, int code) {
+            if (service == "userservice") {
+                return ((ReqRepType)code).ToString();
+            }
+            if (service == "gameservice") {
+                return ((RpcType)code).ToString();
+            }
+            return service == "cms" && code == GetConfigCommand.RpcCode ? "GetConfig" : code.ToString();
+        }
+
+        private BaseResp UserCall(RpcCall call, Session session) {
+            BaseReq request = ProtoItem.FromBytes<BaseReq>(call.body ?? new byte[0]);
+            if (request.reqAllInOneLogin != null) {
+                ReqAllInOneLogin login = request.reqAllInOneLogin;
+                Account account;
+                if (login.loginBy == LoginBy.USERNAME) {
+                    account = accounts.ByUsername(login.username) ?? accounts.Create(null, login.username);
+                } else {
+                    account = string.IsNullOrEmpty(login.cinta) ? null : accounts.ByCinta(login.cinta);
+                    if (account == null) {
+                        account = accounts.Create(login.cinta, null);
+                        log("server: new account " + account.Clide + ", recovery code " + account.RecoveryCode);
+                    }
+                }
+                session.Clide = account.Clide;
+                log("server: login " + login.loginBy + " -> clide " + account.Clide);
+                return new BaseResp {
+                    respAllInOneLogin = new RespAllInOneLogin {
+                        clide = account.Clide,
+                        cinta = account.Cinta,
+                        authenticationTicket = Guid.NewGuid().ToString("N"),
+                    },
+                };
+            }
+            if (request.reqRecoverLogin != null) {
+                Account account = accounts.ByRecoveryCode(request.reqRecoverLogin.recoveryCode);
+                if (account == null) {
+                    return new BaseResp { status = ReqRepStatus.FAILED };
+                }
+                if (request.reqRecoverLogin.detachOldCintas) {
+                    // The installs that used the old cinta no longer reach this account.
+                    account.Cinta = accounts.NewCinta();
+                    accounts.Save();
+                }
+                return new BaseResp { respRecoverLogin = new RespRecoverLogin { cinta = account.Cinta } };
+            }
+            return new BaseResp { status = ReqRepStatus.FAILED };
+        }
+
+        /// <summary>The response body, or null for a call this stand-in does not know.</summary>
+        private ProtoItem GameCall(RpcCall call, Account account) {
+            byte[] body = call.body ?? new byte[0];
+            switch ((RpcType)call.code) {
+                case RpcType.Sync:
+                    UserProfileTO stored = StoredProfile(account);
+                    return new SyncResp { userProfile = stored, leagueRoom = Room(stored) };
+
+                case RpcType.UpdateProfileAudit:
+                    Store(account, ProtoItem.FromBytes<UpdateProfileAuditReq>(body).userProfile);
+                    return new ProtoItem();
+
+                case RpcType.CompleteRestoreAudit:
+                    return new ProtoItem();
+
+                case RpcType.CompleteEventMission:
+                    Store(account, ProtoItem.FromBytes<CompleteEventMissionReq>(body).userProfile);
+                    return new CompleteEventMissionResp();
+
+                case RpcType.StartEvent:
+                    return new StartEventResp { result = StartEventResult.Ok };
+
+                case RpcType.StartEventMission:
+                    return new StartEventMissionResp();
+
+                case RpcType.UpdateLeagueRoom:
+                    Store(account, ProtoItem.FromBytes<UpdateLeagueRoomReq>(body).userProfile);
+                    return new UpdateLeagueRoomResp { leagueRoom = Room(StoredProfile(account)) };
+
+                case RpcType.ConsumeRewards:
+                    ConsumeRewardsReq rewards = ProtoItem.FromBytes<ConsumeRewardsReq>(body);
+                    Store(account, rewards.userProfile);
+                    return new ConsumeRewardsResp {
+                        results = rewards.rewardIds.Select(id => new ConsumeRewardResult { rewardId = id, result = ConsumeRewardResultStatus.Success }).ToArray(),
+                    };
+
+                case RpcType.ConsumePurchase:
+                    // No purchase is recorded as paid here, so none is accepted.
+                    return new ConsumePurchaseResp {
+                        consumedPurchaseResults = new[] { new ConsumePurchaseResult { result = PurchaseResult.NotAccepted } },
+                    };
+
+                case RpcType.GetLeaderboard:
+                    GetLeaderboardReq board = ProtoItem.FromBytes<GetLeaderboardReq>(body);
+                    List<LeagueRoomEntryTO> ranked = Entries(p => true);
+                    int position = ranked.FindIndex(e => e.Clide == account.Clide);
+                    return new GetLeaderboardResp {
+                        Players = ranked.Skip(board.offset).Take(board.count).ToArray(),
+                        MyPosition = board.includeMyPosition && position >= 0 ? position : -1,
+                    };
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// "No change" (no bytes) unless DIR/cms holds a config of the type, saved as TYPE@VERSION.bytes,
+        /// whose version differs from the client's (or the client forces the download).
+        /// </summary>
+        private GetConfigResp ConfigCall(GetConfigReq request) {
+            var resp = new GetConfigResp { type = request.type, version = request.version };
+            string file = Directory.Exists(cmsDir)
+                ? Directory.GetFiles(cmsDir, request.type + "@*.bytes").OrderBy(f => f, StringComparer.Ordinal).LastOrDefault()
+                : null;
+            if (file != null) {
+                string name = Path.GetFileNameWithoutExtension(file);
+                string version = name.Substring(name.IndexOf('@') + 1);
+                if (version != request.version || request.forceDownload) {
+                    resp.version = version;
+                    resp.config = File.ReadAllBytes(file);
+                }
+            }
+            return resp;
+        }
+
+        private static UserProfileTO StoredProfile(Account account) {
+            return account.Profile == null ? null : ProtoItem.FromBytes<UserProfileTO>(Convert.FromBase64String(account.Profile));
+        }
+
+        private void Store(Account account, UserProfileTO profile) {
+            if (profile != null) {
+                account.Profile = Convert.ToBase64String(profile.ToBytes());
+                accounts.Save();
+            }
+        }
+
+        /// <summary>The players whose stored profile is in the same league tier, best high score first.</summary>
+        private LeagueRoomTO Room(UserProfileTO profile) {
+            if (profile == null) {
+                return new LeagueRoomTO();
+            }
+            return new LeagueRoomTO { Entries = Entries(p => p.LeagueTier == profile.LeagueTier).ToArray() };
+        }
+
+        private List<LeagueRoomEntryTO> Entries(Func<UserProfileTO, bool> filter) {
+            var entries = new List<LeagueRoomEntryTO>();
+            foreach (Account account in accounts.All) {
+                UserProfileTO p = StoredProfile(account);
+                if (p == null || !filter(p)) {
+                    continue;
+                }
+                StatEntryTO high = p.Stats.FirstOrDefault(s => s.Stat == StatType.HighScore);
+                Resource level = p.Resources.FirstOrDefault(r => r.type == ResourceType.Level);
+                entries.Add(new LeagueRoomEntryTO {
+                    Clide = account.Clide,
+                    Score = high == null ? 0 : high.Amount,
+                    PlayerInfo = new PlayerInfoTO {
+                        Name = p.Name,
+                        SanitisedName = p.SanitisedName,
+                        ProfileImage = p.ProfileImage,
+                        Level = level == null ? 0 : level.amount,
+                    },
+                });
+            }
+            return entries.OrderByDescending(e => e.Score).ToList();
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using com.torvinex.pangolin.model;
+using raksha;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Pangolin.Tests {
+	public class StartupTests {
+		private const string MainMenuPath = "RootUI(Clone)/DialogLayer/MainMenu(Clone)";
+		private const int FrameCap = 600;
+
+		[Fact]
+		public void OfflineFirstRunReachesTheMainMenuAndSavesTheNewPlayer() {
+			string data = Path.Combine(Path.GetTempPath(), "pangolin-startup-" + Guid.NewGuid());
+			Directory.CreateDirectory(data);
+			Application.persistentDataPath = data;
+			// The loopback environment with no server stand-in listening: the login fails and the game goes on offline.
+			PlayerPrefs.SetString("environment", "local");
+
+			Player.Program.SetupScenes();
+			SceneManager.LoadScene("Startup");
+			GameObject menu = null;
+			for (int frame = 0; frame < FrameCap && !(menu != null && menu.activeInHierarchy); frame++) {
+				EngineLoop.RunFrame();
+				menu = Player.Program.Find(MainMenuPath);
+			}
+
+			try {
+				Assert.True(menu != null && menu.activeInHierarchy, "main menu not active after " + FrameCap + " frames");
+				Assert.IsType<MainMenu>(App.Instance.RootUI.Dialogs.CurrentDialog);
+				string saved = data + PlayerProfileUtil.UserProfilePath;
+				Assert.True(File.Exists(saved), "no profile saved");
+				UserProfileTO profile = ProtoInput.FromBytes<UserProfileTO>(File.ReadAllBytes(saved), null);
+				Assert.StartsWith("local-", profile.LocalClide);
+				Assert.Equal(App.Instance.Profile.LocalClide, profile.LocalClide);
+			} finally {
+				// Leaves no App behind for the next test that loads the Startup scene.
+				if (App.Instance != null) {
+					App.Instance.Restart();
+				}
+				SceneManager.LoadScene("Blank");
+				EngineLoop.RunFrame();
+			}
+		}
+	}
+}
