@@ -46,11 +46,23 @@ public class BaseVehicleController : IController, ITickable
 	}
 
 	/// <summary>
-	/// Damage from lasers, projectiles and other vehicles is the race's collision rule.
+	/// A laser or projectile deals its weapon's damage times the attacker's damage modifier.
+	/// Pickups and obstacles are the subclasses' to handle.
 	/// </summary>
 	public virtual void HandleCollision(ICollidable other)
 	{
-		throw new NotImplementedException();
+		WeaponSystem.LaserBeamShot laser = other as WeaponSystem.LaserBeamShot;
+		if (laser != null)
+		{
+			float modifier = laser.WeaponBuffs == null ? 1f : laser.WeaponBuffs.DamageModifier;
+			Health.TakeDamage(laser.WeaponTemplate.damage * modifier, laser.GetDamageSource(), laser.WeaponBuffs != null && laser.WeaponBuffs.Piercing);
+		}
+
+		ProjectileModel projectile = other as ProjectileModel;
+		if (projectile != null)
+		{
+			Health.TakeDamage(projectile.Damage, projectile.GetDamageSource(), projectile.Piercing);
+		}
 	}
 
 	protected virtual void OnBuffActivated(BuffTemplate buff)
@@ -62,10 +74,21 @@ public class BaseVehicleController : IController, ITickable
 	}
 
 	/// <summary>
-	/// What a pickup gives the vehicle is the race's pickup rule.
+	/// A pickup gives the race the resource of its level for the player's upgrade; XP is counted
+	/// by the spawn strategy when the pickup reports itself collected.
 	/// </summary>
 	protected void CollectPickup(PickupModel pickup)
 	{
-		throw new NotImplementedException();
+		PickupLevelItem[] levels = pickup.Definition.pickupLevels;
+		if (levels == null || levels.Length == 0)
+		{
+			return;
+		}
+		int level = Math.Max(0, Math.Min(GameSession.Player.GetUpgradeLevel(pickup.Definition.upgradeRef), levels.Length - 1));
+		Resource resource = levels[level].resource;
+		if (resource != null && resource.type != ResourceType.Xp)
+		{
+			GameSession.SessionResources.Add(resource.type, resource.amount);
+		}
 	}
 }

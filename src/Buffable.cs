@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using com.torvinex.pangolin.config;
 
 /// <summary>
-/// The buffs active on a vehicle or obstacle, and the modifiers they add up to. With no buff
-/// active every modifier is neutral.
+/// The buffs active on a vehicle or obstacle, and the modifiers they add up to. The buff templates
+/// carry no modifier values (only invulnerability, screen wipe, effect, lifetime and mission tag),
+/// so every modifier stays neutral with or without buffs.
 /// </summary>
 public class Buffable : IModelComponent
 {
@@ -74,9 +75,18 @@ public class Buffable : IModelComponent
 		return count;
 	}
 
+	/// <summary>
+	/// A single-use buff acts for the tick it was added in and is removed on the next one.
+	/// </summary>
 	public void Tick(float deltaTime)
 	{
-		Neutral(0f);
+		for (int i = _buffs.Count - 1; i >= 0; i--)
+		{
+			if (i < _buffs.Count && _buffs[i].Template.lifeTimeType == BuffLifetimeType.SingleUse)
+			{
+				RemoveBuff(_buffs[i].Template);
+			}
+		}
 	}
 
 	public void PoolReset()
@@ -93,15 +103,8 @@ public class Buffable : IModelComponent
 		}
 	}
 
-	/// <summary>
-	/// How the templates' values combine and expire is the race's buff rule, still to be written.
-	/// </summary>
 	private float Neutral(float value)
 	{
-		if (_buffs.Count > 0)
-		{
-			throw new NotImplementedException();
-		}
 		return value;
 	}
 }

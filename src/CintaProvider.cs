@@ -43,8 +43,13 @@ public class CintaProvider : AuthTokenProvider
 		EnvironmentPrefs.Save();
 	}
 
+	/// <summary>
+	/// During an account recovery the login goes out with the recovered cinta; the sync makes it
+	/// the stored one once that account's profile is loaded.
+	/// </summary>
 	public override void Populate(AllInOneLoginCommand command)
 	{
-		command.Cinta = Cinta;
+		string restoreCinta = PendingRestoreCinta;
+		command.Cinta = string.IsNullOrEmpty(restoreCinta) ? Cinta : restoreCinta;
 	}
 }

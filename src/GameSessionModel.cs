@@ -82,7 +82,11 @@ public class GameSessionModel
 		SessionResources = new ResourcesCollection(new EventBus());
 		LeagueRoom = App.Instance.Network.LeagueRoom;
 		RaceID = Guid.NewGuid().ToString();
+		OnBossSpawned.AddListener(v => BossVehicle = v);
+		OnBossDefeated.AddListener(OnBossVehicleDefeated);
 	}
+
+	private uint _nextInstanceId;
 
 	public PlayerProfile Player { get; private set; }
 	public ResourcesCollection SessionResources { get; private set; }
@@ -132,6 +136,7 @@ public class GameSessionModel
 	public readonly List<VehicleModel> Vehicles = new List<VehicleModel>();
 	public readonly List<ObstacleModel> Obstacles = new List<ObstacleModel>();
 	public readonly List<PickupModel> Pickups = new List<PickupModel>();
+	public readonly List<ProjectileModel> Projectiles = new List<ProjectileModel>();
 
 	public VehicleModel ActiveVehicle { get; set; }
 	public VehicleModel PlayerVehicle { get; set; }
@@ -176,11 +181,12 @@ public class GameSessionModel
 	public float NextZoneTraveller;
 
 	/// <summary>
-	/// How the speed ramp and the active vehicle's difficulty buffs combine is the race's rule.
+	/// The speed ramp plus the smoothed buff bonus, times the smoothed buff modifier (flat bonus
+	/// before the multiplier, as for move speeds).
 	/// </summary>
 	public float FinalDifficultyModifier
 	{
-		get { throw new NotImplementedException(); }
+		get { return (SpeedDifficultyMultiplier + BuffDifficultyBonus) * BuffDifficultyModifier; }
 	}
 
 	public int BossSpawnCount;
@@ -251,9 +257,13 @@ public class GameSessionModel
 		return SelectWeighted(list.Count, i => getWeighting(list[i]), i => list[i]);
 	}
 
+	/// <summary>
+	/// XP for a rival's loot: the amount scaled by the rival's level over the player's, so a rival
+	/// above the player gives more and one below gives less.
+	/// </summary>
 	public static float GetFinalXP(int amount, int currentLevel, int rivalLevel)
 	{
-		throw new NotImplementedException();
+		return amount * (float)Mathf.Max(1, rivalLevel) / Mathf.Max(1, currentLevel);
 	}
 
 	/// <summary>
@@ -265,78 +275,337 @@ public class GameSessionModel
 		LastObstacleSpawnTime = DriveTime;
 	}
 
+	/// <summary>
+	/// Resolves the contacts that have no view: projectiles against vehicles and obstacles of
+	/// another team, pickups against the active vehicle. Boxes are worldSize wide around the runners.
+	/// </summary>
 	public void Tick(float deltaTime)
 	{
-		throw new NotImplementedException();
+		for (int i = Projectiles.Count - 1; i >= 0; i--)
+		{
+			ProjectileModel projectile = i < Projectiles.Count ? Projectiles[i] : null;
+			if (projectile == null)
+			{
+				continue;
+			}
+			ICollidable hit = null;
+			for (int v = 0; v < Vehicles.Count && hit == null; v++)
+			{
+				VehicleModel vehicle = Vehicles[v];
+				if (vehicle.Team != projectile.Team && vehicle.IsActive && vehicle.Health.IsAlive && Touches(projectile.Runner, projectile.Size, vehicle.Runner, vehicle.Template.worldSize))
+				{
+					hit = vehicle;
+				}
+			}
+			for (int o = 0; o < Obstacles.Count && hit == null; o++)
+			{
+				ObstacleModel obstacle = Obstacles[o];
+				if (obstacle.Team != projectile.Team && obstacle.Health.IsAlive && Touches(projectile.Runner, projectile.Size, obstacle.Runner, obstacle.Definition.worldSize))
+				{
+					hit = obstacle;
+				}
+			}
+			if (hit != null)
+			{
+				hit.OnCollision(projectile);
+				projectile.OnCollision(hit);
+			}
+		}
+
+		if (ActiveVehicle != null && ActiveVehicle.Health.IsAlive)
+		{
+			for (int i = Pickups.Count - 1; i >= 0; i--)
+			{
+				PickupModel pickup = i < Pickups.Count ? Pickups[i] : null;
+				if (pickup != null && Touches(pickup.Runner, pickup.Size, ActiveVehicle.Runner, ActiveVehicle.Template.worldSize))
+				{
+					ActiveVehicle.OnCollision(pickup);
+					pickup.OnCollision(ActiveVehicle);
+				}
+			}
+		}
 	}
 
+	private static bool Touches(RoadRunner a, float sizeA, RoadRunner b, float sizeB)
+	{
+		float reach = (sizeA + sizeB) * 0.5f;
+		return Mathf.Abs(a.Position - b.Position) <= reach && Mathf.Abs(a.Distance - b.Distance) <= reach;
+	}
+
+	/// <summary>
+	/// Puts the player's current vehicle on the road with full health. After a death the same
+	/// model comes back.
+	/// </summary>
 	public void SpawnPlayer()
 	{
-		throw new NotImplementedException();
+		VehicleModel player = PlayerVehicle;
+		if (player == null)
+		{
+			player = CreateVehicleModel(true, false, Player.Garage.CurrentVehicle);
+		}
+		else
+		{
+			player.Init(this);
+			player.Controller.Init(this, player);
+			Vehicles.Add(player);
+			OnVehicleCreated.Fire(player);
+		}
+		player.Health.MaxHealth = player.Template.health;
+		player.Health.CurrentHealth = player.Template.health;
+		player.Runner.Position = 0f;
+		player.Runner.Distance = 0f;
+		OnPlayerSpawned.Fire(player);
 	}
 
+	/// <summary>
+	/// A vehicle of the profile's template: the player's (or a transformation) is driven by the
+	/// input controller, any other by the AI. The player's own vehicle becomes the active one.
+	/// </summary>
 	public VehicleModel CreateVehicleModel(bool isPlayer, bool isTransformation, VehicleProfileTO profile)
 	{
-		throw new NotImplementedException();
+		VehicleTemplate template = profile == null ? null : GameConfigHandler.Instance.GetVehicleById(profile.Template);
+		if (template == null)
+		{
+			return null;
+		}
+
+		VehicleModel vehicle = new VehicleModel();
+		vehicle.InstanceId = ++_nextInstanceId;
+		vehicle.Definition = profile;
+		vehicle.Template = template;
+		vehicle.IsPlayer = isPlayer;
+		vehicle.IsTransformation = isTransformation;
+		vehicle.Team = isPlayer ? Teams.Player : Teams.Enemy;
+		vehicle.Controller = isPlayer ? (BaseVehicleController)new AutoPlayVehicleController(InputController) : new AIVehicleController();
+		vehicle.Init(this);
+		vehicle.Controller.Init(this, vehicle);
+
+		if (isPlayer && !isTransformation)
+		{
+			PlayerVehicle = vehicle;
+			ActiveVehicle = vehicle;
+		}
+		else if (isTransformation)
+		{
+			TransformationVehicle = vehicle;
+		}
+
+		Vehicles.Add(vehicle);
+		OnVehicleCreated.Fire(vehicle);
+		return vehicle;
 	}
 
 	public void DestroyVehicleModel(VehicleModel vehicle)
 	{
-		throw new NotImplementedException();
+		if (!Vehicles.Remove(vehicle))
+		{
+			return;
+		}
+		if (vehicle.Team == Teams.Enemy && !vehicle.Health.IsAlive)
+		{
+			Player.Stats.Add(StatType.VehiclesDestroyed);
+		}
+		vehicle.Controller.CleanUp();
+		vehicle.OnDestroyed.Fire(vehicle);
+		OnVehicleDestroyed.Fire(vehicle);
+		if (vehicle == TransformationVehicle)
+		{
+			TransformationVehicle = null;
+		}
 	}
 
 	public ObstacleModel CreateObstacleModel(ObstacleTemplate template)
 	{
-		throw new NotImplementedException();
+		ObstacleModel obstacle = new ObstacleModel();
+		obstacle.InstanceId = ++_nextInstanceId;
+		obstacle.Definition = template;
+		obstacle.Controller = new ObstacleController();
+		obstacle.Init(this);
+		obstacle.Controller.Init(this, obstacle);
+		obstacle.Controller.InstanceId = obstacle.InstanceId;
+		Obstacles.Add(obstacle);
+		OnObstacleCreated.Fire(obstacle);
+		return obstacle;
 	}
 
 	public void DestroyObstacleModel(ObstacleModel obstacle)
 	{
-		throw new NotImplementedException();
+		if (!Obstacles.Remove(obstacle))
+		{
+			return;
+		}
+		obstacle.Controller.CleanUp();
+		OnObstacleDestroyed.Fire(obstacle);
 	}
 
+	/// <summary>
+	/// One shot of a projectile weapon, flying from the muzzle along direction at its projectile's
+	/// speed.
+	/// </summary>
 	public void CreateProjectileModel(WeaponSystem weapons, WeaponTemplate weapon, Buffable buffs, float position, float distance, Vector2 direction, float randomNumber, TargetType targetType)
 	{
-		throw new NotImplementedException();
+		ProjectileModel projectile = new ProjectileModel();
+		projectile.InstanceId = ++_nextInstanceId;
+		projectile.Weapon = weapon;
+		projectile.Buffs = buffs;
+		projectile.Team = weapons.Team;
+		projectile.Direction = direction.normalized;
+		projectile.Runner.Position = position;
+		projectile.Runner.Distance = distance;
+		projectile.Controller = new ProjectileController(this, projectile);
+		Projectiles.Add(projectile);
+		OnProjectileCreated.Fire(projectile);
 	}
 
+	public void DestroyProjectileModel(ProjectileModel projectile)
+	{
+		if (Projectiles.Remove(projectile))
+		{
+			OnProjectileDestroyed.Fire(projectile);
+		}
+	}
+
+	public PickupModel CreatePickupModel(PickupTemplate template, IRoadRunner source)
+	{
+		PickupModel pickup = new PickupModel();
+		pickup.Definition = template;
+		pickup.GameSession = this;
+		pickup.Runner.Position = source.Runner.Position;
+		pickup.Runner.Distance = source.Runner.Distance;
+		pickup.Controller = new PickupController(this, pickup);
+		Pickups.Add(pickup);
+		OnPickupCreated.Fire(pickup);
+		return pickup;
+	}
+
+	public void DestroyPickupModel(PickupModel pickup)
+	{
+		if (Pickups.Remove(pickup))
+		{
+			OnPickupDestroyed.Fire(pickup);
+		}
+	}
+
+	/// <summary>
+	/// The obstacle's hit lands on the vehicle first (its damage and on-hit buff), then the
+	/// vehicle's on the obstacle.
+	/// </summary>
 	public void CollisionObstacleHitsVehicle(ObstacleModel obstacle, VehicleModel vehicle, Vector3 point)
 	{
-		throw new NotImplementedException();
+		vehicle.OnCollision(obstacle);
+		obstacle.OnCollision(vehicle);
 	}
 
+	/// <summary>
+	/// Kills every vehicle and obstacle not on the source's team.
+	/// </summary>
 	public void ScreenWipe(VehicleModel source, bool piercing)
 	{
-		throw new NotImplementedException();
+		DamageSource damageSource = source.GetDamageSource();
+		foreach (VehicleModel vehicle in Vehicles.ToArray())
+		{
+			if (vehicle.Team != source.Team)
+			{
+				vehicle.Health.Kill(damageSource, piercing);
+			}
+		}
+		foreach (ObstacleModel obstacle in Obstacles.ToArray())
+		{
+			obstacle.Health.Kill(damageSource, piercing);
+		}
 	}
 
+	/// <summary>
+	/// Scaling health grows with the enemy power multiplier.
+	/// </summary>
 	public float GetScaledHealth(float health, HealthType healthType)
 	{
-		throw new NotImplementedException();
+		return healthType == HealthType.Scaling ? health * EnemyPowerMultiplier : health;
 	}
 
+	/// <summary>
+	/// The parts of a restriction that cannot change during the race: the player's level and the
+	/// levels and unlocks of the player's upgrades, vehicle and drones. None means no restriction.
+	/// </summary>
 	public bool CheckSpawnRestrictionLoadTime(SpawnRestriction restriction)
 	{
-		throw new NotImplementedException();
+		if (restriction == null)
+		{
+			return true;
+		}
+		VehicleModel player = PlayerVehicle;
+		return Player.Resources.Level >= restriction.playerLevel
+			&& (restriction.playerUpgradeType == UpgradeType.None || Player.GetUpgradeLevel(restriction.playerUpgradeType) >= restriction.playerUpgradeLevel)
+			&& (restriction.playerVehicleUpgradeType == UpgradeType.None || (player != null && player.GetUpgradeLevel(restriction.playerVehicleUpgradeType) >= restriction.playerVehicleUpgradeLevel))
+			&& (!restriction.playerVehicleUpgradeUnlocked || (player != null && player.IsUpgradeUnlocked(restriction.playerVehicleUpgradeType)))
+			&& (player == null || player.Template.level >= restriction.playerVehicleLevel)
+			&& Player.Garage.Drones.Count >= restriction.dronesUnlocked;
 	}
 
+	/// <summary>
+	/// The part that changes while racing: a stat of the race that must have been reached.
+	/// </summary>
 	public bool CheckSpawnRestrictionRuntime(SpawnRestriction restriction)
 	{
-		throw new NotImplementedException();
+		return restriction == null || restriction.statType == StatType.None || Player.Stats.Get(restriction.statType, StatScopeType.Race) > 0;
 	}
 
+	/// <summary>
+	/// The configured continue cost times the number of this continue (1st, 2nd, ...).
+	/// </summary>
 	public Resource GetCurrentContinueCost()
 	{
-		throw new NotImplementedException();
+		Resource cost = GameConfigHandler.Instance.BalanceConstants.ContinueCost;
+		return new Resource { type = cost == null ? ResourceType.PremiumCurrency : cost.type, amount = (cost == null ? 0 : cost.amount) * (ContinueCount + 1) };
 	}
 
+	/// <summary>
+	/// Pays the continue cost and puts the player back on the road with full health and the
+	/// continue buff; a Test op only checks the cost.
+	/// </summary>
 	public ContinueRaceResult ContinueRace(OpTypes op)
 	{
-		throw new NotImplementedException();
+		Resource cost = GetCurrentContinueCost();
+		if (!Player.Resources.CanAfford(cost))
+		{
+			return ContinueRaceResult.CannotAfford;
+		}
+		if (op != OpTypes.Real)
+		{
+			return ContinueRaceResult.Success;
+		}
+
+		Player.Resources.Spend(cost);
+		if (cost.type == ResourceType.PremiumCurrency)
+		{
+			PremiumSpent += cost.amount;
+		}
+		ContinueCount++;
+		SpawnPlayer();
+		PlayerVehicle.Buffs.AddBuff(GameConfigHandler.Instance.GlobalConfig.ContinueBuff);
+		State = GameState.Playing;
+		return ContinueRaceResult.Success;
 	}
 
+	/// <summary>
+	/// The rewards one by one; none of the reward kinds holds further rewards to expand.
+	/// </summary>
 	public IEnumerable<Reward> EnumerateAndExpandRewards(IEnumerable<Reward> rewards)
 	{
-		throw new NotImplementedException();
+		foreach (Reward reward in rewards)
+		{
+			yield return reward;
+		}
+	}
+
+	private void OnBossVehicleDefeated(VehicleModel boss)
+	{
+		if (IsLeaguePromotionBoss)
+		{
+			LeagueBossKilled = true;
+			LeagueBossKilledThisSession = true;
+			LeaguePromotionBossDefeated = true;
+		}
+		BossVehicle = null;
 	}
 }

@@ -7,11 +7,11 @@ using com.torvinex.pangolin.config;
 public static class InsufficentFundsDialog
 {
 	/// <summary>
-	/// Whether the shop has something that covers cost (the shop flow, still to be written).
+	/// Whether the shop has an upsell item that covers what the player is short of for cost.
 	/// </summary>
 	public static bool CanPromptPurchase(Resource cost)
 	{
-		throw new NotImplementedException();
+		return GetUpsellItem(cost) != null;
 	}
 
 	/// <summary>
@@ -19,6 +19,28 @@ public static class InsufficentFundsDialog
 	/// </summary>
 	public static void DoPromptPurchase(Resource cost, Action onPurchased, Action onCancelled)
 	{
-		throw new NotImplementedException();
+		ShopItemTemplate item = GetUpsellItem(cost);
+		BasicDialog.AppendSequence(Lang.Tran("insufficientfunds-message", "Resource", cost.type.ToString(), "Not enough [Resource]! Get more?"), false, new BasicDialog.Button[] {
+			new BasicDialog.Button { Text = item.Name.Tran() + " - " + ShopItemList.GetPriceText(item), IsClose = true, Action = () => {
+				if (App.Instance.Profile.BuyShopItem(item, OpTypes.Real, "insufficient_funds") == PlayerProfile.BuyResult.Success)
+				{
+					onPurchased();
+				}
+				else
+				{
+					onCancelled();
+				}
+			}},
+			new BasicDialog.Button { Text = Lang.Tran("button-cancel", "Cancel"), IsClose = true, Action = onCancelled }
+		});
+	}
+
+	/// <summary>
+	/// The smallest upsell item that covers the shortfall, cost's amount less what the player holds.
+	/// </summary>
+	private static ShopItemTemplate GetUpsellItem(Resource cost)
+	{
+		PlayerProfile profile = App.Instance.Profile;
+		return profile.Shop.GetFirstInsufficientFundsItem(cost.type, cost.amount - profile.Resources.Get(cost.type));
 	}
 }

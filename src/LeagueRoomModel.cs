@@ -46,34 +46,67 @@ public class LeagueRoomModel
 	}
 
 	/// <summary>
-	/// Starts fetching fresh scores for the room. Needs the league rules and the network.
+	/// Starts fetching fresh scores for the room: asks the server for the player's room of their
+	/// tier (the answer comes back through RecieveNewData).
 	/// </summary>
 	public void StartRefresh()
 	{
-		throw new NotImplementedException();
+		LeagueRoomTemplate template = GameConfigHandler.Instance.GetLeagueRoom(App.Instance.Profile.LeagueTier);
+		App.Instance.Network.EnqueueRequest(new UpdateLeagueRoomRpcCommand(template, false));
 	}
 
 	/// <summary>
-	/// The level rivals of this room race at. Part of the league rules.
+	/// The level rivals of this room race at: the mean level of its entries, 1 for an empty room.
 	/// </summary>
 	public int RivalLevel
 	{
-		get { throw new NotImplementedException(); }
+		get
+		{
+			if (Entries.Count == 0)
+			{
+				return 1;
+			}
+			int total = 0;
+			foreach (LeagueRoomEntryModel entry in Entries)
+			{
+				total += entry.Level;
+			}
+			return Math.Max(1, total / Entries.Count);
+		}
 	}
 
 	/// <summary>
-	/// The race score at which the room's boss appears. Part of the league rules.
+	/// The race score at which the room's boss appears: the score of the room's "BOSS" entry; no
+	/// boss entry means it never appears.
 	/// </summary>
 	public long BossScoreToBeat
 	{
-		get { throw new NotImplementedException(); }
+		get
+		{
+			LeagueRoomEntryModel boss = Entries.Find(e => e.Clide == BossClide);
+			return boss == null ? long.MaxValue : boss.Score;
+		}
 	}
 
 	/// <summary>
-	/// The vehicle the room's boss drives. Part of the league rules.
+	/// The vehicle the room's boss drives: the league boss of the player's tier (the tier-th boss
+	/// of the config, the last one for higher tiers), none when the config has no league boss.
 	/// </summary>
 	public VehicleTemplate BossVehicle
 	{
-		get { throw new NotImplementedException(); }
+		get
+		{
+			VehicleTemplate[] bosses = GameConfigHandler.Instance.Data.LeagueBossVehicleDatabase;
+			if (bosses.Length == 0)
+			{
+				return null;
+			}
+			return bosses[Math.Min(Math.Max(App.Instance.Profile.LeagueTier - 1, 0), bosses.Length - 1)];
+		}
 	}
+
+	/// <summary>
+	/// The clide the room's boss entry carries.
+	/// </summary>
+	public const string BossClide = "BOSS";
 }

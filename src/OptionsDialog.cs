@@ -228,9 +228,7 @@ public class OptionsDialog : BaseDialog
 		else
 		{
 			this.RecoveryCodeOutput.color = Color.white;
-			// The success text reuses the error key, so a translated string for that key will show
-			// its error wording here as well.
-			this.RecoveryCodeOutput.text = Lang.Tran("help-recoverycodeserror", "Recovery success.");
+			this.RecoveryCodeOutput.text = Lang.Tran("help-recoverycodessuccess", "Recovery success.");
 		}
 	}
 

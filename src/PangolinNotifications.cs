@@ -119,7 +119,7 @@ public class PangolinNotifications
             parameters.trackingName = config.id;
             parameters.iosBody = Lang.Tran(payload.iosBody);
             parameters.icon = payload.icon;
-            parameters.image = payload.icon;
+            parameters.bigIcon = payload.icon;
             parameters.backgroundColour = payload.backgroundColour.GetColor32FromHexString();
             parameters.actions = payload.actions;
 

@@ -1,4 +1,5 @@
-using System;
+using System.Collections.Generic;
+using com.torvinex.pangolin.config;
 
 /// <summary>
 /// Puts pickups on the road and reports them spawned (with the runner that dropped them) and
@@ -12,17 +13,39 @@ public class PickupSpawnerStrategy : ITickable
 	private GameSessionModel GameSession;
 	private IPangolinCoroutineRunner CoroutineRunner;
 
+	private readonly List<VehicleModel> Drops = new List<VehicleModel>();
+
 	public void Init(GameSessionModel gameSession, IPangolinCoroutineRunner coroutineRunner)
 	{
 		GameSession = gameSession;
 		CoroutineRunner = coroutineRunner;
+		GameSession.OnVehicleDestroyed.AddListener(OnVehicleDestroyed);
 	}
 
 	/// <summary>
-	/// When and what pickups appear is the race's pickup rule.
+	/// Every enemy vehicle killed drops one pickup, picked at random from the config's pickups,
+	/// where it died.
 	/// </summary>
 	public void Tick(float deltaTime)
 	{
-		throw new NotImplementedException();
+		PickupTemplate[] templates = GameConfigHandler.Instance.Data.PickupDatabase;
+		foreach (VehicleModel vehicle in Drops)
+		{
+			PickupTemplate template = GameSessionModel.SelectWeighted(templates.Length, i => 1f, i => templates[i]);
+			if (template != null)
+			{
+				PickupModel pickup = GameSession.CreatePickupModel(template, vehicle);
+				OnPickupSpawned.Fire(pickup, vehicle);
+			}
+		}
+		Drops.Clear();
+	}
+
+	private void OnVehicleDestroyed(VehicleModel vehicle)
+	{
+		if (vehicle.Team == Teams.Enemy && !vehicle.Health.IsAlive)
+		{
+			Drops.Add(vehicle);
+		}
 	}
 }

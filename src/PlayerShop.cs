@@ -523,16 +523,16 @@ public class PlayerShop : IProfileComponent, IDisposable
   }
 
   /// <summary>
-  /// Sorted by the currency reward's quantity ascending; the first item whose amount covers the
+  /// Sorted by the currency reward's amount ascending; the first item whose amount covers the
   /// requirement is returned, otherwise null.
   /// </summary>
   public ShopItemTemplate GetFirstInsufficientFundsItem(ResourceType resource, int requiredQuantity)
   {
-    ShopItemTemplate[] array = GetInsufficientFundsItems(resource).OrderBy(item => ArrayUtils.Find(RewardUtil.GetChest(item).Rewards, r =>
+    ShopItemTemplate[] array = GetInsufficientFundsItems(resource).OrderBy(item => (ArrayUtils.Find(RewardUtil.GetChest(item).Rewards, r =>
     {
       CurrencyReward currencyReward = r as CurrencyReward;
       return currencyReward != null && currencyReward.Currency.type == resource;
-    }).quantity).ToArray();
+    }) as CurrencyReward).Currency.amount).ToArray();
     foreach (ShopItemTemplate shopItemTemplate in array)
     {
       Reward reward = ArrayUtils.Find(RewardUtil.GetChest(shopItemTemplate).Rewards, r =>

@@ -134,11 +134,14 @@ public class ResourcesCollection
 	}
 
 	/// <summary>
-	/// The extra resources a buff grants on top of these session resources.
+	/// The extra resources a buff grants on top of these session resources: a race-reward buff
+	/// (EndOfRace) adds its cash bonus percent of the race's cash.
 	/// </summary>
 	public IEnumerable<Resource> ComputeBonusResources(PlayerBuffTemplate template)
 	{
-		// The buff template's bonus rules are not known yet (race and buff job).
-		throw new NotImplementedException();
+		if (template.EndOfRace && template.PermanentCashBonusPercent != 0)
+		{
+			yield return new Resource { type = ResourceType.SoftCurrency1, amount = Get(ResourceType.SoftCurrency1) * template.PermanentCashBonusPercent / 100 };
+		}
 	}
 }

@@ -35,11 +35,11 @@ public static class RewardUtil
 	}
 
 	/// <summary>
-	/// The amount of resource scaled for a player of the given level.
+	/// The amount of resource scaled for a player of the given level. No level template carries a
+	/// scale, so the amount stays as configured.
 	/// </summary>
 	public static int GetModifiedCurrencyAmount(Resource resource, int level)
 	{
-		// The per-level scaling rule is not in the code or config yet (shop and missions jobs).
-		throw new NotImplementedException();
+		return resource.amount;
 	}
 }

@@ -20,14 +20,34 @@ public class ScoreTracker : ITickable
 	public void Init(GameSessionModel gameSession)
 	{
 		GameSession = gameSession;
+		GameSession.OnVehicleDestroyed.AddListener(OnVehicleDestroyed);
+		GameSession.OnObstacleDestroyed.AddListener(OnObstacleDestroyed);
 	}
 
 	/// <summary>
-	/// How distance, kills and bonuses turn into points is the race's scoring rule.
+	/// One point per unit of distance travelled. Kills add the points value of each enemy vehicle
+	/// times the active vehicle's score modifier (as the vehicle's score pop-up shows it); destroyed
+	/// obstacles add theirs as bonus.
 	/// </summary>
 	public void Tick(float deltaTime)
 	{
-		throw new NotImplementedException();
+		DistanceScore = (long)GameSession.DistanceTravelled;
+	}
+
+	private void OnVehicleDestroyed(VehicleModel vehicle)
+	{
+		if (vehicle.Team == Teams.Enemy && !vehicle.Health.IsAlive)
+		{
+			KillScore += (long)(vehicle.Template.pointsValue * GameSession.ActiveVehicle.Buffs.ScoreModifier);
+		}
+	}
+
+	private void OnObstacleDestroyed(ObstacleModel obstacle)
+	{
+		if (!obstacle.Health.IsAlive)
+		{
+			BonusScore += obstacle.Definition.pointsValue;
+		}
 	}
 
 	/// <summary>

@@ -8,7 +8,10 @@ public static class TextureUtils
 	/// </summary>
 	public static void UpdateCustomMaterial(Material material, Texture texture, Color colour1, Color colour2, Color colour3)
 	{
-		throw new NotImplementedException();
+		material.SetTexture(VehicleSpriteUtil.LiveryTexture, texture);
+		material.SetColor(VehicleSpriteUtil.Colour1, colour1);
+		material.SetColor(VehicleSpriteUtil.Colour2, colour2);
+		material.SetColor(VehicleSpriteUtil.Colour3, colour3);
 	}
 
 	/// <summary>

@@ -69,11 +69,12 @@ public class VehicleModel : BaseModel<VehicleProfileTO, BaseVehicleController>, 
 	}
 
 	/// <summary>
-	/// The vehicle's strength as the boss selection compares it with boss levels.
+	/// The vehicle's strength as the boss selection compares it with boss levels: its template's
+	/// level.
 	/// </summary>
 	public float Power
 	{
-		get { throw new NotImplementedException(); }
+		get { return Template.level; }
 	}
 
 	public void Init(GameSessionModel gameSession)
@@ -158,9 +159,16 @@ public class VehicleModel : BaseModel<VehicleProfileTO, BaseVehicleController>, 
 		Controller.HandleCollision(other);
 	}
 
+	/// <summary>
+	/// A near miss of the player's vehicle counts the obstacle's dodge stat.
+	/// </summary>
 	public void OnDodge(IDodgeable other, Vector3 position)
 	{
-		throw new NotImplementedException();
+		ObstacleModel obstacle = other as ObstacleModel;
+		if (IsPlayer && obstacle != null && obstacle.Definition.DodgedStat != StatType.None)
+		{
+			GameSession.Player.Stats.Add(obstacle.Definition.DodgedStat);
+		}
 	}
 
 	public DamageSource GetDamageSource()

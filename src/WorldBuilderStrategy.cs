@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using com.torvinex.pangolin.config;
 
 /// <summary>
@@ -23,18 +23,70 @@ public class WorldBuilderStrategy : ITickable
 	private GameSessionModel GameSession;
 	private IPangolinCoroutineRunner CoroutineRunner;
 
+	private readonly List<RoadChunkModel> Chunks = new List<RoadChunkModel>();
+	private int ZoneIndex;
+
 	/// <summary>
-	/// Choosing the starting zone and laying the first chunks is the race's world rule.
+	/// The race starts in the first zone of the config, with the screen covered by its road.
 	/// </summary>
 	public void Init(GameSessionModel gameSession, IPangolinCoroutineRunner coroutineRunner)
 	{
 		GameSession = gameSession;
 		CoroutineRunner = coroutineRunner;
-		throw new NotImplementedException();
+		ZoneIndex = 0;
+		GameSession.ActiveZoneTemplate = GameConfigHandler.Instance.Data.ZoneDatabase[0];
+		LayRoad();
 	}
 
+	/// <summary>
+	/// The road moves down the screen at the active vehicle's speed. A chunk whose far end drops
+	/// below the screen is passed and a new one is laid on top. Each whole step of NextZoneTraveller
+	/// moves on to the next zone of the config, while there is one.
+	/// </summary>
 	public void Tick(float deltaTime)
 	{
-		throw new NotImplementedException();
+		int zoneIndex = System.Math.Min((int)GameSession.NextZoneTraveller, GameConfigHandler.Instance.Data.ZoneDatabase.Length - 1);
+		if (zoneIndex > ZoneIndex)
+		{
+			ZoneIndex = zoneIndex;
+			GameSession.ActiveZoneTemplate = GameConfigHandler.Instance.Data.ZoneDatabase[zoneIndex];
+			OnZoneChanged.Fire(GameSession.ActiveZoneTemplate, ZoneNotifyTypes.Vehicle);
+		}
+
+		float scroll = GameSession.ActiveVehicle == null ? 0f : GameSession.ActiveVehicle.FinalMoveSpeed * GameSession.FinalDifficultyModifier * deltaTime;
+		for (int i = 0; i < Chunks.Count; i++)
+		{
+			Chunks[i].Distance -= scroll;
+		}
+		while (Chunks.Count > 0 && Chunks[0].Distance + Chunks[0].Length < 0f)
+		{
+			RoadChunkModel passed = Chunks[0];
+			Chunks.RemoveAt(0);
+			OnRoadChunkPassed.Fire(passed);
+			GameSession.OnRoadChunkDestroyed.Fire(passed);
+		}
+		LayRoad();
+	}
+
+	/// <summary>
+	/// Adds weighted random chunks of the active zone on top of the road until it reaches past the
+	/// top of the screen.
+	/// </summary>
+	private void LayRoad()
+	{
+		RoadChunkTemplate[] templates = GameConfigHandler.Instance.Data.RoadChunkDatabase;
+		float top = Chunks.Count == 0 ? 0f : Chunks[Chunks.Count - 1].Distance + Chunks[Chunks.Count - 1].Length;
+		while (top <= RoadRunner.RoadLength)
+		{
+			RoadChunkTemplate template = GameSessionModel.SelectWeighted(templates.Length, i => templates[i].weighting, i => templates[i]);
+			if (template == null || template.length <= 0)
+			{
+				return;
+			}
+			RoadChunkModel chunk = new RoadChunkModel { Zone = GameSession.ActiveZoneTemplate, Template = template, Distance = top };
+			Chunks.Add(chunk);
+			GameSession.OnRoadChunkCreated.Fire(chunk);
+			top += chunk.Length;
+		}
 	}
 }

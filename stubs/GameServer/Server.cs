@@ -28,6 +28,7 @@ namespace GameServer {
 
         private readonly TcpListener listener;
         private readonly Accounts accounts;
+        private readonly Purchases purchases;
         private readonly string cmsDir;
         private readonly Action<string> log;
         private readonly object gate = new object();
@@ -38,6 +39,7 @@ namespace GameServer {
         private Server(int port, string dataDir, Action<string> log) {
             this.log = log;
             accounts = new Accounts(dataDir);
+            purchases = new Purchases(dataDir);
             cmsDir = Path.Combine(dataDir, "cms");
             listener = new TcpListener(IPAddress.Loopback, port);
         }
@@ -215,15 +217,12 @@ namespace GameServer {
                 case RpcType.ConsumeRewards:
                     ConsumeRewardsReq rewards = ProtoItem.FromBytes<ConsumeRewardsReq>(body);
                     Store(account, rewards.userProfile);
-                    return new ConsumeRewardsResp {
-                        results = rewards.rewardIds.Select(id => new ConsumeRewardResult { rewardId = id, result = ConsumeRewardResultStatus.Success }).ToArray(),
-                    };
+                    return purchases.ClaimRewards(rewards, account.Clide);
 
                 case RpcType.ConsumePurchase:
-                    // No purchase is recorded as paid here, so none is accepted.
-                    return new ConsumePurchaseResp {
-                        consumedPurchaseResults = new[] { new ConsumePurchaseResult { result = PurchaseResult.NotAccepted } },
-                    };
+                    ConsumePurchaseResp consumed = purchases.Consume(ProtoItem.FromBytes<ConsumePurchaseReq>(body), account.Clide);
+                    log("server: purchase " + consumed.consumedPurchaseResults[0].transactionId + " -> " + consumed.consumedPurchaseResults[0].result);
+                    return consumed;
 
                 case RpcType.GetLeaderboard:
                     GetLeaderboardReq board = ProtoItem.FromBytes<GetLeaderboardReq>(body);
@@ -231,7 +230,8 @@ namespace GameServer {
                     int position = ranked.FindIndex(e => e.Clide == account.Clide);
                     return new GetLeaderboardResp {
                         Players = ranked.Skip(board.offset).Take(board.count).ToArray(),
-                        MyPosition = board.includeMyPosition && position >= 0 ? position : -1,
+                        // The caller's rank, counted from 1 as the client shows it.
+                        MyPosition = board.includeMyPosition && position >= 0 ? position + 1 : -1,
                     };
             }
             return null;

@@ -1,20 +1,15 @@
-// Stand-in for the OpenIAB billing plug-in: a store that takes no payment. Every purchase answers
-// unpaid (purchaseFailedEvent) unless a test's own call marked its SKU paid with SetPaidForTest.
-using System.Collections.Generic;
+// Stand-in for the OpenIAB billing plug-in: a store that takes no payment. It records every sale in StoreLedger;
+// a sale stays unpaid (purchaseDeferredEvent: waiting for payment, still owned) unless a test's own call marked its
+// SKU paid with SetPaidForTest.
 
 namespace OnePF
 {
     public static class OpenIAB
     {
-        public const int UnpaidErrorCode = 7;
-
-        private static readonly HashSet<string> paidSkus = new HashSet<string>();
-        private static int nextOrder;
-
-        /// <summary>Only tests call this: the next purchases of the sku are taken as paid.</summary>
+        /// <summary>Only tests call this: the sku's sales waiting for payment, and its next ones, are paid.</summary>
         public static void SetPaidForTest(string sku)
         {
-            paidSkus.Add(sku);
+            StoreLedger.MarkPaid(sku);
         }
 
         public static void mapSku(string sku, string storeName, string storeSku)
@@ -34,21 +29,14 @@ namespace OnePF
         public static void queryInventory(string[] skus)
         {
             var handler = OpenIABEventManager.queryInventorySucceededEvent;
-            if (handler != null) handler(new Inventory());
+            if (handler != null) handler(new Inventory(skus, StoreLedger.Owned()));
         }
 
         public static void purchaseProduct(string sku, string developerPayload)
         {
-            if (!paidSkus.Contains(sku)) {
-                var failed = OpenIABEventManager.purchaseFailedEvent;
-                if (failed != null) failed(UnpaidErrorCode, "Payment was not made");
-                return;
-            }
-            nextOrder++;
-            var purchase = new Purchase { Sku = sku, OrderId = "stand-in-order-" + nextOrder, DeveloperPayload = developerPayload };
-            purchase.Token = purchase.OrderId;
-            var handler = OpenIABEventManager.purchaseSucceededEvent;
-            if (handler != null) handler(purchase);
+            StoreLedger.Sale sale = StoreLedger.Sell(sku, developerPayload);
+            var handler = sale.Paid ? OpenIABEventManager.purchaseSucceededEvent : OpenIABEventManager.purchaseDeferredEvent;
+            if (handler != null) handler(sale.ToPurchase());
         }
 
         public static void purchaseSubscription(string sku, string developerPayload)
@@ -58,6 +46,7 @@ namespace OnePF
 
         public static void consumeProduct(Purchase purchase)
         {
+            StoreLedger.Consume(purchase.OrderId);
             var handler = OpenIABEventManager.consumePurchaseSucceededEvent;
             if (handler != null) handler(purchase);
         }

@@ -65,10 +65,18 @@ namespace Player {
             return 0;
         }
 
-        /// <summary>The game's scenes: "Startup" (the App object and the Amazon initializer object) and the empty "Blank".</summary>
+        /// <summary>
+        /// The game's scenes: "Startup" (the App object and the Amazon initializer object) and "Blank", which holds only
+        /// the main camera: orthographic, looking at the road (1600 units long from y = 0) from its middle.
+        /// </summary>
         public static void SetupScenes() {
             SceneManager.Scenes["Startup"] = () => Build(new[] { "App", "App" }, new[] { "UnityInitializer", "Amazon.UnityInitializer" });
-            SceneManager.Scenes["Blank"] = () => { };
+            SceneManager.Scenes["Blank"] = () => {
+                Camera camera = new GameObject("Main Camera").AddComponent<Camera>();
+                camera.orthographic = true;
+                camera.orthographicSize = 800f;
+                camera.transform.position = new Vector3(0f, 800f, -10f);
+            };
         }
 
         /// <summary>Each entry is { object name, script type name }. Scripts are added first, then the objects wake.</summary>
@@ -102,6 +110,13 @@ namespace Player {
                         break;
                     case "tap":
                         Tap(parts[1]);
+                        break;
+                    case "press":
+                        Input.mousePosition = new Vector3(parts.Length > 1 ? float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 0f, 0f, 0f);
+                        Input.SetTouch(true);
+                        break;
+                    case "release":
+                        Input.SetTouch(false);
                         break;
                     case "type":
                         TypeText(parts[1], parts.Length > 2 ? parts[2] : "");
@@ -202,6 +217,9 @@ namespace Player {
                 return;
             }
             field.GetType().GetProperty("text").SetValue(field, text);
+            // Typing ends as on the device's keyboard (Done), which ends the edit.
+            object onEndEdit = Member(field, "onEndEdit");
+            onEndEdit.GetType().GetMethod("Invoke").Invoke(onEndEdit, new object[] { field.GetType().GetProperty("text").GetValue(field) });
         }
 
         private static void Print(Transform t, int depth) {

@@ -27,7 +27,7 @@ namespace UnityEngine {
             return _objects.ToArray();
         }
 
-        /// <summary>One frame: scene load, Start, Update, coroutines, LateUpdate, end-of-frame waits, destruction, time.</summary>
+        /// <summary>One frame: scene load, Start, Update, coroutines, trigger contacts, LateUpdate, end-of-frame waits, destruction, time.</summary>
         public static void RunFrame() {
             if (pendingScene != null) {
                 string scene = pendingScene;
@@ -57,6 +57,7 @@ namespace UnityEngine {
                     Step(c);
                 }
             }
+            Physics2D.Step();
             Each("LateUpdate");
 
             _inEndOfFrame = true;

@@ -1,10 +1,19 @@
-// Stand-in for the engine's UnityEngine.Input: no keyboard, mouse or touches; every query answers "not pressed".
+// Stand-in for the engine's UnityEngine.Input: no keyboard; one touch (mouse button 0) that the player holds or lifts.
 namespace UnityEngine {
     public static class Input {
+        private static bool _held;
+        private static int _changedFrame = -1;
+
         public static bool multiTouchEnabled { get; set; }
 
-        public static Vector3 mousePosition {
-            get { return Vector3.zero; }
+        public static Vector3 mousePosition { get; set; }
+
+        /// <summary>The player's touch: down from the current frame on, or lifted. Not part of the engine's API.</summary>
+        public static void SetTouch(bool held) {
+            if (_held != held) {
+                _held = held;
+                _changedFrame = Time.frameCount;
+            }
         }
 
         public static bool GetKey(KeyCode key) {
@@ -16,15 +25,15 @@ namespace UnityEngine {
         }
 
         public static bool GetMouseButton(int button) {
-            return false;
+            return button == 0 && _held;
         }
 
         public static bool GetMouseButtonDown(int button) {
-            return false;
+            return button == 0 && _held && _changedFrame == Time.frameCount;
         }
 
         public static bool GetMouseButtonUp(int button) {
-            return false;
+            return button == 0 && !_held && _changedFrame == Time.frameCount;
         }
     }
 }

@@ -1,8 +1,64 @@
-// Stand-in for the engine's UnityEngine.Physics2D: ray queries against the active box colliders.
+// Stand-in for the engine's UnityEngine.Physics2D: ray queries against the active box colliders, trigger contacts.
 using System.Collections.Generic;
 
 namespace UnityEngine {
     public static class Physics2D {
+        private static HashSet<KeyValuePair<BoxCollider2D, BoxCollider2D>> _contacts = new HashSet<KeyValuePair<BoxCollider2D, BoxCollider2D>>();
+
+        /// <summary>
+        /// The engine's trigger pass, run by the frame loop: each pair of active boxes on different objects that
+        /// begins to overlap sends OnTriggerEnter2D(other collider) to the scripts of both objects, once per contact.
+        /// Boxes are axis-aligned as for RaycastAll.
+        /// </summary>
+        internal static void Step() {
+            List<BoxCollider2D> boxes = new List<BoxCollider2D>();
+            foreach (GameObject go in EngineLoop.AllObjects()) {
+                foreach (BoxCollider2D box in go.GetComponents<BoxCollider2D>()) {
+                    if (box.isActiveAndEnabled) {
+                        boxes.Add(box);
+                    }
+                }
+            }
+            var now = new HashSet<KeyValuePair<BoxCollider2D, BoxCollider2D>>();
+            var entered = new List<KeyValuePair<BoxCollider2D, BoxCollider2D>>();
+            for (int i = 0; i < boxes.Count; i++) {
+                for (int j = i + 1; j < boxes.Count; j++) {
+                    if (boxes[i].gameObject == boxes[j].gameObject || !Overlap(boxes[i], boxes[j])) {
+                        continue;
+                    }
+                    var pair = new KeyValuePair<BoxCollider2D, BoxCollider2D>(boxes[i], boxes[j]);
+                    now.Add(pair);
+                    if (!_contacts.Contains(pair)) {
+                        entered.Add(pair);
+                    }
+                }
+            }
+            _contacts = now;
+            foreach (var pair in entered) {
+                Trigger(pair.Key, pair.Value);
+                Trigger(pair.Value, pair.Key);
+            }
+        }
+
+        private static void Trigger(BoxCollider2D self, BoxCollider2D other) {
+            if (!self.isActiveAndEnabled || !other.isActiveAndEnabled) {
+                return;
+            }
+            foreach (MonoBehaviour b in self.gameObject.GetComponents<MonoBehaviour>()) {
+                if (b.isActiveAndEnabled) {
+                    EngineLoop.Send(b, "OnTriggerEnter2D", other);
+                }
+            }
+        }
+
+        private static bool Overlap(BoxCollider2D a, BoxCollider2D b) {
+            Vector3 ca = a.transform.position, cb = b.transform.position;
+            Vector3 sa = a.transform.lossyScale, sb = b.transform.lossyScale;
+            float ax = Mathf.Abs(a.size.x * sa.x) / 2f, ay = Mathf.Abs(a.size.y * sa.y) / 2f;
+            float bx = Mathf.Abs(b.size.x * sb.x) / 2f, by = Mathf.Abs(b.size.y * sb.y) / 2f;
+            return Mathf.Abs(ca.x - cb.x) <= ax + bx && Mathf.Abs(ca.y - cb.y) <= ay + by;
+        }
+
         /// <summary>
         /// Every active BoxCollider2D that the ray from origin along direction
         /// crosses within distance, nearest first. Boxes are taken axis-aligned around the object's

@@ -73,7 +73,8 @@ namespace UnityEngine {
             }
 
             // A typed load finds the prefab's own component when prefabs.txt names one of that type (a MainMenu for BaseDialog).
-            Type named = PrefabType(path);
+            Type[] listed = PrefabTypes(path);
+            Type named = listed.Length > 0 ? listed[0] : null;
             Type component = typeof(Component).IsAssignableFrom(type) ? (named != null && type.IsAssignableFrom(named) ? named : type) : named;
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) || (untyped && component != null)) {
                 GameObject prefab = Prefab(path);
@@ -81,6 +82,9 @@ namespace UnityEngine {
                     Component c = prefab.AddComponent(component);
                     Fill(c, 0);
                     Values(path, c);
+                    // Items the values added to a list come blank, and get their children as fields do.
+                    Fill(c, 0);
+                    Extras(path, prefab, listed);
                 }
                 return type == typeof(GameObject) || untyped ? prefab : (Object)prefab.GetComponent(type);
             }
@@ -129,8 +133,59 @@ namespace UnityEngine {
             return prefab;
         }
 
-        /// <summary>The component type Resources/prefabs.txt names for a path ("path: TypeName"; # starts a comment).</summary>
+        /// <summary>
+        /// The further components prefabs.txt lists for the prefab (after the first type) and for its children
+        /// ("path/Child: TypeName, ..." for the child object of that name, made if no field made it), filled like the
+        /// main one. "Button > Method" gives the child a button whose click calls Method of the prefab's main component,
+        /// as a call wired in the engine's prefab does.
+        /// </summary>
+        private static void Extras(string path, GameObject prefab, Type[] listed) {
+            for (int i = 1; i < listed.Length; i++) {
+                if (listed[i] != null && prefab.GetComponent(listed[i]) == null) {
+                    Fill(prefab.AddComponent(listed[i]), 0);
+                }
+            }
+            foreach (string key in new List<string>(_prefabTypes.Keys)) {
+                if (!key.StartsWith(path + "/")) {
+                    continue;
+                }
+                // A child no serialized field made is added under the prefab (the engine's prefab holds it as authored).
+                string name = key.Substring(path.Length + 1);
+                Transform child = prefab.transform.Find(name);
+                if (child == null) {
+                    child = new GameObject(name, true, true).transform;
+                    child.SetParentRaw(prefab.transform);
+                }
+                foreach (string entry in PrefabTypeName(key).Split(',')) {
+                    // "Button > Method": a button whose click calls Method of the prefab's main component.
+                    string[] parts = entry.Split('>');
+                    Type t = FindType(parts[0].Trim());
+                    if (t != null && child.gameObject.GetComponent(t) == null) {
+                        Fill(child.gameObject.AddComponent(t), 0);
+                    }
+                    UI.Button button = child.gameObject.GetComponent<UI.Button>();
+                    if (parts.Length > 1 && button != null) {
+                        button.onClick.AddPersistentCall(prefab.GetComponent(listed[0]), parts[1].Trim());
+                    }
+                }
+            }
+        }
+
+        private static Type[] PrefabTypes(string path) {
+            string names = PrefabTypeName(path);
+            if (names == null) {
+                return new Type[0];
+            }
+            return Array.ConvertAll(names.Split(','), n => FindType(n.Trim()));
+        }
+
+        /// <summary>The component type Resources/prefabs.txt names first for a path ("path: TypeName[, TypeName...]"; # starts a comment).</summary>
         private static Type PrefabType(string path) {
+            Type[] listed = PrefabTypes(path);
+            return listed.Length > 0 ? listed[0] : null;
+        }
+
+        private static string PrefabTypeName(string path) {
             if (_prefabTypes == null) {
                 _prefabTypes = new Dictionary<string, string>();
                 string file = Root == null ? null : Path.Combine(Root, "prefabs.txt");
@@ -146,7 +201,7 @@ namespace UnityEngine {
                 }
             }
             string typeName;
-            return _prefabTypes.TryGetValue(path, out typeName) ? FindType(typeName) : null;
+            return _prefabTypes.TryGetValue(path, out typeName) ? typeName : null;
         }
 
         /// <summary>A component type by full or short name from the loaded assemblies.</summary>
@@ -176,14 +231,31 @@ namespace UnityEngine {
         /// <summary>
         /// Gives the serialized fields what the engine's loading would: a child object of the field's name carrying the
         /// component (or the child itself for a GameObject field), blank art, empty arrays and lists, "" for strings.
+        /// The items of a list of plain serializable classes are filled too, their children going under the holder.
         /// </summary>
-        private static void Fill(object target, int depth) {
+        private static void Fill(object target, int depth, Component holder = null) {
+            holder = target as Component ?? holder;
+            // A sprite renderer in a prefab shows its (blank) sprite.
+            SpriteRenderer renderer = target as SpriteRenderer;
+            if (renderer != null && renderer.sprite == null) {
+                renderer.sprite = (Sprite)Load("Sprites/Blank", typeof(Sprite));
+            }
             for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Object) && t != typeof(object); t = t.BaseType) {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.GetValue(target) != null) {
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))) {
                         continue;
                     }
-                    object value = FieldValue(target, f.Name, f.FieldType, depth);
+                    if (f.GetValue(target) is IList items && depth < FillDepth) {
+                        foreach (object item in items) {
+                            if (item != null && !(item is Object) && item.GetType().IsClass && item.GetType().Assembly != typeof(object).Assembly) {
+                                Fill(item, depth + 1, holder);
+                            }
+                        }
+                    }
+                    if (f.GetValue(target) != null) {
+                        continue;
+                    }
+                    object value = FieldValue(target, f.Name, f.FieldType, depth, holder);
                     if (value != null) {
                         f.SetValue(target, value);
                     }
@@ -191,7 +263,7 @@ namespace UnityEngine {
             }
         }
 
-        private static object FieldValue(object owner, string fieldName, Type type, int depth) {
+        private static object FieldValue(object owner, string fieldName, Type type, int depth, Component holder) {
             if (type == typeof(string)) {
                 return "";
             }
@@ -205,7 +277,13 @@ namespace UnityEngine {
                 return null;
             }
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) {
-                Component holder = owner as Component;
+                // A reference to a component that an enclosing object of the prefab carries points at that one.
+                for (Transform t = holder == null || type == typeof(GameObject) ? null : holder.transform.parent; t != null; t = t.parent) {
+                    Component enclosing = t.gameObject.GetComponent(type);
+                    if (enclosing != null) {
+                        return enclosing;
+                    }
+                }
                 GameObject child = new GameObject(fieldName, true, true);
                 // A field named ...Prefab points at another prefab asset, which lies outside the hierarchy and does not run.
                 if (holder != null && !fieldName.EndsWith("Prefab", StringComparison.OrdinalIgnoreCase)) {
@@ -223,7 +301,7 @@ namespace UnityEngine {
             if (type.IsClass && (typeof(Object).IsAssignableFrom(type) || ((type.Attributes & System.Reflection.TypeAttributes.Serializable) != 0 && type.Assembly != typeof(object).Assembly))
                 && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) {
                 object value = Activator.CreateInstance(type, true);
-                Fill(value, depth + 1);
+                Fill(value, depth + 1, holder);
                 return value;
             }
             return null;

@@ -1,6 +1,16 @@
-// Stand-in for the engine's UnityEngine.UI.InputField: holds its text.
+// Stand-in for the engine's UnityEngine.UI.InputField: holds its text; the end of an edit fires onEndEdit.
+using System;
+using UnityEngine.Events;
+
 namespace UnityEngine.UI {
     public class InputField : Selectable {
+        [Serializable]
+        public class SubmitEvent : UnityEvent<string> {
+        }
+
+        /// <summary>Fired with the text when the player finishes typing (the keyboard's Done).</summary>
+        public SubmitEvent onEndEdit = new SubmitEvent();
+
         private string _text = string.Empty;
 
         /// <summary>0 means no limit.</summary>

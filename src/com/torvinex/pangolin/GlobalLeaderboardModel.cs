@@ -130,9 +130,12 @@ namespace com.torvinex.pangolin
 			};
 		}
 
+		/// <summary>
+		/// The switch for the player's own pinned rows, kept in PlayerPrefs under its key; off unless set.
+		/// </summary>
 		public bool AmIABlackWidow()
 		{
-			throw new NotImplementedException();
+			return UnityEngine.PlayerPrefs.GetInt(PlayerPrefKeys.AmIABlackWidow, 0) == 1;
 		}
 	}
 }

@@ -17,6 +17,10 @@ namespace com.torvinex.pangolin.config {
 		public int TransformationMinSpawnInterval = 0;
 		[DefaultValue(0)]
 		public int TransformationMaxSpawnInterval = 0;
+		/// <summary>
+		/// Cost of the first continue in a race.
+		/// </summary>
+		public Resource ContinueCost = null;
 		
 		public BalanceConstants() {
 		}
@@ -47,6 +51,9 @@ namespace com.torvinex.pangolin.config {
 				case 7:
 					TransformationMaxSpawnInterval = _input.ReadInt();
 					break;
+				case 8:
+					ContinueCost = (Resource)_input.ReadObject(typeof(Resource));
+					break;
 				default:
 					_input.Skip();
 					break;
@@ -61,6 +68,7 @@ namespace com.torvinex.pangolin.config {
 			if(BossMaxSpawnInterval != 0) _output.Write(5, BossMaxSpawnInterval);
 			if(TransformationMinSpawnInterval != 0) _output.Write(6, TransformationMinSpawnInterval);
 			if(TransformationMaxSpawnInterval != 0) _output.Write(7, TransformationMaxSpawnInterval);
+			if(ContinueCost != null) _output.Write(8, ContinueCost, encodeType:true);
 		}
 	}
 }

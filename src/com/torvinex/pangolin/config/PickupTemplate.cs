@@ -7,6 +7,8 @@ namespace com.torvinex.pangolin.config {
 		[DefaultValue(UpgradeType.None)]
 		public UpgradeType upgradeRef = UpgradeType.None;
 		public PickupLevelItem[] pickupLevels = new PickupLevelItem[] {};
+		[DefaultValue(0f)]
+		public float worldSize = 0f;
 		
 		public PickupTemplate() {
 		}
@@ -25,6 +27,9 @@ namespace com.torvinex.pangolin.config {
 				case 3:
 					pickupLevels = (PickupLevelItem[])_input.ReadObjects(typeof(PickupLevelItem));
 					break;
+				case 4:
+					worldSize = _input.ReadFloat();
+					break;
 				default:
 					_input.Skip();
 					break;
@@ -35,6 +40,7 @@ namespace com.torvinex.pangolin.config {
 			_output.Write(1, id);
 			if(upgradeRef != UpgradeType.None) _output.Write(2, (uint)upgradeRef);
 			if(pickupLevels != null) _output.Write(3, pickupLevels);
+			if(worldSize != 0f) _output.Write(4, worldSize);
 		}
 	}
 }

@@ -22,6 +22,10 @@ namespace com.torvinex.pangolin.config {
 		public float reloadTime = 0f;
 		[DefaultValue(0f)]
 		public float shotSpacing = 0f;
+		[DefaultValue(0f)]
+		public float damage = 0f;
+		[DefaultValue("")]
+		public string projectile_id = string.Empty;
 		
 		public WeaponTemplate() {
 		}
@@ -61,6 +65,12 @@ namespace com.torvinex.pangolin.config {
 				case 10:
 					shotSpacing = _input.ReadFloat();
 					break;
+				case 11:
+					damage = _input.ReadFloat();
+					break;
+				case 12:
+					projectile_id = _input.ReadString();
+					break;
 				default:
 					_input.Skip();
 					break;
@@ -78,6 +88,22 @@ namespace com.torvinex.pangolin.config {
 			if(rateOfFire != 0f) _output.Write(8, rateOfFire);
 			if(reloadTime != 0f) _output.Write(9, reloadTime);
 			if(shotSpacing != 0f) _output.Write(10, shotSpacing);
+			if(damage != 0f) _output.Write(11, damage);
+			if(!string.IsNullOrEmpty(projectile_id)) _output.Write(12, projectile_id);
+		}
+
+		private ProjectileTemplate _projectile = null;
+		/// <summary>
+		/// The projectile a Projectile weapon fires.
+		/// </summary>
+		[JsonFx.Json.JsonIgnore]
+		public ProjectileTemplate projectile {
+			get {
+				if(_IsPropertyDirty(_projectile, projectile_id)) {
+					_projectile = GetDb<GameConfig>().GetProjectileDatabaseById(projectile_id);
+				}
+				return _projectile;
+			}
 		}
 	}
 }

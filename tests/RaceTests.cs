@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using com.torvinex.pangolin.config;
+using com.torvinex.pangolin.model;
+using raksha;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Pangolin.Tests {
+	public class RaceTests {
+		private const string MainMenuPath = "RootUI(Clone)/DialogLayer/MainMenu(Clone)";
+		private const string HudPath = "RootUI(Clone)/HudLayer/";
+
+		private static bool RunUntil(string path, int cap) {
+			for (int frame = 0; frame < cap; frame++) {
+				GameObject go = Player.Program.Find(path);
+				if (go != null && go.activeInHierarchy) {
+					return true;
+				}
+				EngineLoop.RunFrame();
+			}
+			return false;
+		}
+
+		private static void Tap(string path) {
+			Player.Program.Find(path).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		}
+
+		/// <summary>Offline to the menu, then the play button; returns the running race's runner once the start HUD shows.</summary>
+		private static GameRunner StartRace(string data) {
+			Directory.CreateDirectory(data);
+			Application.persistentDataPath = data;
+			// The loopback environment, as in the startup test: with no server stand-in listening the game goes on offline.
+			PlayerPrefs.SetString("environment", "local");
+			Player.Program.SetupScenes();
+			SceneManager.LoadScene("Startup");
+			Assert.True(RunUntil(MainMenuPath, 900), "no main menu");
+			for (int i = 0; i < 30; i++) {
+				EngineLoop.RunFrame();
+			}
+			Tap(MainMenuPath + "/PlayButton");
+			Assert.True(RunUntil(HudPath + "StartingHUD(Clone)", 600), "no start HUD");
+			Input.SetTouch(true);
+			return UnityEngine.Object.FindObjectOfType<GameRunner>();
+		}
+
+		private static void CleanUp() {
+			Input.SetTouch(false);
+			if (App.Instance != null) {
+				App.Instance.Restart();
+			}
+			SceneManager.LoadScene("Blank");
+			EngineLoop.RunFrame();
+		}
+
+		[Fact]
+		public void ARaceFromTheMenuEndsInResultsAndReturnsToTheMenuWithItsStatsSaved() {
+			string data = Path.Combine(Path.GetTempPath(), "pangolin-race-" + Guid.NewGuid());
+			try {
+				GameRunner runner = StartRace(data);
+				GameSessionModel session = runner.GameSession;
+				// The player's car drives at most 20 s of race time (1200 frames) before its health is gone.
+				Assert.True(RunUntil(HudPath + "ContinueHUD(Clone)", 1500), "no continue offer");
+				Assert.False(session.PlayerVehicle.Health.IsAlive);
+				Assert.True(session.DistanceTravelled > 0f);
+				// Declining: the 5 s countdown runs out.
+				Assert.True(RunUntil(HudPath + "FinishedHUD(Clone)", 400), "no results");
+				Tap(HudPath + "FinishedHUD(Clone)/Finished");
+				for (int i = 0; i < 10; i++) {
+					EngineLoop.RunFrame();
+				}
+				Assert.True(RunUntil(MainMenuPath, 300), "menu not back");
+				Assert.False(Player.Program.Find(HudPath + "FinishedHUD(Clone)").activeInHierarchy);
+
+				UserProfileTO saved = ProtoInput.FromBytes<UserProfileTO>(File.ReadAllBytes(data + PlayerProfileUtil.UserProfilePath), null);
+				Assert.Equal(1L, App.Instance.Profile.Stats.Get(StatType.GamesPlayed, StatScopeType.Global));
+				Assert.Equal(session.TotalScore, App.Instance.Profile.Stats.Get(StatType.HighScore, StatScopeType.Global));
+				Assert.True(session.TotalScore > 0);
+				Assert.Contains(saved.Stats, s => s.Stat == StatType.GamesPlayed && s.Amount == 1);
+			} finally {
+				CleanUp();
+			}
+		}
+
+		[Fact]
+		public void ContinuingChargesTheCostAndPutsThePlayerBackOnTheRoad() {
+			string data = Path.Combine(Path.GetTempPath(), "pangolin-race-" + Guid.NewGuid());
+			try {
+				GameRunner runner = StartRace(data);
+				GameSessionModel session = runner.GameSession;
+				for (int i = 0; i < 120 && session.State != GameSessionModel.GameState.Playing; i++) {
+					EngineLoop.RunFrame();
+				}
+				session.PlayerVehicle.Health.Kill(new DamageSource());
+				Assert.True(RunUntil(HudPath + "ContinueHUD(Clone)", 120), "death gives no continue offer");
+				Assert.Equal(GameSessionModel.GameState.Continue, session.State);
+
+				int premium = session.Player.Resources.Get(ResourceType.PremiumCurrency);
+				Resource cost = session.GetCurrentContinueCost();
+				Assert.Equal(GameSessionModel.ContinueRaceResult.Success, session.ContinueRace(OpTypes.Real));
+				Assert.Equal(premium - cost.amount, session.Player.Resources.Get(ResourceType.PremiumCurrency));
+				Assert.Equal(GameSessionModel.GameState.Playing, session.State);
+				Assert.Equal(session.PlayerVehicle.Health.MaxHealth, session.PlayerVehicle.Health.CurrentHealth);
+				Assert.Contains(session.PlayerVehicle, session.Vehicles);
+				// The second continue costs twice the first.
+				Assert.Equal(cost.amount * 2, session.GetCurrentContinueCost().amount);
+			} finally {
+				CleanUp();
+			}
+		}
+	}
+}
