@@ -136,7 +136,7 @@ public class AddImplementation_UnityAds : IAds
                 OnAdResult.Fire(ADS_TYPE, AdsResult.Skipped);
                 break;
             case ShowResult.Finished:
-                OnAdResult.Fire(ADS_TYPE, AdsResult.Success);
+                OnAdResult.Fire(ADS_TYPE, AdsResult.Finished);
                 break;
             default:
                 Logger.WarnCh("VideoAds", "Unknown ad result type '" + result + "'.");

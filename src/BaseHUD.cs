@@ -14,6 +14,8 @@ public abstract class BaseHUD : MonoBehaviour
 	{
 		GameSession = gameSession;
 		GameSession.OnStateChanged.AddListener(OnStateChanged);
+		// The race's HUDs go with the race, so none is left listening on the menu that follows.
+		App.Instance.ProfileUtil.CurrentProfileBus.AddListener<com.torvinex.pangolin.events.GameEndedEvent>(ended => Close(), gameObject);
 		gameObject.SetActive(false);
 		OnStateChanged(GameSession.State);
 	}

@@ -2,7 +2,7 @@ using System;
 using com.torvinex.pangolin.config;
 
 /// <summary>
-/// A drone's charge: fills while racing and, when full, triggers the drone's effect for its owner.
+/// A drone's charge: fills while racing and, when full, shields its owner.
 /// Progress runs from 0 to 1.
 /// </summary>
 public class ChargeSystem : IModelComponent
@@ -32,9 +32,18 @@ public class ChargeSystem : IModelComponent
 		Progress = 0f;
 	}
 
+	/// <summary>
+	/// The charge fills in the template's chargeTime at upgrade level 0, each level adding the base
+	/// rate again. Full, it puts a shield on the owner and starts again; while the owner's shield is
+	/// still up it stays full.
+	/// </summary>
 	public void Tick(float deltaTime)
 	{
-		// The charge rate and the effect of a full charge are race rules (race job).
-		throw new NotImplementedException();
+		Progress = Math.Min(1f, Progress + deltaTime * (1 + Math.Max(0, level)) / template.chargeTime);
+		if (Progress >= 1f && !owner.Health.HasShield)
+		{
+			owner.Health.ActivateShield();
+			Progress = 0f;
+		}
 	}
 }

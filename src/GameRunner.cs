@@ -619,9 +619,9 @@ public class GameRunner : MonoBehaviour
 		GameSession.Player.Stats.Add(com.torvinex.pangolin.config.StatType.DistanceToBoss, -(long)GameSession.DistanceTravelled);
 		GameSession.Player.Stats.Add(com.torvinex.pangolin.config.StatType.DistanceToTransformation, -(long)GameSession.DistanceTravelled);
 		
-		// Max distance for session
-		long travelled = GameSession.Player.Stats.Get(com.torvinex.pangolin.config.StatType.DistanceTravelled, com.torvinex.pangolin.config.StatScopeType.Session);
-		// The predicate keeps only a new maximum. A session value that is equal or smaller leaves
+		// Max distance for the race (the Race scope; Session runs on across races)
+		long travelled = GameSession.Player.Stats.Get(com.torvinex.pangolin.config.StatType.DistanceTravelled, com.torvinex.pangolin.config.StatScopeType.Race);
+		// The predicate keeps only a new maximum. A race value that is equal or smaller leaves
 		// the stored stat unchanged.
 		GameSession.Player.Stats.Set(
 			com.torvinex.pangolin.config.StatType.MaxDistanceTravelled,
@@ -629,8 +629,8 @@ public class GameRunner : MonoBehaviour
 			(long current) => travelled > current
 		);
 		
-		// Max kills for session
-		long kills = GameSession.Player.Stats.Get(com.torvinex.pangolin.config.StatType.VehiclesDestroyed, com.torvinex.pangolin.config.StatScopeType.Session);
+		// Max kills for the race
+		long kills = GameSession.Player.Stats.Get(com.torvinex.pangolin.config.StatType.VehiclesDestroyed, com.torvinex.pangolin.config.StatScopeType.Race);
 		GameSession.Player.Stats.Set(
 			com.torvinex.pangolin.config.StatType.MaxVehiclesDestroyed,
 			kills,

@@ -342,6 +342,11 @@ public class GameSessionModel
 		if (player == null)
 		{
 			player = CreateVehicleModel(true, false, Player.Garage.CurrentVehicle);
+			// The player's drones fly with the car from the start, one slot each in garage order.
+			for (int i = 0; i < Player.Garage.Drones.Count; i++)
+			{
+				CreateDroneModel(player, Player.Garage.Drones[i], i);
+			}
 		}
 		else
 		{
@@ -393,6 +398,31 @@ public class GameSessionModel
 		Vehicles.Add(vehicle);
 		OnVehicleCreated.Fire(vehicle);
 		return vehicle;
+	}
+
+	/// <summary>
+	/// A drone of the garage flying with its owner in the given slot.
+	/// </summary>
+	public DroneModel CreateDroneModel(VehicleModel owner, DroneProfileTO profile, int slot)
+	{
+		DroneModel drone = new DroneModel();
+		drone.InstanceId = ++_nextInstanceId;
+		drone.Definition = profile;
+		drone.Controller = new DroneController();
+		drone.Init(this, owner, slot);
+		drone.Controller.Init(this, drone);
+		OnDroneCreated.Fire(drone);
+		return drone;
+	}
+
+	/// <summary>
+	/// The drone flies away: it leaves the race and its owner.
+	/// </summary>
+	public void DestroyDroneModel(DroneModel drone)
+	{
+		drone.OnDestroyed.Fire();
+		OnDroneDestroyed.Fire(drone);
+		drone.PoolReset();
 	}
 
 	public void DestroyVehicleModel(VehicleModel vehicle)

@@ -1,7 +1,8 @@
 using System;
 
 /// <summary>
-/// Hit points of a vehicle or obstacle. Damage is ignored while invulnerable unless it pierces.
+/// Hit points of a vehicle or obstacle. Damage is ignored while invulnerable unless it pierces; a
+/// shield takes one hit.
 /// </summary>
 public class Health : IModelComponent
 {
@@ -9,6 +10,11 @@ public class Health : IModelComponent
 	public float CurrentHealth;
 
 	public bool IsInvulnerable;
+
+	/// <summary>
+	/// A shield takes the next hit that does not pierce, and goes.
+	/// </summary>
+	public bool HasShield { get; private set; }
 
 	/// <summary>
 	/// Fired with the new health and the damage taken.
@@ -45,6 +51,13 @@ public class Health : IModelComponent
 			return;
 		}
 
+		if (HasShield && !piercing)
+		{
+			HasShield = false;
+			OnShieldDepleted.Fire();
+			return;
+		}
+
 		float taken = Math.Min(damage, CurrentHealth);
 		CurrentHealth -= taken;
 		OnHealthChanged.Fire(CurrentHealth, taken);
@@ -54,6 +67,12 @@ public class Health : IModelComponent
 			CurrentHealth = 0f;
 			OnDeath.Fire(source);
 		}
+	}
+
+	public void ActivateShield()
+	{
+		HasShield = true;
+		OnShieldActivated.Fire();
 	}
 
 	public void Kill(DamageSource source, bool piercing = false)
@@ -66,5 +85,6 @@ public class Health : IModelComponent
 		MaxHealth = 0f;
 		CurrentHealth = 0f;
 		IsInvulnerable = false;
+		HasShield = false;
 	}
 }

@@ -12,6 +12,8 @@ public class MainMenu : BaseDialog
 	public Button LeaderboardButton;
 	public Button OptionsButton;
 	public Button ShopButton;
+	public Button MissionsButton;
+	public VideoNotification VideoNotification;
 
 	private GlobalLeaderboardWidget leaderboard;
 
@@ -27,6 +29,33 @@ public class MainMenu : BaseDialog
 		LeaderboardButton.onClick.AddListener(ToggleLeaderboard);
 		OptionsButton.onClick.AddListener(OpenOptions);
 		ShopButton.onClick.AddListener(() => App.Instance.OpenShopMenu("main_menu"));
+		MissionsButton.onClick.AddListener(() => RootUI.AddDialogPrefab(Resources.Load<MissionsDialog>("UIPrefabs/Missions")));
+		VideoNotification.Button.onClick.AddListener(VideoNotification.OnClick);
+		App.Instance.ProfileUtil.CurrentProfileBus.AddListener<AdEventEvent>(e => ShowVideoOffer(e.VideoEntry), gameObject);
+		ShowVideoOffer(App.Instance.Profile.Videos.ActiveVideoEntry);
+	}
+
+	/// <summary>
+	/// The video notification shows a timed offer (VideoNotification.Set takes no other) until the
+	/// offer is used up or runs out, counting down its time.
+	/// </summary>
+	protected override void Update()
+	{
+		base.Update();
+		if (VideoNotification.ActiveEvent != null && App.Instance.Profile.Videos.ActiveVideoEntry != VideoNotification.ActiveEvent)
+		{
+			VideoNotification.SetActive(false);
+		}
+		else if (VideoNotification.ActiveEvent != null)
+		{
+			VideoNotification.SetTimer(VideoNotification.GetTimeRemaining());
+		}
+	}
+
+	private void ShowVideoOffer(com.torvinex.pangolin.model.VideoEntryTO entry)
+	{
+		VideoNotification.Set(entry);
+		VideoNotification.SetActive(VideoNotification.ActiveEvent != null && VideoNotification.ActiveEvent == App.Instance.Profile.Videos.ActiveVideoEntry);
 	}
 
 	/// <summary>

@@ -273,7 +273,8 @@ public class PlayerMissions : IProfileComponent, IDisposable
 			for(int j = 0; j < mission.Template.Tags.Length; j++)
 			{
 				var tagType = mission.Template.Tags[j];
-				if(tagType != MissionTagType.Not_Available 
+				// Any is a wildcard (never stored as a tag), so like Not_Available it asks for no tag.
+				if(tagType != MissionTagType.Not_Available && tagType != MissionTagType.Any
 					&& !Profile.Stats.IsTagActive(tagType))
 				{
 					tagsActive = false;

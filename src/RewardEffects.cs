@@ -1,5 +1,6 @@
 using System.Collections;
 using com.torvinex.pangolin.config;
+using com.torvinex.pangolin.model;
 using UnityEngine;
 
 /// <summary>
@@ -36,7 +37,8 @@ public class RewardEffects : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The effect of a currency reward at the given player level; other rewards have none.
+	/// The effect of a currency reward at the given player level, or the dialog of a drone reward;
+	/// other rewards have none.
 	/// </summary>
 	public IEnumerator AddReward(Reward reward, int playerLevelAtTimeOfReward, bool useConfirmButton)
 	{
@@ -45,6 +47,21 @@ public class RewardEffects : MonoBehaviour
 		{
 			int amount = RewardUtil.GetModifiedCurrencyAmount(currencyReward.Currency, playerLevelAtTimeOfReward);
 			yield return AddResource(new RewardEffectParameters(currencyReward.Currency.type, amount, 0, 0f));
+		}
+
+		// A drone reward is already in the garage when it is shown: one star is a new drone, more a
+		// rank-up. The dialog stays until the player closes it.
+		DroneReward droneReward = reward as DroneReward;
+		if (droneReward != null && droneReward.Drone != null)
+		{
+			DroneProfileTO owned = GameConfigHandler.Instance.GetDroneIfOwned(App.Instance.Profile.Garage, droneReward.Drone);
+			int stars = owned == null || owned.Upgrades.Length == 0 ? 0 : owned.Upgrades[0].stars;
+			DroneUnlockedDialog dialog = App.Instance.RootUI.AddDialogPrefab(Resources.Load<DroneUnlockedDialog>("UIPrefabs/DroneUnlockedDialog"));
+			dialog.Set(droneReward.Drone, stars > 1 ? DroneUnlockedDialog.UnlockTypes.RankedUp : DroneUnlockedDialog.UnlockTypes.Unlocked, stars);
+			while (!dialog.IsClosed)
+			{
+				yield return null;
+			}
 		}
 	}
 

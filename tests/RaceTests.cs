@@ -71,7 +71,7 @@ namespace Pangolin.Tests {
 					EngineLoop.RunFrame();
 				}
 				Assert.True(RunUntil(MainMenuPath, 300), "menu not back");
-				Assert.False(Player.Program.Find(HudPath + "FinishedHUD(Clone)").activeInHierarchy);
+				Assert.Null(Player.Program.Find(HudPath + "FinishedHUD(Clone)"));
 
 				UserProfileTO saved = ProtoInput.FromBytes<UserProfileTO>(File.ReadAllBytes(data + PlayerProfileUtil.UserProfilePath), null);
 				Assert.Equal(1L, App.Instance.Profile.Stats.Get(StatType.GamesPlayed, StatScopeType.Global));

@@ -1,93 +1,133 @@
 using System;
 using System.Collections;
+using UnityEngine;
 
 namespace SAStereoNS
 {
 	/// <summary>
-	/// The game's own music, from the stations in the app music asset.
+	/// The game's own music, from the stations in the app music asset, played by the game's radio.
 	/// </summary>
 	public class SAStereoInputAppMusic : iSAStereoInput
 	{
 		public event Action<bool> OnPlaybackStateChanged;
 
+		private SAStereo stereo;
+		private AppMusicScriptableObject appMusic;
+		private Radio radio;
+
 		public IEnumerator Setup(SAStereo stereo)
 		{
-			throw new NotImplementedException();
+			this.stereo = stereo;
+			appMusic = AppMusicScriptableObject.LoadAppMusic();
+			yield break;
 		}
 
 		public string InputNameId()
 		{
-			throw new NotImplementedException();
+			return "sastereo-input-appmusic";
 		}
 
 		public bool SupportsControls()
 		{
-			throw new NotImplementedException();
+			return true;
 		}
 
 		public bool IsPlaying()
 		{
-			throw new NotImplementedException();
+			return radio != null && App.Instance.Sound.MusicState == Sound.MusicStates.Play;
 		}
 
 		public bool RemoveAfterChange()
 		{
-			throw new NotImplementedException();
+			return false;
 		}
 
 		public void Prepare()
 		{
-			throw new NotImplementedException();
 		}
 
+		/// <summary>
+		/// Starts a radio on the asset's stations under the stereo; it picks a station and plays on
+		/// its first frame.
+		/// </summary>
 		public void Activate()
 		{
-			throw new NotImplementedException();
+			radio = UnityEngine.Object.Instantiate(appMusic.Radio, stereo.transform, false);
+			radio.Stations = appMusic.Stations;
+			radio.OnTrackChanged.AddListener(ShowTrack);
 		}
 
 		public void PrepareToDeactivate()
 		{
-			throw new NotImplementedException();
 		}
 
 		public void Deactivate()
 		{
-			throw new NotImplementedException();
+			if (radio != null)
+			{
+				radio.OnTrackChanged.RemoveListener(ShowTrack);
+				UnityEngine.Object.Destroy(radio.gameObject);
+				radio = null;
+				App.Instance.Sound.StopMusic();
+			}
 		}
 
+		/// <summary>
+		/// The radio moves on to the next track by itself.
+		/// </summary>
 		public void Tick(float deltaTime)
 		{
-			throw new NotImplementedException();
 		}
 
 		public void PlayPauseButtonPressed()
 		{
-			throw new NotImplementedException();
+			radio.PlayPause();
+			FirePlaybackState();
 		}
 
 		public void SkipBackButtonPressed()
 		{
-			throw new NotImplementedException();
+			radio.PrevTrack();
 		}
 
 		public void SkipNextButtonPressed()
 		{
-			throw new NotImplementedException();
+			radio.NextTrack();
 		}
 
+		/// <summary>
+		/// The display shows the station; pressing it tunes to the next one.
+		/// </summary>
 		public void DisplayButtonPressed()
 		{
-			throw new NotImplementedException();
+			radio.NextStation();
 		}
 
 		public void ApplicationPaused()
 		{
-			throw new NotImplementedException();
 		}
 
 		public void ApplicationResumed()
 		{
-			throw new NotImplementedException();
+		}
+
+		private void ShowTrack(Radio.Track track)
+		{
+			stereo.UpdateUIDisplays(new SAStereoDisplayUpdateEventNowPlaying
+			{
+				trackName = track.Name,
+				artist = track.Artist,
+				sprite = radio.CurrentStation.Icon
+			});
+			FirePlaybackState();
+		}
+
+		private void FirePlaybackState()
+		{
+			if (OnPlaybackStateChanged != null)
+			{
+				OnPlaybackStateChanged(IsPlaying());
+			}
 		}
 	}
 }

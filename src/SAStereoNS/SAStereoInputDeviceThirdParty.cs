@@ -1,93 +1,103 @@
 using System;
 using System.Collections;
+using SAAppleMusic_Unity;
 
 namespace SAStereoNS
 {
 	/// <summary>
-	/// Music from another player app on the device.
+	/// Music from another player app on the device. The game cannot steer that app, so the input
+	/// has no controls; leaving it stops the other app's audio.
 	/// </summary>
 	public class SAStereoInputDeviceThirdParty : iSAStereoInput
 	{
 		public event Action<bool> OnPlaybackStateChanged;
 
+		private bool wasPlaying;
+
 		public IEnumerator Setup(SAStereo stereo)
 		{
-			throw new NotImplementedException();
+			wasPlaying = IsPlaying();
+			yield break;
 		}
 
 		public string InputNameId()
 		{
-			throw new NotImplementedException();
+			return "sastereo-input-device";
 		}
 
 		public bool SupportsControls()
 		{
-			throw new NotImplementedException();
+			return false;
 		}
 
 		public bool IsPlaying()
 		{
-			throw new NotImplementedException();
+			return SAAppleMusic.GetDeviceMusicState() != eDeviceMusicState.NOT_PLAYING;
 		}
 
+		/// <summary>
+		/// The other app's music is stopped when the stereo leaves it, so the input goes too.
+		/// </summary>
 		public bool RemoveAfterChange()
 		{
-			throw new NotImplementedException();
+			return true;
 		}
 
 		public void Prepare()
 		{
-			throw new NotImplementedException();
 		}
 
 		public void Activate()
 		{
-			throw new NotImplementedException();
 		}
 
 		public void PrepareToDeactivate()
 		{
-			throw new NotImplementedException();
 		}
 
 		public void Deactivate()
 		{
-			throw new NotImplementedException();
+			SAAppleMusic.StopThirdPartyAudio();
 		}
 
+		/// <summary>
+		/// The other app tells nothing, so its state is read every frame and a change reported.
+		/// </summary>
 		public void Tick(float deltaTime)
 		{
-			throw new NotImplementedException();
+			bool playing = IsPlaying();
+			if (playing != wasPlaying)
+			{
+				wasPlaying = playing;
+				if (OnPlaybackStateChanged != null)
+				{
+					OnPlaybackStateChanged(playing);
+				}
+			}
 		}
 
 		public void PlayPauseButtonPressed()
 		{
-			throw new NotImplementedException();
 		}
 
 		public void SkipBackButtonPressed()
 		{
-			throw new NotImplementedException();
 		}
 
 		public void SkipNextButtonPressed()
 		{
-			throw new NotImplementedException();
 		}
 
 		public void DisplayButtonPressed()
 		{
-			throw new NotImplementedException();
 		}
 
 		public void ApplicationPaused()
 		{
-			throw new NotImplementedException();
 		}
 
 		public void ApplicationResumed()
 		{
-			throw new NotImplementedException();
 		}
 	}
 }

@@ -1,19 +1,36 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace SAStereoNS
 {
 	/// <summary>
-	/// The stereo's on-screen panel. Registers with the stereo while enabled and keeps what the
-	/// stereo tells it to show.
+	/// The stereo's on-screen panel. Registers with the stereo while enabled, shows what the stereo
+	/// tells it to show and passes its buttons on to the stereo.
 	/// </summary>
 	public class SAStereoUI : MonoBehaviour, iStereoUI
 	{
+		public Text DisplayText;
+		public Button PlayPauseButton;
+		public Button SkipBackButton;
+		public Button SkipNextButton;
+		public Button DisplayButton;
+		public Button InputButton;
+
 		public List<string> InputNameIds { get; private set; }
 		public bool ControlsEnabled { get; private set; }
 		public iSAStereoInput CurrentInput { get; private set; }
 		public bool IsPlaying { get; private set; }
 		public SAStereoDisplayUpdateEventBase Display { get; private set; }
+
+		protected void Awake()
+		{
+			PlayPauseButton.onClick.AddListener(() => SAStereo.Instance.PlayPauseButtonPressed());
+			SkipBackButton.onClick.AddListener(() => SAStereo.Instance.SkipBackButtonPressed());
+			SkipNextButton.onClick.AddListener(() => SAStereo.Instance.SkipNextButtonPressed());
+			DisplayButton.onClick.AddListener(() => SAStereo.Instance.DisplayButtonPressed());
+			InputButton.onClick.AddListener(() => SAStereo.Instance.InputButtonPressed());
+		}
 
 		protected void OnEnable()
 		{
@@ -39,6 +56,9 @@ namespace SAStereoNS
 		public void SetControls(bool enabled)
 		{
 			ControlsEnabled = enabled;
+			PlayPauseButton.interactable = enabled;
+			SkipBackButton.interactable = enabled;
+			SkipNextButton.interactable = enabled;
 		}
 
 		public void SetCurrentInput(iSAStereoInput input)
@@ -54,6 +74,17 @@ namespace SAStereoNS
 		public void UpdateDisplay(SAStereoDisplayUpdateEventBase displayUpdateEvent)
 		{
 			Display = displayUpdateEvent;
+
+			var nowPlaying = displayUpdateEvent as SAStereoDisplayUpdateEventNowPlaying;
+			var message = displayUpdateEvent as SAStereoDisplayUpdateEventTextMessage;
+			if (nowPlaying != null)
+			{
+				DisplayText.text = nowPlaying.trackName + " - " + nowPlaying.artist;
+			}
+			else if (message != null)
+			{
+				DisplayText.text = Lang.Tran(message.textId);
+			}
 		}
 	}
 }

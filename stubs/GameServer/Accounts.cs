@@ -12,6 +12,23 @@ namespace GameServer {
         public string RecoveryCode { get; set; }
         /// <summary>The raksha bytes of the last UserProfileTO the game sent, base64; null until then.</summary>
         public string Profile { get; set; }
+        /// <summary>The live events the player started, with the event missions started and completed in each.</summary>
+        public List<EventRecord> Events { get; set; } = new List<EventRecord>();
+
+        public EventRecord Event(string eventId) {
+            EventRecord record = Events.Find(e => e.EventId == eventId);
+            if (record == null) {
+                record = new EventRecord { EventId = eventId };
+                Events.Add(record);
+            }
+            return record;
+        }
+    }
+
+    public class EventRecord {
+        public string EventId { get; set; }
+        public List<string> StartedMissions { get; set; } = new List<string>();
+        public List<string> CompletedMissions { get; set; } = new List<string>();
     }
 
     public class Accounts {

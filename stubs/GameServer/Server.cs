@@ -152,6 +152,10 @@ namespace GameServer {
                 ReqAllInOneLogin login = request.reqAllInOneLogin;
                 Account account;
                 if (login.loginBy == LoginBy.USERNAME) {
+                    // No username names no account (the cinta accounts have none).
+                    if (string.IsNullOrEmpty(login.username)) {
+                        return new BaseResp { status = ReqRepStatus.FAILED };
+                    }
                     account = accounts.ByUsername(login.username) ?? accounts.Create(null, login.username);
                 } else {
                     account = string.IsNullOrEmpty(login.cinta) ? null : accounts.ByCinta(login.cinta);
@@ -201,13 +205,31 @@ namespace GameServer {
                     return new ProtoItem();
 
                 case RpcType.CompleteEventMission:
-                    Store(account, ProtoItem.FromBytes<CompleteEventMissionReq>(body).userProfile);
+                    CompleteEventMissionReq completed = ProtoItem.FromBytes<CompleteEventMissionReq>(body);
+                    EventRecord finished = account.Event(completed.eventId);
+                    if (!finished.CompletedMissions.Contains(completed.missionId)) {
+                        finished.CompletedMissions.Add(completed.missionId);
+                    }
+                    Store(account, completed.userProfile);
+                    accounts.Save();
+                    log("server: event " + completed.eventId + " mission " + completed.missionId + " completed (" + finished.CompletedMissions.Count + " done)");
                     return new CompleteEventMissionResp();
 
                 case RpcType.StartEvent:
+                    StartEventReq start = ProtoItem.FromBytes<StartEventReq>(body);
+                    account.Event(start.eventId);
+                    accounts.Save();
+                    log("server: event " + start.eventId + " started for " + account.Clide);
                     return new StartEventResp { result = StartEventResult.Ok };
 
                 case RpcType.StartEventMission:
+                    StartEventMissionReq mission = ProtoItem.FromBytes<StartEventMissionReq>(body);
+                    EventRecord started = account.Event(mission.eventId);
+                    if (!started.StartedMissions.Contains(mission.missionId)) {
+                        started.StartedMissions.Add(mission.missionId);
+                    }
+                    accounts.Save();
+                    log("server: event " + mission.eventId + " mission " + mission.missionId + " started");
                     return new StartEventMissionResp();
 
                 case RpcType.UpdateLeagueRoom:

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -70,6 +71,7 @@ namespace Player {
         /// the main camera: orthographic, looking at the road (1600 units long from y = 0) from its middle.
         /// </summary>
         public static void SetupScenes() {
+            LinkNativePlugins();
             SceneManager.Scenes["Startup"] = () => Build(new[] { "App", "App" }, new[] { "UnityInitializer", "Amazon.UnityInitializer" });
             SceneManager.Scenes["Blank"] = () => {
                 Camera camera = new GameObject("Main Camera").AddComponent<Camera>();
@@ -77,6 +79,21 @@ namespace Player {
                 camera.orthographicSize = 800f;
                 camera.transform.position = new Vector3(0f, 800f, -10f);
             };
+        }
+
+        private static bool _nativeLinked;
+
+        /// <summary>
+        /// On the device the game's native plug-ins are linked into the player ("__Internal"); here that name loads the
+        /// stand-in library built beside the player (libSAStereo.so, the music plug-in).
+        /// </summary>
+        private static void LinkNativePlugins() {
+            if (_nativeLinked) {
+                return;
+            }
+            _nativeLinked = true;
+            NativeLibrary.SetDllImportResolver(typeof(App).Assembly, (name, assembly, searchPath) =>
+                name == "__Internal" ? NativeLibrary.Load(Path.Combine(AppContext.BaseDirectory, "libSAStereo.so")) : IntPtr.Zero);
         }
 
         /// <summary>Each entry is { object name, script type name }. Scripts are added first, then the objects wake.</summary>

@@ -119,7 +119,30 @@ namespace UnityEngine {
         private static void Values(string path, object target) {
             string file = Root == null ? null : Path.Combine(Root, path + ".prefab.json");
             if (file != null && File.Exists(file)) {
-                Newtonsoft.Json.JsonConvert.PopulateObject(File.ReadAllText(file), target);
+                Newtonsoft.Json.JsonConvert.PopulateObject(File.ReadAllText(file), target,
+                    new Newtonsoft.Json.JsonSerializerSettings { ContractResolver = new SerializedFields() });
+            }
+        }
+
+        /// <summary>Reads the fields the engine serializes: public ones and private ones marked [SerializeField].</summary>
+        private class SerializedFields : Newtonsoft.Json.Serialization.DefaultContractResolver {
+            protected override List<MemberInfo> GetSerializableMembers(Type objectType) {
+                List<MemberInfo> members = base.GetSerializableMembers(objectType);
+                for (Type t = objectType; t != null && t != typeof(object); t = t.BaseType) {
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+                        if (f.IsDefined(typeof(SerializeField), false)) {
+                            members.Add(f);
+                        }
+                    }
+                }
+                return members;
+            }
+
+            protected override Newtonsoft.Json.Serialization.JsonProperty CreateProperty(MemberInfo member, Newtonsoft.Json.MemberSerialization memberSerialization) {
+                Newtonsoft.Json.Serialization.JsonProperty property = base.CreateProperty(member, memberSerialization);
+                property.Readable = property.Readable || member is FieldInfo;
+                property.Writable = property.Writable || member is FieldInfo;
+                return property;
             }
         }
 
@@ -136,8 +159,8 @@ namespace UnityEngine {
         /// <summary>
         /// The further components prefabs.txt lists for the prefab (after the first type) and for its children
         /// ("path/Child: TypeName, ..." for the child object of that name, made if no field made it), filled like the
-        /// main one. "Button > Method" gives the child a button whose click calls Method of the prefab's main component,
-        /// as a call wired in the engine's prefab does.
+        /// main one. "Button > Method" gives the child a button whose click calls Method of the prefab's main component (or, when
+        /// that has none, of the nearest widget above the child that has it), as a call wired in the engine's prefab does.
         /// </summary>
         private static void Extras(string path, GameObject prefab, Type[] listed) {
             for (int i = 1; i < listed.Length; i++) {
@@ -161,14 +184,31 @@ namespace UnityEngine {
                     string[] parts = entry.Split('>');
                     Type t = FindType(parts[0].Trim());
                     if (t != null && child.gameObject.GetComponent(t) == null) {
-                        Fill(child.gameObject.AddComponent(t), 0);
+                        Component c = child.gameObject.AddComponent(t);
+                        Fill(c, 0);
+                        Values(key, c);
                     }
                     UI.Button button = child.gameObject.GetComponent<UI.Button>();
                     if (parts.Length > 1 && button != null) {
-                        button.onClick.AddPersistentCall(prefab.GetComponent(listed[0]), parts[1].Trim());
+                        button.onClick.AddPersistentCall(Receiver(child, prefab.GetComponent(listed[0]), parts[1].Trim()), parts[1].Trim());
                     }
                 }
             }
+        }
+
+        /// <summary>The main component when it has the method; else the nearest component above the child that has it (a widget nested in the prefab).</summary>
+        private static Component Receiver(Transform child, Component main, string method) {
+            if (main.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) {
+                return main;
+            }
+            for (Transform t = child.parent; t != null; t = t.parent) {
+                foreach (Component c in t.gameObject.GetComponents<Component>()) {
+                    if (c != null && c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) {
+                        return c;
+                    }
+                }
+            }
+            return main;
         }
 
         private static Type[] PrefabTypes(string path) {

@@ -4,6 +4,7 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.UI {
     public abstract class Graphic : UIBehaviour {
         private Color _color = Color.white;
+        private static Material _defaultMaterial;
         private Material _material;
 
         public virtual Color color {
@@ -11,8 +12,9 @@ namespace UnityEngine.UI {
             set { _color = value; }
         }
 
+        /// <summary>Like the engine: with none set, the graphic gives the shared default material.</summary>
         public virtual Material material {
-            get { return _material; }
+            get { return _material ?? (_defaultMaterial ?? (_defaultMaterial = new Material())); }
             set { _material = value; }
         }
 

@@ -1,0 +1,180 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using com.torvinex.pangolin.config;
+using com.torvinex.pangolin.model;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Pangolin.Tests {
+	public class MissionEventTests {
+		private const string MainMenuPath = "RootUI(Clone)/DialogLayer/MainMenu(Clone)";
+		private const string HudPath = "RootUI(Clone)/HudLayer/";
+		private const string EventsPath = MainMenuPath + "/EventsDisplay/";
+
+		private static bool RunUntil(Func<bool> done, int seconds) {
+			// The server stand-in answers from another thread, so the cap is wall-clock time.
+			Stopwatch clock = Stopwatch.StartNew();
+			while (clock.Elapsed < TimeSpan.FromSeconds(seconds)) {
+				if (done()) {
+					return true;
+				}
+				EngineLoop.RunFrame();
+			}
+			return false;
+		}
+
+		private static bool Active(string path) {
+			GameObject go = Player.Program.Find(path);
+			return go != null && go.activeInHierarchy;
+		}
+
+		private static void Tap(string path) {
+			Player.Program.Find(path).GetComponent<Button>().onClick.Invoke();
+		}
+
+		private static string TextAt(string path) {
+			return Player.Program.Find(path).GetComponent<Text>().text;
+		}
+
+		/// <summary>Starts the game and runs it to the main menu, its buttons wired (the menu's Start has run).</summary>
+		private static void StartGame(string data) {
+			Directory.CreateDirectory(data);
+			Application.persistentDataPath = data;
+			PlayerPrefs.SetString("environment", "local");
+			Player.Program.SetupScenes();
+			SceneManager.LoadScene("Startup");
+			Assert.True(RunUntil(() => Active(MainMenuPath), 30), "no main menu");
+			for (int i = 0; i < 30; i++) {
+				EngineLoop.RunFrame();
+			}
+		}
+
+		/// <summary>Play from the menu, let the car be destroyed, decline the continue: the results show.</summary>
+		private static void RaceToResults() {
+			Tap(MainMenuPath + "/PlayButton");
+			Assert.True(RunUntil(() => Active(HudPath + "StartingHUD(Clone)"), 30), "no start HUD");
+			Input.SetTouch(true);
+			Assert.True(RunUntil(() => Active(HudPath + "ContinueHUD(Clone)"), 60), "no continue offer");
+			Input.SetTouch(false);
+			Tap(HudPath + "ContinueHUD(Clone)/NoThanks");
+			Assert.True(RunUntil(() => Active(HudPath + "FinishedHUD(Clone)"), 30), "no results");
+		}
+
+		private static void BackToMenu() {
+			Tap(HudPath + "FinishedHUD(Clone)/Finished");
+			for (int i = 0; i < 10; i++) {
+				EngineLoop.RunFrame();
+			}
+			Assert.True(RunUntil(() => Active(MainMenuPath), 30), "menu not back");
+		}
+
+		/// <summary>What the server stand-in keeps of the player's live event.</summary>
+		private static GameServer.EventRecord ServerEvent(string serverData) {
+			var accounts = System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.List<GameServer.Account>>(
+				File.ReadAllText(Path.Combine(serverData, "server.json")));
+			return accounts.Count == 0 ? null : accounts[0].Events.Find(e => e.EventId == "event-road-rally");
+		}
+
+		private static void CleanUp() {
+			Input.SetTouch(false);
+			if (App.Instance != null) {
+				App.Instance.Restart();
+			}
+			SceneManager.LoadScene("Blank");
+			EngineLoop.RunFrame();
+		}
+
+		[Fact]
+		public void ARaceCompletesTheFirstMissionWhichResolvesAtTheResultsWithItsRewardTheRankAndARefill() {
+			string data = Path.Combine(Path.GetTempPath(), "pangolin-missions-" + Guid.NewGuid());
+			try {
+				StartGame(data);
+
+				Tap(MainMenuPath + "/MissionsButton");
+				Assert.True(RunUntil(() => Active("RootUI(Clone)/DialogLayer/Missions(Clone)/List"), 5), "no missions dialog");
+				Text[] rows = Player.Program.Find("RootUI(Clone)/DialogLayer/Missions(Clone)/List").GetComponentsInChildren<Text>();
+				// The live event's mission, when a server has started it, comes last.
+				Assert.Equal(new[] { "Mission rank: 0/1 stars", "Road Trip: Play 1 races 0/1", "Wrecker: Destroy 5 vehicles in one race 0/5" },
+					Array.ConvertAll(rows, r => r.text)[0..3]);
+				Tap("RootUI(Clone)/DialogLayer/Missions(Clone)/CloseButton");
+
+				PlayerProfile profile = App.Instance.Profile;
+				int cash = profile.Resources.Get(ResourceType.SoftCurrency1);
+				RaceToResults();
+				// The race's GamesPlayed completes Road Trip; the experience results resolve it: 100 cash, one star,
+				// which completes rank 1 (200 cash) and starts rank 2; the waiting Long Haul takes the freed slot.
+				Assert.True(RunUntil(() => profile.Missions.MissionRank.id == "rank-2", 10), "the mission rank did not advance");
+				Assert.Equal(cash + 100 + 200, profile.Resources.Get(ResourceType.SoftCurrency1));
+				Assert.Equal(0, profile.Resources.Get(ResourceType.MissionStars));
+				Assert.Equal(new[] { "mission-destroy-1", "mission-distance-1" },
+					profile.Missions.ActiveMissions.ConvertAll(m => m.Template.id).ToArray());
+				BackToMenu();
+
+				UserProfileTO saved = raksha.ProtoInput.FromBytes<UserProfileTO>(File.ReadAllBytes(data + PlayerProfileUtil.UserProfilePath), null);
+				Assert.Equal("rank-2", saved.MissionRank);
+				Assert.DoesNotContain(saved.Missions, m => m.Mission == "mission-races-1");
+			} finally {
+				CleanUp();
+			}
+		}
+
+		[Fact]
+		public void AMissionTaggedAnyCountsWhateverTagsAreActive() {
+			string data = Path.Combine(Path.GetTempPath(), "pangolin-missions-" + Guid.NewGuid());
+			try {
+				StartGame(data);
+				PlayerProfile profile = App.Instance.Profile;
+				var template = new MissionTemplate { id = "tagged", Stat = StatType.ShotsFired, Scope = StatScopeType.Global, Amount = 2,
+					Tags = new[] { MissionTagType.Any } };
+				var mission = new PlayerMissions.MissionEntry(new MissionEntryTO { Mission = "tagged", Active = true }, template);
+				profile.Missions.ActiveMissions.Insert(0, mission);
+
+				profile.Stats.Add(StatType.ShotsFired, 2);
+				Assert.Equal(2L, mission.Entry.Current);
+				Assert.True(mission.Entry.Complete);
+			} finally {
+				CleanUp();
+			}
+		}
+
+		[Fact]
+		public void TheServerStartsTheLiveEventItsMissionCompletesInARaceAndItsClaimIsSentAndRewarded() {
+			string data = Path.Combine(Path.GetTempPath(), "pangolin-events-" + Guid.NewGuid());
+			string serverData = Path.Combine(data, "server");
+			GameServer.Server server = GameServer.Server.Start(8000, serverData, line => { });
+			try {
+				StartGame(data);
+				// The menu's event panel turns Active once the server has answered StartEvent.
+				Assert.True(RunUntil(() => App.Instance.Profile.Events.ActiveEvent != null && Active(EventsPath + "EventActiveRoot"), 30),
+					"the event did not start");
+				Assert.Equal("Road Rally", TextAt(EventsPath + "EventActiveRoot/Title"));
+				Assert.Equal("Rally Start", TextAt(EventsPath + "EventActiveRoot/JobTitle"));
+				Assert.True(Active(MainMenuPath + "/EventNotify/eventActive"));
+				Assert.True(RunUntil(() => ServerEvent(serverData) != null && ServerEvent(serverData).StartedMissions.Contains("event-mission-1"), 10),
+					"the server heard of no event mission");
+
+				PlayerProfile profile = App.Instance.Profile;
+				RaceToResults();
+				// An event mission runs, so the results open with the event panel, the mission done.
+				Assert.True(Active(HudPath + "FinishedHUD(Clone)/EventResults"));
+				Assert.Equal("Rally Start", TextAt(HudPath + "FinishedHUD(Clone)/EventResults/EventTitle"));
+				Assert.True(profile.Events.ActiveMission.Entry.Complete);
+				BackToMenu();
+
+				int cash = profile.Resources.Get(ResourceType.SoftCurrency1);
+				Tap(EventsPath + "CTAButton");
+				Assert.True(RunUntil(() => profile.Events.ActiveMission != null && profile.Events.ActiveMission.Template.id == "event-mission-2", 10),
+					"no next event mission");
+				Assert.Equal(cash + 300, profile.Resources.Get(ResourceType.SoftCurrency1));
+				Assert.True(RunUntil(() => ServerEvent(serverData).CompletedMissions.Contains("event-mission-1"), 10),
+					"the server recorded no completed event mission");
+			} finally {
+				server.Stop();
+				CleanUp();
+			}
+		}
+	}
+}
