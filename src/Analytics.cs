@@ -66,6 +66,14 @@ public class Analytics
 	}
 
 	/// <summary>
+	/// Hands a built event, its name and its "section:field" parameters, on to every logger.
+	/// </summary>
+	public static void LogEvent(string eventName, Dictionary<string, object> parameters)
+	{
+		AnalyticsLoggerManager.instance.LogEvent(eventName, parameters);
+	}
+
+	/// <summary>
 	/// Creates a logger of type TLogger with these settings and schema and adds it to the loggers.
 	/// </summary>
 	public static void AddLogger<TLogger, TSettings>(TSettings settings, CommonObjectSchema schema) where TLogger : AnalyticsLogger<TSettings>, new()

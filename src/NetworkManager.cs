@@ -864,7 +864,7 @@ public class NetworkTransactionLog {
 
         // Pushes the counter past the highest id that loaded, so new ids never overwrite a
         // surviving file. Example: counter 3 and loaded ids 5 and 7 give a new counter of 8.
-        if (PersistentId < maxFoundId) {
+        if (PersistentId <= maxFoundId) {
             //just 'in case'
             PersistentId = maxFoundId + 1;
         }

@@ -160,6 +160,7 @@ public class PangolinAnalytics
 		// The start time is taken in UTC after the parameters are built, so it marks the moment
 		// this call finishes assembling the event.
 		SessionStartTime = System.DateTime.UtcNow;
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	public static void TrackSessionEnd () {
@@ -171,6 +172,7 @@ public class PangolinAnalytics
 		AddTestingParameters(eventParameters);
 		// Session-end details are added after the common ones and win on any shared key.
 		Analytics.AddSessionEndParameters(eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 
 	}
 	#endregion
@@ -181,6 +183,7 @@ public class PangolinAnalytics
 		eventParameters["attributes:app_funnel_page"] = appFunnelPage;
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	public static void TrackAppCrash () {
@@ -188,6 +191,7 @@ public class PangolinAnalytics
 		var eventParameters = new Dictionary<string, object> ();
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 	#endregion
 	#region Ad
@@ -216,6 +220,7 @@ public class PangolinAnalytics
 		eventParameters["attributes:ad_reward"] = reward;
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	#endregion
@@ -227,6 +232,7 @@ public class PangolinAnalytics
 		eventParameters["attributes:player_language"] = DeviceSettings.Language;
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	#endregion
@@ -253,6 +259,7 @@ public class PangolinAnalytics
 		eventParameters["attributes:iap_usd_cents"] = skuTemplate.nominalUsdCentsValue;
 		AddApplicationParameters (eventParameters);
 		AddClientParameters(eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 	#endregion
 	#region Reward
@@ -268,6 +275,7 @@ public class PangolinAnalytics
 		eventParameters["attributes:reward_source"] = reward_source;
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 	#endregion
 	#region Race
@@ -278,6 +286,7 @@ public class PangolinAnalytics
 		AddClientParameters (eventParameters);
 		AddCommonRaceParameters(gameSession, eventParameters);
 		AddVehicleParameters(eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 		// Track Collects
 		TrackRaceCollect(gameSession, ResourceType.SoftCurrency1, gameSession.SessionResources.Get(ResourceType.SoftCurrency1));
 		TrackRaceCollect(gameSession, ResourceType.PremiumCurrency, gameSession.SessionResources.Get(ResourceType.PremiumCurrency));
@@ -302,6 +311,7 @@ public class PangolinAnalytics
 		eventParameters["attributes:ig_item"] = item; 
 		eventParameters["attributes:ig_item_group"] = "Pickup";
 		eventParameters["attributes:ig_item_quantity"] = amount.ToString();
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	/// <summary>
@@ -316,6 +326,7 @@ public class PangolinAnalytics
 		eventParameters["attributes:ig_item"] = type.ToString(); 
 		eventParameters["attributes:ig_item_group"] = "Resource";
 		eventParameters["attributes:ig_item_quantity"] = amount.ToString();
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	public static void TrackRaceDeath(GameSessionModel gameSession, DamageSource damageSource){
@@ -327,6 +338,7 @@ public class PangolinAnalytics
 		AddCommonRaceParameters(gameSession, eventParameters);
 		// Produces "<type>_<id>", for example a type Rocket with id 7 gives "Rocket_7".
 		eventParameters["attributes:race_death"] = damageSource.type + "_" + damageSource.id;
+		Analytics.LogEvent(eventName, eventParameters);
 
 	}
 	#endregion
@@ -401,6 +413,7 @@ public class PangolinAnalytics
 		parameters["attributes:ig_cash_balance"] = App.Instance.Profile.Resources.Get(ResourceType.SoftCurrency1).ToString();
 		parameters["attributes:ig_fuel_balance"] = App.Instance.Profile.Resources.Get(ResourceType.SoftCurrency2).ToString();
 		parameters["attributes:ig_xp_balance"] = App.Instance.Profile.Resources.Get(ResourceType.Xp).ToString();
+		Analytics.LogEvent(eventName, parameters);
 	}
 	public static void TrackInGameInsufficientPurchase(String itemId, Resource cost, int missingAmount) {
 		var eventName = "ig.insufficient";
@@ -414,6 +427,7 @@ public class PangolinAnalytics
 		eventParameters["attributes:ig_currency_type_spend"] = cost.type.ToString();
 		eventParameters["attributes:ig_item"] = itemId;
 		eventParameters["attributes:ig_item_quantity"] = "1"; // For this event, they can only be buying 1;
+		Analytics.LogEvent(eventName, eventParameters);
 
 	}
 	#endregion
@@ -435,6 +449,7 @@ public class PangolinAnalytics
 
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	public static void TrackMissionComplete (string missionId, string liveEventId)
@@ -451,6 +466,7 @@ public class PangolinAnalytics
 
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	public static void TrackMissionClaimed (string missionId, string liveEventId)
@@ -467,6 +483,7 @@ public class PangolinAnalytics
 
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 	#endregion
 	
@@ -479,6 +496,7 @@ public class PangolinAnalytics
 		eventParameters["attributes:tutorial_phase_name"] = tutorial_name;
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 	#endregion
 	
@@ -493,6 +511,7 @@ public class PangolinAnalytics
 	    Analytics.AddSessionParameters(eventParameters);
 	    AddApplicationParameters(eventParameters);
 	    AddClientParameters(eventParameters);
+	    Analytics.LogEvent(eventName, eventParameters);
     }
 	#endregion
 
@@ -505,6 +524,7 @@ public class PangolinAnalytics
 		Analytics.AddSessionParameters(eventParameters);
 		AddApplicationParameters(eventParameters);
 		AddClientParameters(eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 	#endregion
 
@@ -518,6 +538,7 @@ public class PangolinAnalytics
 		Analytics.AddSessionParameters(eventParameters);
 		AddApplicationParameters(eventParameters);
 		AddClientParameters(eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	public static void TrackDeeplinkRedeem(string linkref)
@@ -529,6 +550,7 @@ public class PangolinAnalytics
 		Analytics.AddSessionParameters(eventParameters);
 		AddApplicationParameters(eventParameters);
 		AddClientParameters(eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 	#endregion
 
@@ -546,6 +568,7 @@ public class PangolinAnalytics
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
 		Analytics.AddSessionParameters(eventParameters);
+		Analytics.LogEvent("music.interrupt", eventParameters);
 	}
 	#endregion
 
@@ -563,6 +586,7 @@ public class PangolinAnalytics
 		Analytics.AddSessionParameters(eventParameters);
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	public static void TrackAllianceJoined(IAlliance alliance)
@@ -575,6 +599,7 @@ public class PangolinAnalytics
 		Analytics.AddSessionParameters(eventParameters);
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	public static void TrackAllianceMemberKicked(IAlliance alliance, string allianceMemberId)
@@ -588,6 +613,7 @@ public class PangolinAnalytics
 		Analytics.AddSessionParameters(eventParameters);
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	public static void TrackAllianceLeave(IAlliance alliance)
@@ -600,6 +626,7 @@ public class PangolinAnalytics
 		Analytics.AddSessionParameters(eventParameters);
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	public static void TrackAllianceMemberRoleUpdate(IAlliance alliance, string allianceRole)
@@ -613,6 +640,7 @@ public class PangolinAnalytics
 		Analytics.AddSessionParameters(eventParameters);
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	public static void TrackAllianceJoinRequested(IAlliance alliance)
@@ -625,6 +653,7 @@ public class PangolinAnalytics
 		Analytics.AddSessionParameters(eventParameters);
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	public static void TrackAllianceJoinRequestCancelled(IAlliance alliance)
@@ -637,6 +666,7 @@ public class PangolinAnalytics
 		Analytics.AddSessionParameters(eventParameters);
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	public static void TrackAllianceJoinRequestAccepted(IAlliance alliance, string allianceMemberId)
@@ -650,6 +680,7 @@ public class PangolinAnalytics
 		Analytics.AddSessionParameters(eventParameters);
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 
 	public static void TrackAllianceJoinRequestRejected(IAlliance alliance, string allianceMemberId)
@@ -663,6 +694,7 @@ public class PangolinAnalytics
 		Analytics.AddSessionParameters(eventParameters);
 		AddApplicationParameters (eventParameters);
 		AddClientParameters (eventParameters);
+		Analytics.LogEvent(eventName, eventParameters);
 	}
 	#endregion
 

@@ -1,27 +1,23 @@
-using System;
-using System.Diagnostics;
 using System.IO;
 using com.torvinex.pangolin.config;
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Pangolin.Tests.GameDriver;
 
 namespace Pangolin.Tests {
 	/// <summary>Video offers on race results and the menu, against the server stand-in (offers need a connection).</summary>
 	public class AdsTests {
-		private const string MainMenuPath = "RootUI(Clone)/DialogLayer/MainMenu(Clone)";
-		private const string HudPath = "RootUI(Clone)/HudLayer/";
 		private const string ResultsPromptPath = "RootUI(Clone)/TransitionLayer/VideoAdPrompt(Clone)";
 		private const string MenuPromptPath = "RootUI(Clone)/OverlayLayer/VideoAdPrompt(Clone)";
 
 		[Fact]
 		public void VideoOffersShowOnResultsAndMenuAndOnlyAFinishedAdPaysTheRewardOnce() {
-			string data = NewData();
-			GameServer.Server server = GameServer.Server.Start(8000, Path.Combine(data, "server"), line => { });
+			string data = NewData("pangolin-ads-");
+			GameServer.Server server = StartServer(Path.Combine(data, "server"));
 			try {
-				StartOnline(data);
+				StartSynced(data);
 				// A first race: the menu offer wants one race played, so none shows yet.
 				Assert.False(Active(MainMenuPath + "/VideoNotification"));
 				Tap(MainMenuPath + "/PlayButton");
@@ -64,17 +60,16 @@ namespace Pangolin.Tests {
 				Assert.Equal("video-menu-cash", profile.Videos.ActiveVideoEntry.ActiveEvent);
 				Assert.True(Active(MainMenuPath + "/VideoNotification"));
 			} finally {
-				server.Stop();
-				Stop();
+				Stop(server);
 			}
 		}
 
 		[Fact]
 		public void AfterAnOfferItsSlotCoolsDownOthersWaitTheGlobalCooldownAndPromptsStopPastTheDailyMaximum() {
-			string data = NewData();
-			GameServer.Server server = GameServer.Server.Start(8000, Path.Combine(data, "server"), line => { });
+			string data = NewData("pangolin-ads-");
+			GameServer.Server server = StartServer(Path.Combine(data, "server"));
 			try {
-				StartOnline(data);
+				StartSynced(data);
 				PlayerAds videos = App.Instance.Profile.Videos;
 				App.Instance.Profile.Stats.Add(StatType.GamesPlayed, 1);
 				Assert.Equal(PlayerAds.TriggerVideoEventResult.Success, videos.TriggerVideoEvent(VideoEventType.OnMainMenu));
@@ -94,61 +89,13 @@ namespace Pangolin.Tests {
 				App.Instance.Profile.Stats.Add(StatType.VideoPromptsSeen, 3);
 				Assert.Equal(PlayerAds.TriggerVideoEventResult.ERROR_MaxVideosWatched, videos.TriggerVideoEvent(VideoEventType.OnRaceResults));
 			} finally {
-				server.Stop();
-				Stop();
+				Stop(server);
 			}
 		}
 
-		private static string NewData() {
-			string data = Path.Combine(Path.GetTempPath(), "pangolin-ads-" + Guid.NewGuid());
-			Directory.CreateDirectory(data);
-			return data;
-		}
-
-		private static void StartOnline(string data) {
-			Application.persistentDataPath = data;
-			PlayerPrefs.SetString("environment", "local");
-			Player.Program.SetupScenes();
-			SceneManager.LoadScene("Startup");
-			RunUntil(() => Active(MainMenuPath) && App.Instance.Network.HaveDoneInitialSync && App.Instance.Network.State == NetworkManager.NetworkState.Connected, "the main menu after a sync");
-			Frames(30);
-		}
-
-		private static bool Active(string path) {
-			GameObject go = Player.Program.Find(path);
-			return go != null && go.activeInHierarchy;
-		}
-
-		private static void Stop() {
-			if (App.Instance != null) {
-				App.Instance.Restart();
-			}
-			SceneManager.LoadScene("Blank");
-			EngineLoop.RunFrame();
-		}
-
-		/// <summary>Frames until the condition holds; replies come from another thread, so the cap is wall-clock time.</summary>
-		private static void RunUntil(Func<bool> done, string what) {
-			Stopwatch clock = Stopwatch.StartNew();
-			while (clock.Elapsed < TimeSpan.FromSeconds(30)) {
-				if (done()) {
-					return;
-				}
-				EngineLoop.RunFrame();
-			}
-			throw new Xunit.Sdk.XunitException("no " + what + " after 30 s");
-		}
-
-		private static void Frames(int n) {
-			for (int i = 0; i < n; i++) {
-				EngineLoop.RunFrame();
-			}
-		}
-
-		private static void Tap(string path) {
-			GameObject go = Player.Program.Find(path);
-			Assert.True(go != null, "nothing at " + path);
-			go.GetComponent<Button>().onClick.Invoke();
+		/// <summary>To the main menu (active, whatever the current dialog) with the first sync done, within 30 s; then 30 frames.</summary>
+		private static void StartSynced(string data) {
+			Start(data, () => Active(MainMenuPath) && Synced(), "the main menu after a sync", seconds: 30, settle: 30);
 		}
 	}
 }

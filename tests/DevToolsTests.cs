@@ -1,33 +1,28 @@
-using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using com.torvinex.pangolin.config;
 using SAAppleMusic_Unity;
 using SAStereoNS;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Pangolin.Tests.GameDriver;
 
 namespace Pangolin.Tests {
 	/// <summary>The developer login and the iOS stereo, each from the Startup scene.</summary>
 	public class DevToolsTests {
-		private const string MainMenuPath = "RootUI(Clone)/DialogLayer/MainMenu(Clone)";
 		private const string DialogPath = "RootUI(Clone)/DialogLayer/DevLoginDialog(Clone)";
 		private const string StereoPath = "RootUI(Clone)/OverlayLayer/StereoUI(Clone)";
 
 		[Fact]
 		public void DevLoginLogsInAsTheTypedUserAndItsSavedQuickLoginLogsInAgain() {
 			string data = NewData("pangolin-devlogin-");
-			GameServer.Server server = GameServer.Server.Start(8000, Path.Combine(data, "server"), line => { });
+			GameServer.Server server = StartServer(Path.Combine(data, "server"));
 			try {
 				StartDevLogin(data);
 				Assert.Equal("local", Player.Program.Find(DialogPath + "/EnvironmentInput").GetComponent<InputField>().text);
-				InputField username = Player.Program.Find(DialogPath + "/UsernameInput").GetComponent<InputField>();
-				username.text = "tester";
-				username.onEndEdit.Invoke(username.text);
-				Player.Program.Find(DialogPath + "/LoginButton").GetComponent<Button>().onClick.Invoke();
+				TypeText(DialogPath + "/UsernameInput", "tester");
+				Tap(DialogPath + "/LoginButton");
 				RunUntil(() => MenuShown() && App.Instance.Network.HaveDoneInitialSync, "the main menu after the dev login");
 
 				string clide = new GameServer.Accounts(Path.Combine(data, "server")).ByUsername("tester").Clide;
@@ -37,7 +32,7 @@ namespace Pangolin.Tests {
 
 				// The next dev login lists the saved login; its row logs in as the same user.
 				StartDevLogin(data);
-				Player.Program.Find(DialogPath + "/QuickLoginList/QuickLoginPanel(Clone)/item").GetComponent<Button>().onClick.Invoke();
+				Tap(DialogPath + "/QuickLoginList/QuickLoginPanel(Clone)/item");
 				RunUntil(() => MenuShown() && App.Instance.Network.HaveDoneInitialSync, "the main menu after the quick login");
 				Assert.Equal(clide, App.Instance.Profile.ServerClide);
 				// The install's first account and the user's: the normal login before the second dialog went out with
@@ -50,8 +45,7 @@ namespace Pangolin.Tests {
 				loginManager.DeleteLogin(saved);
 				Assert.Empty(loginManager.QuickLogins);
 			} finally {
-				server.Stop();
-				Stop();
+				Stop(server);
 			}
 		}
 
@@ -59,16 +53,13 @@ namespace Pangolin.Tests {
 		public void OnIosTheStereoPlaysTheGamesRadioAndTheMusicLibraryReportsNoSubscription() {
 			Application.platform = RuntimePlatform.IPhonePlayer;
 			try {
-				Application.persistentDataPath = NewData("pangolin-ios-");
-				PlayerPrefs.SetString("environment", "local");
-				Player.Program.SetupScenes();
-				SceneManager.LoadScene("Startup");
+				LoadStartup(NewData("pangolin-ios-"));
 				Text display = null;
 				RunUntil(() => MenuShown() && (display = Player.Program.Find(StereoPath + "/DisplayText")?.GetComponent<Text>()) != null
 					&& display.text.EndsWith(" - The Overtakers"), "the stereo playing a track");
 
 				string first = display.text;
-				Player.Program.Find(StereoPath + "/SkipNextButton").GetComponent<Button>().onClick.Invoke();
+				Tap(StereoPath + "/SkipNextButton");
 				Assert.NotEqual(first, display.text);
 				Assert.True(SAStereo.Instance.IsPlaying());
 
@@ -85,45 +76,9 @@ namespace Pangolin.Tests {
 			}
 		}
 
-		private static string NewData(string prefix) {
-			string data = Path.Combine(Path.GetTempPath(), prefix + Guid.NewGuid());
-			Directory.CreateDirectory(data);
-			return data;
-		}
-
 		/// <summary>The game started with the DEV_LOGIN pref set, up to its dialog.</summary>
 		private static void StartDevLogin(string data) {
-			Application.persistentDataPath = data;
-			PlayerPrefs.SetString("environment", "local");
-			PlayerPrefs.SetInt("DEV_LOGIN", 1);
-			Player.Program.SetupScenes();
-			SceneManager.LoadScene("Startup");
-			RunUntil(() => Player.Program.Find(DialogPath) != null, "the dev login dialog");
-		}
-
-		private static bool MenuShown() {
-			GameObject menu = Player.Program.Find(MainMenuPath);
-			return menu != null && menu.activeInHierarchy && App.Instance != null && App.Instance.RootUI.Dialogs.CurrentDialog is MainMenu;
-		}
-
-		private static void Stop() {
-			if (App.Instance != null) {
-				App.Instance.Restart();
-			}
-			SceneManager.LoadScene("Blank");
-			EngineLoop.RunFrame();
-		}
-
-		/// <summary>Frames until the condition holds; replies come from another thread, so the cap is wall-clock time.</summary>
-		private static void RunUntil(Func<bool> done, string what) {
-			Stopwatch clock = Stopwatch.StartNew();
-			while (clock.Elapsed < TimeSpan.FromSeconds(20)) {
-				if (done()) {
-					return;
-				}
-				EngineLoop.RunFrame();
-			}
-			throw new Xunit.Sdk.XunitException("no " + what + " after 20 s");
+			Start(data, () => Player.Program.Find(DialogPath) != null, "the dev login dialog", settle: 0, prefs: () => PlayerPrefs.SetInt("DEV_LOGIN", 1));
 		}
 	}
 }

@@ -1,27 +1,20 @@
-using System;
-using System.IO;
 using com.torvinex.pangolin.config;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Pangolin.Tests.GameDriver;
 
 namespace Pangolin.Tests {
 	/// <summary>A drone bought in the shop, then flying, firing and charging beside the player's car in a race.</summary>
 	public class DroneTests {
-		private const string MainMenuPath = "RootUI(Clone)/DialogLayer/MainMenu(Clone)";
 		private const string DialogPath = "RootUI(Clone)/DialogLayer/";
 
 		[Fact]
 		public void ADroneFromTheShopFliesFiresAndShieldsTheCarUntilItsTimeRunsOut() {
-			string data = Path.Combine(Path.GetTempPath(), "pangolin-drone-" + Guid.NewGuid());
-			Directory.CreateDirectory(data);
+			string data = NewData("pangolin-drone-");
 			try {
-				Application.persistentDataPath = data;
 				// Offline: the loopback environment with no server stand-in listening.
-				PlayerPrefs.SetString("environment", "local");
-				Player.Program.SetupScenes();
-				SceneManager.LoadScene("Startup");
+				LoadStartup(data);
 				Assert.True(RunUntil(MainMenuPath, 900), "no main menu");
 				Frames(30);
 
@@ -38,7 +31,7 @@ namespace Pangolin.Tests {
 				Frames(30);
 
 				Tap(MainMenuPath + "/PlayButton");
-				Assert.True(RunUntil("RootUI(Clone)/HudLayer/StartingHUD(Clone)", 600), "no start HUD");
+				Assert.True(RunUntil(HudPath + "StartingHUD(Clone)", 600), "no start HUD");
 				GameSessionModel session = UnityEngine.Object.FindObjectOfType<GameRunner>().GameSession;
 				VehicleModel car = session.PlayerVehicle;
 				DroneModel drone = car.Drones[0];
@@ -68,36 +61,8 @@ namespace Pangolin.Tests {
 				Assert.Null(car.Drones[0]);
 				Assert.Null(Player.Program.Find("ViewManager/Scout(Clone)"));
 			} finally {
-				Input.SetTouch(false);
-				if (App.Instance != null) {
-					App.Instance.Restart();
-				}
-				SceneManager.LoadScene("Blank");
-				EngineLoop.RunFrame();
+				Stop();
 			}
-		}
-
-		private static bool RunUntil(string path, int cap) {
-			for (int frame = 0; frame < cap; frame++) {
-				GameObject go = Player.Program.Find(path);
-				if (go != null && go.activeInHierarchy) {
-					return true;
-				}
-				EngineLoop.RunFrame();
-			}
-			return false;
-		}
-
-		private static void Frames(int n) {
-			for (int i = 0; i < n; i++) {
-				EngineLoop.RunFrame();
-			}
-		}
-
-		private static void Tap(string path) {
-			GameObject go = Player.Program.Find(path);
-			Assert.True(go != null, "nothing at " + path);
-			go.GetComponent<Button>().onClick.Invoke();
 		}
 	}
 }

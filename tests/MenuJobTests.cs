@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using com.torvinex.pangolin.config;
@@ -9,14 +8,13 @@ using com.torvinex.pangolin.model;
 using com.torvinex.pangolin.network;
 using com.torvinex.pangolin.ui;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Pangolin.Tests.GameDriver;
 
 namespace Pangolin.Tests {
 	/// <summary>The main menu's leaderboard, options and notifications, each from the Startup scene.</summary>
 	public class MenuJobTests {
-		private const string MainMenuPath = "RootUI(Clone)/DialogLayer/MainMenu(Clone)";
 		private const string LeaderboardPath = MainMenuPath + "/GlobalLeaderboard(Clone)";
 		private const string OptionsPath = "RootUI(Clone)/DialogLayer/Options(Clone)";
 
@@ -26,9 +24,9 @@ namespace Pangolin.Tests {
 		public void TheLeaderboardButtonShowsTheServersPlayersBestFirstWithTheirNamesAndScores() {
 			string data = NewData("pangolin-leaderboard-");
 			Seed(Path.Combine(data, "server"), "me-cinta");
-			GameServer.Server server = GameServer.Server.Start(8000, Path.Combine(data, "server"), line => { });
+			GameServer.Server server = StartServer(Path.Combine(data, "server"));
 			try {
-				StartOnline(data, "me-cinta");
+				StartOnline(data, "me-cinta", settle: 0);
 				Tap(MainMenuPath + "/LeaderboardButton");
 				RunUntil(() => Rows().Count >= 3, "three leaderboard rows");
 
@@ -40,8 +38,7 @@ namespace Pangolin.Tests {
 				Assert.Equal(4, App.Instance.GlobalLeaderboard.GetMyPosition());
 				Assert.False(Player.Program.Find(LeaderboardPath + "/offlineIndicator").activeSelf);
 			} finally {
-				server.Stop();
-				Stop();
+				Stop(server);
 			}
 		}
 
@@ -49,9 +46,9 @@ namespace Pangolin.Tests {
 		public void ALeaderboardPageStartsAtItsOffsetAndTheRankComesOnlyWhenAskedFor() {
 			string data = NewData("pangolin-leaderboard-page-");
 			Seed(Path.Combine(data, "server"), "me-cinta");
-			GameServer.Server server = GameServer.Server.Start(8000, Path.Combine(data, "server"), line => { });
+			GameServer.Server server = StartServer(Path.Combine(data, "server"));
 			try {
-				StartOnline(data, "me-cinta");
+				StartOnline(data, "me-cinta", settle: 0);
 				var page = new GetLeaderboardCommand(1, 2, true);
 				var noRank = new GetLeaderboardCommand(0, 10, false);
 				Run(page.Fetch());
@@ -63,8 +60,7 @@ namespace Pangolin.Tests {
 				Assert.Equal(4, noRank.Players.Length);
 				Assert.Null(noRank.MyPosition);
 			} finally {
-				server.Stop();
-				Stop();
+				Stop(server);
 			}
 		}
 
@@ -88,9 +84,9 @@ namespace Pangolin.Tests {
 		public void OptionsStoreTheSoundTogglesAndARecoveryCodeMovesThisDeviceToItsAccount() {
 			string data = NewData("pangolin-options-");
 			GameServer.Account old = Seed(Path.Combine(data, "server"), "old-cinta").First(a => a.Username == "Me");
-			GameServer.Server server = GameServer.Server.Start(8000, Path.Combine(data, "server"), line => { });
+			GameServer.Server server = StartServer(Path.Combine(data, "server"));
 			try {
-				StartOnline(data, null);
+				StartOnline(data, settle: 0);
 				Assert.NotEqual(old.Clide, App.Instance.Profile.ServerClide);
 				Tap(MainMenuPath + "/OptionsButton");
 				Frames(5);
@@ -112,17 +108,16 @@ namespace Pangolin.Tests {
 				Assert.Equal("Recovery success.", options.RecoveryCodeOutput.text);
 				Assert.False(PlayerPrefKeys.MusicEnabledValue);
 			} finally {
-				server.Stop();
-				Stop();
+				Stop(server);
 			}
 		}
 
 		[Fact]
 		public void AnUnknownRecoveryCodeSaysRecoveryFailedAndKeepsTheAccount() {
 			string data = NewData("pangolin-options-bad-");
-			GameServer.Server server = GameServer.Server.Start(8000, Path.Combine(data, "server"), line => { });
+			GameServer.Server server = StartServer(Path.Combine(data, "server"));
 			try {
-				StartOnline(data, null);
+				StartOnline(data, settle: 0);
 				string clide = App.Instance.Profile.ServerClide;
 				Tap(MainMenuPath + "/OptionsButton");
 				Frames(5);
@@ -138,8 +133,7 @@ namespace Pangolin.Tests {
 				Assert.Same(options, Player.Program.Find(OptionsPath).GetComponent<OptionsDialog>());
 				Assert.Equal(clide, App.Instance.Profile.ServerClide);
 			} finally {
-				server.Stop();
-				Stop();
+				Stop(server);
 			}
 		}
 
@@ -189,12 +183,6 @@ namespace Pangolin.Tests {
 
 		// ---- helpers
 
-		private static string NewData(string prefix) {
-			string data = Path.Combine(Path.GetTempPath(), prefix + Guid.NewGuid());
-			Directory.CreateDirectory(data);
-			return data;
-		}
-
 		/// <summary>
 		/// Three players with the profiles their games sent (high scores 1000, 2000, 3000), and the player's own account
 		/// (score 0) under cinta.
@@ -217,53 +205,6 @@ namespace Pangolin.Tests {
 			return seeded;
 		}
 
-		private static void StartOnline(string data, string cinta) {
-			Application.persistentDataPath = data;
-			PlayerPrefs.SetString("environment", "local");
-			if (cinta != null) {
-				EnvironmentPrefs.SetString("CINTA", cinta);
-			}
-			Player.Program.SetupScenes();
-			SceneManager.LoadScene("Startup");
-			RunUntil(() => MenuShown() && App.Instance.Network.HaveDoneInitialSync && App.Instance.Network.State == NetworkManager.NetworkState.Connected, "the main menu after a sync");
-		}
-
-		private static void StartOffline(string data) {
-			Application.persistentDataPath = data;
-			// The loopback environment with no server listening: the game goes on offline.
-			PlayerPrefs.SetString("environment", "local");
-			Player.Program.SetupScenes();
-			SceneManager.LoadScene("Startup");
-			RunUntil(MenuShown, "the main menu");
-			// The menu's Start, which wires its buttons, runs on its first frame.
-			Frames(2);
-		}
-
-		private static bool MenuShown() {
-			GameObject menu = Player.Program.Find(MainMenuPath);
-			return menu != null && menu.activeInHierarchy && App.Instance != null && App.Instance.RootUI.Dialogs.CurrentDialog is MainMenu;
-		}
-
-		private static void Stop() {
-			if (App.Instance != null) {
-				App.Instance.Restart();
-			}
-			SceneManager.LoadScene("Blank");
-			EngineLoop.RunFrame();
-		}
-
-		/// <summary>Frames until the condition holds; replies come from another thread, so the cap is wall-clock time.</summary>
-		private static void RunUntil(Func<bool> done, string what) {
-			Stopwatch clock = Stopwatch.StartNew();
-			while (clock.Elapsed < TimeSpan.FromSeconds(20)) {
-				if (done()) {
-					return;
-				}
-				EngineLoop.RunFrame();
-			}
-			throw new Xunit.Sdk.XunitException("no " + what + " after 20 s");
-		}
-
 		private static void Run(IEnumerator routine) {
 			bool finished = false;
 			App.Instance.StartCoroutine(Wrap(routine, () => finished = true));
@@ -273,29 +214,6 @@ namespace Pangolin.Tests {
 		private static IEnumerator Wrap(IEnumerator routine, Action done) {
 			yield return routine;
 			done();
-		}
-
-		private static void Frames(int n) {
-			for (int i = 0; i < n; i++) {
-				EngineLoop.RunFrame();
-			}
-		}
-
-		private static void Tap(string path) {
-			GameObject go = Player.Program.Find(path);
-			Assert.True(go != null, "nothing at " + path);
-			Toggle toggle = go.GetComponent<Toggle>();
-			if (toggle != null) {
-				toggle.isOn = !toggle.isOn;
-			} else {
-				go.GetComponent<Button>().onClick.Invoke();
-			}
-		}
-
-		private static void TypeText(string path, string text) {
-			InputField field = Player.Program.Find(path).GetComponent<InputField>();
-			field.text = text;
-			field.onEndEdit.Invoke(field.text);
 		}
 
 		private static List<LeaderboardElement> Rows() {

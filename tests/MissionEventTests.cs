@@ -1,55 +1,21 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using com.torvinex.pangolin.config;
 using com.torvinex.pangolin.model;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Pangolin.Tests.GameDriver;
 
 namespace Pangolin.Tests {
 	public class MissionEventTests {
-		private const string MainMenuPath = "RootUI(Clone)/DialogLayer/MainMenu(Clone)";
-		private const string HudPath = "RootUI(Clone)/HudLayer/";
 		private const string EventsPath = MainMenuPath + "/EventsDisplay/";
-
-		private static bool RunUntil(Func<bool> done, int seconds) {
-			// The server stand-in answers from another thread, so the cap is wall-clock time.
-			Stopwatch clock = Stopwatch.StartNew();
-			while (clock.Elapsed < TimeSpan.FromSeconds(seconds)) {
-				if (done()) {
-					return true;
-				}
-				EngineLoop.RunFrame();
-			}
-			return false;
-		}
-
-		private static bool Active(string path) {
-			GameObject go = Player.Program.Find(path);
-			return go != null && go.activeInHierarchy;
-		}
-
-		private static void Tap(string path) {
-			Player.Program.Find(path).GetComponent<Button>().onClick.Invoke();
-		}
-
-		private static string TextAt(string path) {
-			return Player.Program.Find(path).GetComponent<Text>().text;
-		}
 
 		/// <summary>Starts the game and runs it to the main menu, its buttons wired (the menu's Start has run).</summary>
 		private static void StartGame(string data) {
-			Directory.CreateDirectory(data);
-			Application.persistentDataPath = data;
-			PlayerPrefs.SetString("environment", "local");
-			Player.Program.SetupScenes();
-			SceneManager.LoadScene("Startup");
+			LoadStartup(data);
 			Assert.True(RunUntil(() => Active(MainMenuPath), 30), "no main menu");
-			for (int i = 0; i < 30; i++) {
-				EngineLoop.RunFrame();
-			}
+			Frames(30);
 		}
 
 		/// <summary>Play from the menu, let the car be destroyed, decline the continue: the results show.</summary>
@@ -65,9 +31,7 @@ namespace Pangolin.Tests {
 
 		private static void BackToMenu() {
 			Tap(HudPath + "FinishedHUD(Clone)/Finished");
-			for (int i = 0; i < 10; i++) {
-				EngineLoop.RunFrame();
-			}
+			Frames(10);
 			Assert.True(RunUntil(() => Active(MainMenuPath), 30), "menu not back");
 		}
 
@@ -78,18 +42,9 @@ namespace Pangolin.Tests {
 			return accounts.Count == 0 ? null : accounts[0].Events.Find(e => e.EventId == "event-road-rally");
 		}
 
-		private static void CleanUp() {
-			Input.SetTouch(false);
-			if (App.Instance != null) {
-				App.Instance.Restart();
-			}
-			SceneManager.LoadScene("Blank");
-			EngineLoop.RunFrame();
-		}
-
 		[Fact]
 		public void ARaceCompletesTheFirstMissionWhichResolvesAtTheResultsWithItsRewardTheRankAndARefill() {
-			string data = Path.Combine(Path.GetTempPath(), "pangolin-missions-" + Guid.NewGuid());
+			string data = NewData("pangolin-missions-");
 			try {
 				StartGame(data);
 
@@ -117,13 +72,13 @@ namespace Pangolin.Tests {
 				Assert.Equal("rank-2", saved.MissionRank);
 				Assert.DoesNotContain(saved.Missions, m => m.Mission == "mission-races-1");
 			} finally {
-				CleanUp();
+				Stop();
 			}
 		}
 
 		[Fact]
 		public void AMissionTaggedAnyCountsWhateverTagsAreActive() {
-			string data = Path.Combine(Path.GetTempPath(), "pangolin-missions-" + Guid.NewGuid());
+			string data = NewData("pangolin-missions-");
 			try {
 				StartGame(data);
 				PlayerProfile profile = App.Instance.Profile;
@@ -136,15 +91,15 @@ namespace Pangolin.Tests {
 				Assert.Equal(2L, mission.Entry.Current);
 				Assert.True(mission.Entry.Complete);
 			} finally {
-				CleanUp();
+				Stop();
 			}
 		}
 
 		[Fact]
 		public void TheServerStartsTheLiveEventItsMissionCompletesInARaceAndItsClaimIsSentAndRewarded() {
-			string data = Path.Combine(Path.GetTempPath(), "pangolin-events-" + Guid.NewGuid());
+			string data = NewData("pangolin-events-");
 			string serverData = Path.Combine(data, "server");
-			GameServer.Server server = GameServer.Server.Start(8000, serverData, line => { });
+			GameServer.Server server = StartServer(serverData);
 			try {
 				StartGame(data);
 				// The menu's event panel turns Active once the server has answered StartEvent.
@@ -172,8 +127,7 @@ namespace Pangolin.Tests {
 				Assert.True(RunUntil(() => ServerEvent(serverData).CompletedMissions.Contains("event-mission-1"), 10),
 					"the server recorded no completed event mission");
 			} finally {
-				server.Stop();
-				CleanUp();
+				Stop(server);
 			}
 		}
 	}

@@ -5,24 +5,18 @@ using System.Linq;
 using com.torvinex.pangolin.commands;
 using com.torvinex.pangolin.model;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
+using static Pangolin.Tests.GameDriver;
 
 namespace Pangolin.Tests {
 	public class NetworkTests {
-		private const string MainMenuPath = "RootUI(Clone)/DialogLayer/MainMenu(Clone)";
-
 		[Fact]
 		public void StartupLogsInToTheServerStandInSyncsAndLogsInAgainAsTheSamePlayer() {
-			string data = Path.Combine(Path.GetTempPath(), "pangolin-online-" + Guid.NewGuid());
-			Directory.CreateDirectory(data);
-			Application.persistentDataPath = data;
-			PlayerPrefs.SetString("environment", "local");
-			GameServer.Server server = GameServer.Server.Start(8000, Path.Combine(data, "server"), line => { });
+			string data = NewData("pangolin-online-");
+			GameServer.Server server = StartServer(Path.Combine(data, "server"));
 
 			try {
-				Player.Program.SetupScenes();
-				SceneManager.LoadScene("Startup");
+				LoadStartup(data);
 				string clide = RunUntilSynced();
 				Assert.False(string.IsNullOrEmpty(clide));
 				Assert.Equal(clide, App.Instance.Profile.ServerClide);
@@ -31,12 +25,7 @@ namespace Pangolin.Tests {
 				App.Instance.Restart();
 				Assert.Equal(clide, RunUntilSynced());
 			} finally {
-				server.Stop();
-				if (App.Instance != null) {
-					App.Instance.Restart();
-				}
-				SceneManager.LoadScene("Blank");
-				EngineLoop.RunFrame();
+				Stop(server);
 			}
 		}
 
@@ -70,6 +59,27 @@ namespace Pangolin.Tests {
 			Assert.Equal(cmd.GameConfigVersion, reloaded.GameConfigVersion);
 			var request = raksha.ProtoItem.FromBytes<UpdateProfileAuditReq>(reloaded.WriteRequest());
 			Assert.Equal("Stored Player", request.userProfile.Name);
+		}
+
+		[Fact]
+		public void WithTheIdCounterFileLostANewRequestDoesNotOverwriteTheSurvivingOne() {
+			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "pangolin-transactions-" + Guid.NewGuid());
+			var first = new UpdateProfileAuditCommand();
+			first.SetCurrentConfig();
+			first.SetProfile(new UserProfileTO { Name = "First" });
+			new NetworkTransactionLog().StoreItem(first);
+			// A short counter file reads as 0, the id the surviving request already has.
+			File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "network-transactions", "persistentId"), new byte[0]);
+			var log = new NetworkTransactionLog();
+			Assert.Single(log.LoadLog());
+			var second = new UpdateProfileAuditCommand();
+			second.SetCurrentConfig();
+			second.SetProfile(new UserProfileTO { Name = "Second" });
+			log.StoreItem(second);
+
+			var names = new NetworkTransactionLog().LoadLog()
+				.Select(r => raksha.ProtoItem.FromBytes<UpdateProfileAuditReq>(((UpdateProfileAuditCommand) r).WriteRequest()).userProfile.Name);
+			Assert.Equal(new[] { "First", "Second" }, names.ToArray());
 		}
 	}
 }

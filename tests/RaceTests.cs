@@ -1,62 +1,28 @@
-using System;
 using System.IO;
 using com.torvinex.pangolin.config;
 using com.torvinex.pangolin.model;
 using raksha;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
+using static Pangolin.Tests.GameDriver;
 
 namespace Pangolin.Tests {
 	public class RaceTests {
-		private const string MainMenuPath = "RootUI(Clone)/DialogLayer/MainMenu(Clone)";
-		private const string HudPath = "RootUI(Clone)/HudLayer/";
-
-		private static bool RunUntil(string path, int cap) {
-			for (int frame = 0; frame < cap; frame++) {
-				GameObject go = Player.Program.Find(path);
-				if (go != null && go.activeInHierarchy) {
-					return true;
-				}
-				EngineLoop.RunFrame();
-			}
-			return false;
-		}
-
-		private static void Tap(string path) {
-			Player.Program.Find(path).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-		}
-
 		/// <summary>Offline to the menu, then the play button; returns the running race's runner once the start HUD shows.</summary>
 		private static GameRunner StartRace(string data) {
-			Directory.CreateDirectory(data);
-			Application.persistentDataPath = data;
 			// The loopback environment, as in the startup test: with no server stand-in listening the game goes on offline.
-			PlayerPrefs.SetString("environment", "local");
-			Player.Program.SetupScenes();
-			SceneManager.LoadScene("Startup");
+			LoadStartup(data);
 			Assert.True(RunUntil(MainMenuPath, 900), "no main menu");
-			for (int i = 0; i < 30; i++) {
-				EngineLoop.RunFrame();
-			}
+			Frames(30);
 			Tap(MainMenuPath + "/PlayButton");
 			Assert.True(RunUntil(HudPath + "StartingHUD(Clone)", 600), "no start HUD");
 			Input.SetTouch(true);
 			return UnityEngine.Object.FindObjectOfType<GameRunner>();
 		}
 
-		private static void CleanUp() {
-			Input.SetTouch(false);
-			if (App.Instance != null) {
-				App.Instance.Restart();
-			}
-			SceneManager.LoadScene("Blank");
-			EngineLoop.RunFrame();
-		}
-
 		[Fact]
 		public void ARaceFromTheMenuEndsInResultsAndReturnsToTheMenuWithItsStatsSaved() {
-			string data = Path.Combine(Path.GetTempPath(), "pangolin-race-" + Guid.NewGuid());
+			string data = NewData("pangolin-race-");
 			try {
 				GameRunner runner = StartRace(data);
 				GameSessionModel session = runner.GameSession;
@@ -67,9 +33,7 @@ namespace Pangolin.Tests {
 				// Declining: the 5 s countdown runs out.
 				Assert.True(RunUntil(HudPath + "FinishedHUD(Clone)", 400), "no results");
 				Tap(HudPath + "FinishedHUD(Clone)/Finished");
-				for (int i = 0; i < 10; i++) {
-					EngineLoop.RunFrame();
-				}
+				Frames(10);
 				Assert.True(RunUntil(MainMenuPath, 300), "menu not back");
 				Assert.Null(Player.Program.Find(HudPath + "FinishedHUD(Clone)"));
 
@@ -79,13 +43,30 @@ namespace Pangolin.Tests {
 				Assert.True(session.TotalScore > 0);
 				Assert.Contains(saved.Stats, s => s.Stat == StatType.GamesPlayed && s.Amount == 1);
 			} finally {
-				CleanUp();
+				Stop();
+			}
+		}
+
+		[Fact]
+		public void TheDeathOfThePlayersCarReachesTheAnalyticsLoggerWithTheRaceId() {
+			string data = NewData("pangolin-race-");
+			try {
+				GameSessionModel session = StartRace(data).GameSession;
+				for (int i = 0; i < 120 && session.State != GameSessionModel.GameState.Playing; i++) {
+					EngineLoop.RunFrame();
+				}
+				session.PlayerVehicle.Health.Kill(new DamageSource());
+				Assert.True(RunUntil(HudPath + "ContinueHUD(Clone)", 120), "death gives no continue offer");
+				string[] events = File.ReadAllLines(Path.Combine(data, TorviNex.Analytics.KinesisFirehoseAnalyticsLogger.RecordFileName));
+				Assert.Contains(events, e => e.StartsWith("race.death ") && e.Contains("attributes:race_id=" + session.RaceID + ","));
+			} finally {
+				Stop();
 			}
 		}
 
 		[Fact]
 		public void ContinuingChargesTheCostAndPutsThePlayerBackOnTheRoad() {
-			string data = Path.Combine(Path.GetTempPath(), "pangolin-race-" + Guid.NewGuid());
+			string data = NewData("pangolin-race-");
 			try {
 				GameRunner runner = StartRace(data);
 				GameSessionModel session = runner.GameSession;
@@ -106,7 +87,7 @@ namespace Pangolin.Tests {
 				// The second continue costs twice the first.
 				Assert.Equal(cost.amount * 2, session.GetCurrentContinueCost().amount);
 			} finally {
-				CleanUp();
+				Stop();
 			}
 		}
 	}

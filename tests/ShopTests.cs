@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using com.torvinex.pangolin.commands;
@@ -8,20 +7,19 @@ using com.torvinex.pangolin.model;
 using OnePF;
 using raksha;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Pangolin.Tests.GameDriver;
 
 namespace Pangolin.Tests {
 	/// <summary>The shop from the main menu, and the store purchase checked by the server stand-in.</summary>
 	public class ShopTests {
-		private const string MainMenuPath = "RootUI(Clone)/DialogLayer/MainMenu(Clone)";
 		private const string ShopPath = "RootUI(Clone)/DialogLayer/ShopMenu(Clone)/ItemList/";
 		private const string DialogPath = "RootUI(Clone)/DialogLayer/BasicDialog(Clone)";
 
 		[Fact]
 		public void BuyingWithGemsFromTheShopSpendsThemGrantsTheChestAndSavesTheProfile() {
-			string data = NewData();
+			string data = NewData("pangolin-shop-");
 			try {
 				StartOffline(data);
 				Tap(MainMenuPath + "/ShopButton");
@@ -44,7 +42,7 @@ namespace Pangolin.Tests {
 
 		[Fact]
 		public void AnItemThePlayerCannotAffordSpendsNothingAndOffersTheSmallestPackThatCoversTheShortfall() {
-			string data = NewData();
+			string data = NewData("pangolin-shop-");
 			try {
 				StartOffline(data);
 				Tap(MainMenuPath + "/ShopButton");
@@ -65,9 +63,9 @@ namespace Pangolin.Tests {
 
 		[Fact]
 		public void AStorePurchaseGrantsNothingUnpaidAndIsConsumedOnceWhenPaid() {
-			string data = NewData();
+			string data = NewData("pangolin-shop-");
 			Environment.SetEnvironmentVariable("PANGOLIN_STORE_LEDGER", Path.Combine(data, "ledger.json"));
-			GameServer.Server server = GameServer.Server.Start(8000, Path.Combine(data, "server"), line => { });
+			GameServer.Server server = StartServer(Path.Combine(data, "server"));
 			Purchase bought = null;
 			Action<Purchase> deferred = p => bought = p;
 			OpenIABEventManager.purchaseDeferredEvent += deferred;
@@ -76,66 +74,35 @@ namespace Pangolin.Tests {
 				Tap(MainMenuPath + "/ShopButton");
 				Frames(2);
 				Tap(ShopPath + "shop-gems-iap");
-				RunUntil(() => bought != null && DialogText().StartsWith("Waiting for approval"), "the store's answer");
+				RunUntil(() => bought != null && DialogText().StartsWith("Waiting for approval"), "the store's answer", detail: Dialog);
 				Tap(DialogPath + "/background");
 
 				// Unpaid: the server does not accept the receipt and nothing is granted.
 				PangolinIAP.RestorePurchases();
-				RunUntil(() => DialogText().StartsWith("Transaction rejected"), "the rejection");
+				RunUntil(() => DialogText().StartsWith("Transaction rejected"), "the rejection", detail: Dialog);
 				Tap(DialogPath + "/background");
 				Assert.Equal(10, App.Instance.Profile.Resources.Get(ResourceType.PremiumCurrency));
 
 				// Paid by the test's own call: accepted once, the chest's 50 gems applied.
 				OpenIAB.SetPaidForTest("sku-gems-small");
 				PangolinIAP.RestorePurchases();
-				RunUntil(() => App.Instance.Profile.Resources.Get(ResourceType.PremiumCurrency) == 60, "the 50 gems");
+				RunUntil(() => App.Instance.Profile.Resources.Get(ResourceType.PremiumCurrency) == 60, "the 50 gems", detail: Dialog);
 
 				// The same receipt again is already consumed and grants nothing more.
 				ConsumePurchaseResp replay = null;
 				var cmd = new ConsumePurchaseCommand(StoreType.GooglePlay, "USD", "", "US", bought.Serialize(), r => replay = r);
 				App.Instance.Network.EnqueueRequest(cmd);
 				App.Instance.Network.ForceFlushAllPending();
-				RunUntil(() => replay != null, "the replay's answer");
+				RunUntil(() => replay != null, "the replay's answer", detail: Dialog);
 				Assert.Equal(PurchaseResult.AlreadyConsumed, replay.consumedPurchaseResults[0].result);
 				Assert.Empty(replay.rewards);
 				Frames(10);
 				Assert.Equal(60, App.Instance.Profile.Resources.Get(ResourceType.PremiumCurrency));
 			} finally {
 				OpenIABEventManager.purchaseDeferredEvent -= deferred;
-				server.Stop();
-				Stop();
+				Stop(server);
 				Environment.SetEnvironmentVariable("PANGOLIN_STORE_LEDGER", null);
 			}
-		}
-
-		private static string NewData() {
-			string data = Path.Combine(Path.GetTempPath(), "pangolin-shop-" + Guid.NewGuid());
-			Directory.CreateDirectory(data);
-			return data;
-		}
-
-		private static void StartOffline(string data) {
-			Application.persistentDataPath = data;
-			// The loopback environment with no server listening: the game goes on offline.
-			PlayerPrefs.SetString("environment", "local");
-			Player.Program.SetupScenes();
-			SceneManager.LoadScene("Startup");
-			RunUntil(MenuShown, "the main menu");
-			Frames(2);
-		}
-
-		private static void StartOnline(string data) {
-			Application.persistentDataPath = data;
-			PlayerPrefs.SetString("environment", "local");
-			Player.Program.SetupScenes();
-			SceneManager.LoadScene("Startup");
-			RunUntil(() => MenuShown() && App.Instance.Network.HaveDoneInitialSync && App.Instance.Network.State == NetworkManager.NetworkState.Connected, "the main menu after a sync");
-			Frames(2);
-		}
-
-		private static bool MenuShown() {
-			GameObject menu = Player.Program.Find(MainMenuPath);
-			return menu != null && menu.activeInHierarchy && App.Instance != null && App.Instance.RootUI.Dialogs.CurrentDialog is MainMenu;
 		}
 
 		private static string DialogText() {
@@ -143,36 +110,9 @@ namespace Pangolin.Tests {
 			return message == null ? "" : message.GetComponent<Text>().text;
 		}
 
-		private static void Stop() {
-			if (App.Instance != null) {
-				App.Instance.Restart();
-			}
-			SceneManager.LoadScene("Blank");
-			EngineLoop.RunFrame();
-		}
-
-		/// <summary>Frames until the condition holds; replies come from another thread, so the cap is wall-clock time.</summary>
-		private static void RunUntil(Func<bool> done, string what) {
-			Stopwatch clock = Stopwatch.StartNew();
-			while (clock.Elapsed < TimeSpan.FromSeconds(20)) {
-				if (done()) {
-					return;
-				}
-				EngineLoop.RunFrame();
-			}
-			throw new Xunit.Sdk.XunitException("no " + what + " after 20 s; dialog: " + DialogText());
-		}
-
-		private static void Frames(int n) {
-			for (int i = 0; i < n; i++) {
-				EngineLoop.RunFrame();
-			}
-		}
-
-		private static void Tap(string path) {
-			GameObject go = Player.Program.Find(path);
-			Assert.True(go != null, "nothing at " + path);
-			go.GetComponent<Button>().onClick.Invoke();
+		/// <summary>For a failure message: the dialog's text.</summary>
+		private static string Dialog() {
+			return "dialog: " + DialogText();
 		}
 	}
 }

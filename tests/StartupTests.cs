@@ -1,26 +1,19 @@
-using System;
 using System.IO;
 using com.torvinex.pangolin.model;
 using raksha;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
+using static Pangolin.Tests.GameDriver;
 
 namespace Pangolin.Tests {
 	public class StartupTests {
-		private const string MainMenuPath = "RootUI(Clone)/DialogLayer/MainMenu(Clone)";
 		private const int FrameCap = 600;
 
 		[Fact]
 		public void OfflineFirstRunReachesTheMainMenuAndSavesTheNewPlayer() {
-			string data = Path.Combine(Path.GetTempPath(), "pangolin-startup-" + Guid.NewGuid());
-			Directory.CreateDirectory(data);
-			Application.persistentDataPath = data;
+			string data = NewData("pangolin-startup-");
 			// The loopback environment with no server stand-in listening: the login fails and the game goes on offline.
-			PlayerPrefs.SetString("environment", "local");
-
-			Player.Program.SetupScenes();
-			SceneManager.LoadScene("Startup");
+			LoadStartup(data);
 			GameObject menu = null;
 			for (int frame = 0; frame < FrameCap && !(menu != null && menu.activeInHierarchy); frame++) {
 				EngineLoop.RunFrame();
@@ -37,11 +30,7 @@ namespace Pangolin.Tests {
 				Assert.Equal(App.Instance.Profile.LocalClide, profile.LocalClide);
 			} finally {
 				// Leaves no App behind for the next test that loads the Startup scene.
-				if (App.Instance != null) {
-					App.Instance.Restart();
-				}
-				SceneManager.LoadScene("Blank");
-				EngineLoop.RunFrame();
+				Stop();
 			}
 		}
 	}

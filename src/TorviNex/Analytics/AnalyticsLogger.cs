@@ -1,9 +1,11 @@
+using System.Collections.Generic;
+
 namespace TorviNex.Analytics
 {
 	/// <summary>
 	/// A destination for analytics events, set up with its settings and the event schemas.
 	/// </summary>
-	public abstract class AnalyticsLogger<TSettings>
+	public abstract class AnalyticsLogger<TSettings> : IAnalyticsLogger
 	{
 		public TSettings Settings { get; private set; }
 		public CommonObjectSchema Schema { get; private set; }
@@ -13,5 +15,7 @@ namespace TorviNex.Analytics
 			Settings = settings;
 			Schema = schema;
 		}
+
+		public abstract void LogEvent(string eventName, Dictionary<string, object> parameters);
 	}
 }

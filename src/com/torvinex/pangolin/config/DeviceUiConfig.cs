@@ -17,10 +17,6 @@ namespace com.torvinex.pangolin.config {
 		public DeviceUiConfig(RakshaRoot root) : base(root) {
 		}
 
-		public DeviceUiScreenOrientationConfig GetOrientationConfig(ScreenOrientation orientation) {
-			return (orientation == ScreenOrientation.Portrait || orientation == ScreenOrientation.PortraitUpsideDown) ? portrait : landscape;
-		}
-
 		protected override void ReadKey(int _key, ProtoInput _input) {
 			switch(_key) {
 				case 1:
@@ -46,6 +42,19 @@ namespace com.torvinex.pangolin.config {
 			_output.Write(2, deviceModels);
 			if(portrait != null) _output.Write(3, portrait, encodeType:true);
 			if(landscape != null) _output.Write(4, landscape, encodeType:true);
+		}
+	}
+
+	public static class DeviceUiConfigExtensions {
+		/// <summary>
+		/// Called on PangolinDevice.GetUIConfig(), which is null for a device with no entry; that
+		/// device has no orientation config and the callers keep their defaults.
+		/// </summary>
+		public static DeviceUiScreenOrientationConfig GetOrientationConfig(this DeviceUiConfig config, ScreenOrientation orientation) {
+			if (config == null) {
+				return null;
+			}
+			return (orientation == ScreenOrientation.Portrait || orientation == ScreenOrientation.PortraitUpsideDown) ? config.portrait : config.landscape;
 		}
 	}
 }

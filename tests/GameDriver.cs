@@ -1,0 +1,165 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Pangolin.Tests {
+	/// <summary>
+	/// Drives the game as a player would, for the tests: a fresh data folder, the Startup scene offline or against the
+	/// server stand-in, frames until something shows, taps and typing on the UI, and the clean-up that leaves no App behind.
+	/// </summary>
+	internal static class GameDriver {
+		public const string MainMenuPath = "RootUI(Clone)/DialogLayer/MainMenu(Clone)";
+		public const string HudPath = "RootUI(Clone)/HudLayer/";
+
+		/// <summary>The port of the "local" environment's server: where the server stand-in listens.</summary>
+		public const int ServerPort = 8000;
+
+		/// <summary>A new, empty data folder in the temp folder, its name starting with prefix.</summary>
+		public static string NewData(string prefix) {
+			string data = Path.Combine(Path.GetTempPath(), prefix + Guid.NewGuid());
+			Directory.CreateDirectory(data);
+			return data;
+		}
+
+		/// <summary>The server stand-in on 127.0.0.1:8000, keeping its accounts under serverData; stopped by <see cref="Stop"/>.</summary>
+		public static GameServer.Server StartServer(string serverData) {
+			return GameServer.Server.Start(ServerPort, serverData, line => { });
+		}
+
+		/// <summary>
+		/// Loads the Startup scene on the data folder in the loopback ("local") environment: with no server stand-in
+		/// listening the login fails and the game goes on offline. prefs, if given, sets more prefs first; it runs once the
+		/// data folder's prefs are read and the environment is set.
+		/// </summary>
+		public static void LoadStartup(string data, Action prefs = null) {
+			Application.persistentDataPath = data;
+			PlayerPrefs.SetString("environment", "local");
+			prefs?.Invoke();
+			Player.Program.SetupScenes();
+			SceneManager.LoadScene("Startup");
+		}
+
+		/// <summary>Loads the Startup scene (see <see cref="LoadStartup"/>), runs it until ready holds, then settle more frames.</summary>
+		public static void Start(string data, Func<bool> ready, string what, int seconds = 20, int settle = 2, Action prefs = null) {
+			LoadStartup(data, prefs);
+			RunUntil(ready, what, seconds);
+			Frames(settle);
+		}
+
+		/// <summary>Offline to the main menu; the menu's Start, which wires its buttons, runs on the settle frames.</summary>
+		public static void StartOffline(string data, int settle = 2) {
+			Start(data, MenuShown, "the main menu", settle: settle);
+		}
+
+		/// <summary>
+		/// To the main menu with the first sync done against the server stand-in, then settle frames. A cinta given is
+		/// stored for the environment first, so the login sends it.
+		/// </summary>
+		public static void StartOnline(string data, string cinta = null, int settle = 2) {
+			Action prefs = null;
+			if (cinta != null) {
+				prefs = () => EnvironmentPrefs.SetString("CINTA", cinta);
+			}
+			Start(data, () => MenuShown() && Synced(), "the main menu after a sync", settle: settle, prefs: prefs);
+		}
+
+		/// <summary>The main menu is up and is the current dialog.</summary>
+		public static bool MenuShown() {
+			GameObject menu = Player.Program.Find(MainMenuPath);
+			return menu != null && menu.activeInHierarchy && App.Instance != null && App.Instance.RootUI.Dialogs.CurrentDialog is MainMenu;
+		}
+
+		/// <summary>The first sync is done and the connection is up.</summary>
+		public static bool Synced() {
+			return App.Instance.Network.HaveDoneInitialSync && App.Instance.Network.State == NetworkManager.NetworkState.Connected;
+		}
+
+		/// <summary>Something is at the path and active in the hierarchy.</summary>
+		public static bool Active(string path) {
+			GameObject go = Player.Program.Find(path);
+			return go != null && go.activeInHierarchy;
+		}
+
+		/// <summary>
+		/// Frames until the condition holds, else a failure naming what; replies come from another thread, so the cap is
+		/// wall-clock time. detail, if given, adds to the failure message.
+		/// </summary>
+		public static void RunUntil(Func<bool> done, string what, int seconds = 20, Func<string> detail = null) {
+			if (!RunUntil(done, seconds)) {
+				throw new Xunit.Sdk.XunitException("no " + what + " after " + seconds + " s" + (detail == null ? "" : "; " + detail()));
+			}
+		}
+
+		/// <summary>Frames until the condition holds, for at most the given wall-clock seconds; whether it held.</summary>
+		public static bool RunUntil(Func<bool> done, int seconds) {
+			Stopwatch clock = Stopwatch.StartNew();
+			while (clock.Elapsed < TimeSpan.FromSeconds(seconds)) {
+				if (done()) {
+					return true;
+				}
+				EngineLoop.RunFrame();
+			}
+			return false;
+		}
+
+		/// <summary>Frames until something is active at the path, for at most cap frames; whether it showed.</summary>
+		public static bool RunUntil(string path, int cap) {
+			for (int frame = 0; frame < cap; frame++) {
+				if (Active(path)) {
+					return true;
+				}
+				EngineLoop.RunFrame();
+			}
+			return false;
+		}
+
+		public static void Frames(int n) {
+			for (int i = 0; i < n; i++) {
+				EngineLoop.RunFrame();
+			}
+		}
+
+		/// <summary>A tap on the button at the path, or on the toggle there, which flips it.</summary>
+		public static void Tap(string path) {
+			GameObject go = Player.Program.Find(path);
+			Assert.True(go != null, "nothing at " + path);
+			Toggle toggle = go.GetComponent<Toggle>();
+			if (toggle != null) {
+				toggle.isOn = !toggle.isOn;
+			} else {
+				go.GetComponent<Button>().onClick.Invoke();
+			}
+		}
+
+		/// <summary>Types the text into the input field at the path and ends the edit.</summary>
+		public static void TypeText(string path, string text) {
+			InputField field = Player.Program.Find(path).GetComponent<InputField>();
+			field.text = text;
+			field.onEndEdit.Invoke(field.text);
+		}
+
+		public static string TextAt(string path) {
+			return Player.Program.Find(path).GetComponent<Text>().text;
+		}
+
+		/// <summary>
+		/// Stops the server stand-in if one is given, lifts the touch, and leaves no App behind for the next test that
+		/// loads the Startup scene: the App restarted, the Blank scene loaded and one frame run.
+		/// </summary>
+		public static void Stop(GameServer.Server server = null) {
+			if (server != null) {
+				server.Stop();
+			}
+			Input.SetTouch(false);
+			if (App.Instance != null) {
+				App.Instance.Restart();
+			}
+			SceneManager.LoadScene("Blank");
+			EngineLoop.RunFrame();
+		}
+	}
+}
