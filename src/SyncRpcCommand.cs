@@ -13,6 +13,9 @@ public class SyncRpcCommand : AbstractGameServiceRpc<SyncReq, SyncResp>
 	protected override void HandleResponse(SyncResp response)
 	{
 		NetworkManager network = App.Instance.Network;
+		// A banned account's calls are answered with error 8025 (ConnectionProvider), so an answered sync says the
+		// account is not banned: a ban from an earlier run is lifted.
+		network.OnBanInfo(false);
 		network.RecievedPlayerProfile(response.userProfile, response.applyProfile, response.isDebug, response.isHacker, response.hasIAPBlocked);
 		network.RecievedLeagueRoom(response.leagueRoom);
 		network.CheckRequestLeagueRoom();

@@ -67,10 +67,17 @@ namespace Pangolin.Tests {
 			Start(data, () => MenuShown() && Synced(), "the main menu after a sync", settle: settle, prefs: prefs);
 		}
 
-		/// <summary>The main menu is up and is the current dialog.</summary>
+		/// <summary>
+		/// The main menu is up and is the current dialog, or under only what the menu's start queues over it: an
+		/// onboarding phase or the news.
+		/// </summary>
 		public static bool MenuShown() {
 			GameObject menu = Player.Program.Find(MainMenuPath);
-			return menu != null && menu.activeInHierarchy && App.Instance != null && App.Instance.RootUI.Dialogs.CurrentDialog is MainMenu;
+			if (menu == null || !menu.activeInHierarchy || App.Instance == null) {
+				return false;
+			}
+			BaseDialog current = App.Instance.RootUI.Dialogs.CurrentDialog;
+			return current is MainMenu || current is TutorialPhaseDialog || current is com.torvinex.pangolin.ui.NewsDialog;
 		}
 
 		/// <summary>The first sync is done and the connection is up.</summary>

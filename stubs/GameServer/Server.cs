@@ -25,11 +25,14 @@ namespace GameServer {
         /// <summary>Error codes of this stand-in: a call before any login, a call it does not know.</summary>
         public const int ErrorNoSession = 1;
         public const int ErrorUnknownCall = 2;
+        /// <summary>The game's own code for a banned account (ErrorCode.Banned).</summary>
+        public const int ErrorBanned = 8025;
 
         private readonly TcpListener listener;
         private readonly Accounts accounts;
         private readonly Purchases purchases;
         private readonly string cmsDir;
+        private readonly string dataDir;
         private readonly Action<string> log;
         private readonly object gate = new object();
         private readonly List<TcpClient> clients = new List<TcpClient>();
@@ -41,6 +44,7 @@ namespace GameServer {
             accounts = new Accounts(dataDir);
             purchases = new Purchases(dataDir);
             cmsDir = Path.Combine(dataDir, "cms");
+            this.dataDir = dataDir;
             listener = new TcpListener(IPAddress.Loopback, port);
         }
 
@@ -78,6 +82,8 @@ namespace GameServer {
 
         private class Session {
             public string Clide;
+            /// <summary>The connection ends after the reply being sent.</summary>
+            public bool Closing;
         }
 
         private void Serve(TcpClient client) {
@@ -92,6 +98,9 @@ namespace GameServer {
                             reply = Answer(message, session);
                         }
                         RpcConnection.WriteFrame(stream, reply);
+                        if (session.Closing) {
+                            break;
+                        }
                     }
                 }
             } catch (Exception e) when (e is IOException || e is ObjectDisposedException) {
@@ -109,14 +118,30 @@ namespace GameServer {
             };
             var reply = new RpcMessage { id = message.id, service = message.service, batchHeader = new byte[0] };
             var calls = new RpcCall[message.calls.Length];
+            Operator settings = Operator.Read(dataDir);
+            if (settings.Maintenance) {
+                // Down for maintenance: the status alone answers, the calls get nothing, and the connection ends.
+                header.status = GatewayStatus.MAINTENANCE_MODE;
+                session.Closing = true;
+            }
             for (int i = 0; i < calls.Length; i++) {
                 RpcCall call = message.calls[i];
                 calls[i] = new RpcCall { code = call.code, header = new byte[0] };
-                if (message.service == "userservice") {
+                string version;
+                if (settings.Maintenance) {
+                    // Unanswered: the status says why.
+                } else if (message.service != "userservice" && IsOutOfDate(settings, message.service, call, out version)) {
+                    // The header alone answers: the client's version is older than the oldest served.
+                    header.status = GatewayStatus.OUT_OF_DATE;
+                    header.newversion = new VersionInfoTO();
+                    log("server: client " + version + " is out of date (oldest served " + settings.ClientVersion + ")");
+                } else if (message.service == "userservice") {
                     calls[i].body = UserCall(call, session).ToBytes();
                 } else if (session.Clide == null) {
                     header.status = GatewayStatus.INVALID_SESSION;
                     calls[i].error = ErrorNoSession;
+                } else if (settings.Banned.Contains(session.Clide)) {
+                    calls[i].error = ErrorBanned;
                 } else if (message.service == "gameservice") {
                     ProtoItem body = GameCall(call, accounts.ByClide(session.Clide));
                     if (body == null) {
@@ -129,11 +154,27 @@ namespace GameServer {
                 } else {
                     calls[i].error = ErrorUnknownCall;
                 }
-                log("server: " + message.service + " " + CallName(message.service, call.code) + " -> " + (calls[i].error != 0 ? "error " + calls[i].error : "ok"));
+                log("server: " + message.service + " " + CallName(message.service, call.code) + " -> " + (calls[i].error != 0 ? "error " + calls[i].error : header.status != GatewayStatus.OK ? header.status.ToString() : "ok"));
             }
             reply.calls = calls;
             reply.header = header.ToBytes();
             return reply;
+        }
+
+        /// <summary>
+        /// Whether the version the call's request header gives (the game service's app version, the content service's
+        /// client version) is older than the operator's oldest served; a call that gives none is served.
+        /// </summary>
+        private static bool IsOutOfDate(Operator settings, string service, RpcCall call, out string version) {
+            version = null;
+            if (service == "gameservice") {
+                var header = ProtoItem.FromBytes<com.torvinex.pangolin.commands.RequestHeader>(call.header ?? new byte[0]);
+                version = header.analyticsData == null || header.analyticsData.app == null ? null : header.analyticsData.app.version;
+            } else if (service == "cms") {
+                version = ProtoItem.FromBytes<com.torvinex.cms.RequestHeader>(call.header ?? new byte[0]).clientVersion;
+            }
+            return !string.IsNullOrEmpty(settings.ClientVersion) && !string.IsNullOrEmpty(version)
+                && Pangolin.Utility.VersionCompare.Compare(version, settings.ClientVersion) < 0;
         }
 
         private static string CallName(string service, int code) {
@@ -274,6 +315,7 @@ namespace GameServer {
                 if (version != request.version || request.forceDownload) {
                     resp.version = version;
                     resp.config = File.ReadAllBytes(file);
+                    log("server: " + request.type + " " + request.version + " -> " + version);
                 }
             }
             return resp;

@@ -46,7 +46,11 @@ namespace UnityEngine {
         }
 
         /// <summary>No browser here: the address is written to the log.</summary>
+        /// <summary>The URL last handed to OpenURL (what the device would open); null before any.</summary>
+        public static string LastOpenedURL { get; private set; }
+
         public static void OpenURL(string url) {
+            LastOpenedURL = url;
             Debug.Log("OpenURL: " + url);
         }
     }

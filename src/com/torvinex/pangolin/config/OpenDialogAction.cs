@@ -4,6 +4,9 @@ using raksha;
 namespace com.torvinex.pangolin.config {
 	public partial class OpenDialogAction : TutorialPhaseAction {
 		private bool _rwself;
+		/// <summary>The Resources path of the phase's dialog prefab (a TutorialPhaseDialog).</summary>
+		[DefaultValue("")]
+		public string dialog = string.Empty;
 		
 		public OpenDialogAction() {
 		}
@@ -14,6 +17,9 @@ namespace com.torvinex.pangolin.config {
 		protected override void ReadKey(int _key, ProtoInput _input) {
 			if(_rwself) {
 				switch(_key) {
+					case 1:
+						dialog = _input.ReadString();
+						break;
 					default:
 						_input.Skip();
 						break;
@@ -28,6 +34,7 @@ namespace com.torvinex.pangolin.config {
 
 		public override void Write(ProtoOutput _output) {
 			if(_rwself) {
+				if(!string.IsNullOrEmpty(dialog)) _output.Write(1, dialog);
 			} else {
 				base.Write(_output);
 				_rwself = true;

@@ -6,6 +6,7 @@ namespace com.torvinex.pangolin.config {
 		public string id = string.Empty;
 		[DefaultValue(false)]
 		public bool IsCheckpoint = false;
+		public TutorialPhaseAction[] actions = new TutorialPhaseAction[] {};
 		
 		public TutorialPhaseTemplate() {
 		}
@@ -21,6 +22,9 @@ namespace com.torvinex.pangolin.config {
 				case 2:
 					IsCheckpoint = _input.ReadBool();
 					break;
+				case 3:
+					actions = (TutorialPhaseAction[])_input.ReadObjects(typeof(TutorialPhaseAction));
+					break;
 				default:
 					_input.Skip();
 					break;
@@ -30,6 +34,7 @@ namespace com.torvinex.pangolin.config {
 		public override void Write(ProtoOutput _output) {
 			_output.Write(1, id);
 			if(IsCheckpoint != false) _output.Write(2, IsCheckpoint);
+			if(actions != null) _output.Write(3, actions);
 		}
 	}
 }

@@ -107,8 +107,8 @@ namespace com.torvinex.pangolin.ui
             if (externalLinkButton && !string.IsNullOrEmpty(newsConfig.externalLinkButtonText_id))
             {
                 this.externalLinkButton.TextId = newsConfig.externalLinkButtonText_id;
-                // The link text is translated with the player's clide filled in. Only
-                // OnVisitExternalLink opens a link, and it doesn't use this value.
+                // The link text is translated with the player's clide filled in;
+                // OnVisitExternalLink opens it.
                 externalUrl = Lang.Tran(newsConfig.externalLink_id, "clide", App.Instance.Profile.GetServerOrLocalClide());
             }
             
@@ -128,7 +128,7 @@ namespace com.torvinex.pangolin.ui
 
         public void OnVisitExternalLink()
         {
-            Application.OpenURL("http://feedback.example/feedback");
+            Application.OpenURL(externalUrl);
         }
     }
 }
