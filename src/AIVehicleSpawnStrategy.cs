@@ -811,7 +811,7 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 				break;
 			case com.torvinex.pangolin.config.ObstacleSpawnType.PlayerPosition:
 				float flippedPlayerlane = (flipSequence == false ? obstacle.spawnLane : -obstacle.spawnLane);
-				lane = Mathf.RoundToInt((GameSession.ActiveVehicle.Runner.Position / 187f) - flippedPlayerlane);
+				lane = Mathf.RoundToInt((GameSession.ActiveVehicle.Runner.Position / 187f) + flippedPlayerlane);
 				break;
 			case com.torvinex.pangolin.config.ObstacleSpawnType.RandomPosition:
 				lane = Random.Range(-2.5f, 2.5f);

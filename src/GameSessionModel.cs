@@ -635,6 +635,9 @@ public class GameSessionModel
 			LeagueBossKilled = true;
 			LeagueBossKilledThisSession = true;
 			LeaguePromotionBossDefeated = true;
+			// The profile keeps the kill until the server has promoted the player (NetworkManager
+			// asks for the promotion on its sync).
+			Player.LeagueBossKilled = true;
 		}
 		BossVehicle = null;
 	}

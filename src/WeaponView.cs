@@ -294,7 +294,7 @@ public class WeaponView : MonoBehaviour, ITickable, IPoolableGameObject
                 {
                     if (!anim.LoopsInfinitely)
                     {
-                        anim.SetFPS(fireTime / anim.GetFrameCount());
+                        anim.SetFPS(anim.GetFrameCount() / fireTime);
                     }
 
                     anim.Reset();

@@ -130,6 +130,24 @@ namespace Pangolin.Tests {
 			}
 		}
 
+		/// <summary>Play from the menu, let the car be destroyed, decline the continue: the results show.</summary>
+		public static void RaceToResults() {
+			Tap(MainMenuPath + "/PlayButton");
+			Assert.True(RunUntil(() => Active(HudPath + "StartingHUD(Clone)"), 30), "no start HUD");
+			Input.SetTouch(true);
+			Assert.True(RunUntil(() => Active(HudPath + "ContinueHUD(Clone)"), 60), "no continue offer");
+			Input.SetTouch(false);
+			Tap(HudPath + "ContinueHUD(Clone)/NoThanks");
+			Assert.True(RunUntil(() => Active(HudPath + "FinishedHUD(Clone)"), 30), "no results");
+		}
+
+		/// <summary>From the results back to the main menu.</summary>
+		public static void BackToMenu() {
+			Tap(HudPath + "FinishedHUD(Clone)/Finished");
+			Frames(10);
+			Assert.True(RunUntil(() => Active(MainMenuPath), 30), "menu not back");
+		}
+
 		/// <summary>A tap on the button at the path, or on the toggle there, which flips it.</summary>
 		public static void Tap(string path) {
 			GameObject go = Player.Program.Find(path);

@@ -18,23 +18,6 @@ namespace Pangolin.Tests {
 			Frames(30);
 		}
 
-		/// <summary>Play from the menu, let the car be destroyed, decline the continue: the results show.</summary>
-		private static void RaceToResults() {
-			Tap(MainMenuPath + "/PlayButton");
-			Assert.True(RunUntil(() => Active(HudPath + "StartingHUD(Clone)"), 30), "no start HUD");
-			Input.SetTouch(true);
-			Assert.True(RunUntil(() => Active(HudPath + "ContinueHUD(Clone)"), 60), "no continue offer");
-			Input.SetTouch(false);
-			Tap(HudPath + "ContinueHUD(Clone)/NoThanks");
-			Assert.True(RunUntil(() => Active(HudPath + "FinishedHUD(Clone)"), 30), "no results");
-		}
-
-		private static void BackToMenu() {
-			Tap(HudPath + "FinishedHUD(Clone)/Finished");
-			Frames(10);
-			Assert.True(RunUntil(() => Active(MainMenuPath), 30), "menu not back");
-		}
-
 		/// <summary>What the server stand-in keeps of the player's live event.</summary>
 		private static GameServer.EventRecord ServerEvent(string serverData) {
 			var accounts = System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.List<GameServer.Account>>(

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: what its operator sets (maintenance, the oldest client served, banned accounts), kept in DIR/operator.json.
+// Stand-in for the game's server: what its operator sets (maintenance, the oldest client served, banned accounts, the league boss), kept in DIR/operator.json.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -17,6 +17,8 @@ namespace GameServer {
         public string ClientVersion { get; set; }
         /// <summary>The clides of the banned accounts: their game and content calls are answered with error 8025.</summary>
         public List<string> Banned { get; set; } = new List<string>();
+        /// <summary>The race score of the league boss the rooms carry (an entry with clide "BOSS"); 0: no boss in any room.</summary>
+        public long LeagueBossScore { get; set; }
 
         public static Operator Read(string dataDir) {
             string path = Path.Combine(dataDir, FileName);

@@ -332,12 +332,14 @@ namespace GameServer {
             }
         }
 
-        /// <summary>The players whose stored profile is in the same league tier, best high score first.</summary>
+        /// <summary>The players whose stored profile is in the same league tier, best high score first, and the operator's league boss.</summary>
         private LeagueRoomTO Room(UserProfileTO profile) {
-            if (profile == null) {
-                return new LeagueRoomTO();
+            List<LeagueRoomEntryTO> entries = profile == null ? new List<LeagueRoomEntryTO>() : Entries(p => p.LeagueTier == profile.LeagueTier);
+            long bossScore = Operator.Read(dataDir).LeagueBossScore;
+            if (bossScore > 0) {
+                entries.Add(new LeagueRoomEntryTO { Clide = "BOSS", Score = bossScore, PlayerInfo = new PlayerInfoTO { Name = "BOSS" } });
             }
-            return new LeagueRoomTO { Entries = Entries(p => p.LeagueTier == profile.LeagueTier).ToArray() };
+            return new LeagueRoomTO { Entries = entries.ToArray() };
         }
 
         private List<LeagueRoomEntryTO> Entries(Func<UserProfileTO, bool> filter) {
