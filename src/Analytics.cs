@@ -16,8 +16,6 @@ public class Analytics
 
 	public Guid SessionId { get; private set; }
 	public DateTime SessionStartTime { get; private set; }
-	public string PlayerId { get; private set; }
-	public bool IsOnline { get; private set; }
 
 	public static Analytics GetInstance()
 	{
@@ -43,13 +41,11 @@ public class Analytics
 
 	public static void OnLoggedIn(string playerId)
 	{
-		GetInstance().PlayerId = playerId;
 		Debug.Log("Analytics: player " + playerId);
 	}
 
 	public static void SetOnline(bool online)
 	{
-		GetInstance().IsOnline = online;
 	}
 
 	public static void AddSessionParameters(Dictionary<string, object> parameters)

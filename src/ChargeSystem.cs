@@ -9,14 +9,12 @@ public class ChargeSystem : IModelComponent
 {
 	public float Progress { get; private set; }
 
-	GameSessionModel gameSession;
 	int level;
 	DroneChargeSystemItem template;
 	VehicleModel owner;
 
 	public void Init(GameSessionModel gameSession, int level, DroneChargeSystemItem template, VehicleModel owner)
 	{
-		this.gameSession = gameSession;
 		this.level = level;
 		this.template = template;
 		this.owner = owner;
@@ -25,7 +23,6 @@ public class ChargeSystem : IModelComponent
 
 	public void PoolReset()
 	{
-		gameSession = null;
 		level = 0;
 		template = null;
 		owner = null;

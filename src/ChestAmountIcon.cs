@@ -6,11 +6,8 @@ using UnityEngine;
 /// </summary>
 public class ChestAmountIcon : MonoBehaviour
 {
-	public ChestTemplate Chest { get; private set; }
-
 	public void Setup(ChestTemplate chest)
 	{
-		Chest = chest;
 		gameObject.SetActive(chest != null);
 	}
 }

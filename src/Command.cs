@@ -19,11 +19,6 @@ public class Command
 		_listeners.Remove(listener);
 	}
 
-	public bool HasTrigger(Action listener)
-	{
-		return _listeners.Contains(listener);
-	}
-
 	public void ClearListeners()
 	{
 		_listeners.Clear();
@@ -89,16 +84,6 @@ public class Command<T1, T2>
 	public void RemoveListener(Action<T1, T2> listener)
 	{
 		_listeners.Remove(listener);
-	}
-
-	public bool HasTrigger(Action<T1, T2> listener)
-	{
-		return _listeners.Contains(listener);
-	}
-
-	public void ClearListeners()
-	{
-		_listeners.Clear();
 	}
 
 	public void Fire(T1 arg1, T2 arg2)

@@ -5,12 +5,10 @@ using System.Collections.Generic;
 /// </summary>
 public class EventSchema
 {
-	public readonly string Name;
 	public readonly Dictionary<string, List<string>> Sections = new Dictionary<string, List<string>>();
 
 	public EventSchema(string name)
 	{
-		Name = name;
 	}
 
 	public EventSchema Add(string section, params string[] fields)

@@ -71,14 +71,10 @@ public class GameSessionModel
 	#endregion
 
 	private GameState _state = GameState.Invalid;
-	private readonly PlayerBuffTemplate[] PlayerBuffTemplates;
-	private readonly App.RaceSettingOverrides RaceSettingOverride;
 
 	public GameSessionModel(PlayerProfile player, PlayerBuffTemplate[] playerBuffTemplates, App.RaceSettingOverrides raceSettingOverride)
 	{
 		Player = player;
-		PlayerBuffTemplates = playerBuffTemplates;
-		RaceSettingOverride = raceSettingOverride;
 		SessionResources = new ResourcesCollection(new EventBus());
 		LeagueRoom = App.Instance.Network.LeagueRoom;
 		RaceID = Guid.NewGuid().ToString();

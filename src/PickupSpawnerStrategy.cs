@@ -11,14 +11,12 @@ public class PickupSpawnerStrategy : ITickable
 	public readonly Command<PickupModel, IRoadRunner> OnPickupCollected = new Command<PickupModel, IRoadRunner>();
 
 	private GameSessionModel GameSession;
-	private IPangolinCoroutineRunner CoroutineRunner;
 
 	private readonly List<VehicleModel> Drops = new List<VehicleModel>();
 
 	public void Init(GameSessionModel gameSession, IPangolinCoroutineRunner coroutineRunner)
 	{
 		GameSession = gameSession;
-		CoroutineRunner = coroutineRunner;
 		GameSession.OnVehicleDestroyed.AddListener(OnVehicleDestroyed);
 	}
 

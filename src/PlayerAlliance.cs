@@ -6,11 +6,8 @@ using com.torvinex.pangolin.model;
 /// </summary>
 public class PlayerAlliance : IProfileComponent
 {
-	private readonly PlayerProfile profile;
-
 	public PlayerAlliance(PlayerProfile profile)
 	{
-		this.profile = profile;
 	}
 
 	/// <summary>

@@ -15,10 +15,6 @@ public class RewardEffects : MonoBehaviour
 		public int BonusAmount;
 		public float Delay;
 		public float Duration;
-		/// <summary>
-		/// Where the effect starts on screen; null for the default place.
-		/// </summary>
-		public RectTransform Source;
 
 		public RewardEffectParameters(ResourceType resourceType, int amount, int bonusAmount, float delay, float duration = 0f, RectTransform source = null)
 		{
@@ -27,7 +23,6 @@ public class RewardEffects : MonoBehaviour
 			BonusAmount = bonusAmount;
 			Delay = delay;
 			Duration = duration;
-			Source = source;
 		}
 	}
 

@@ -9,14 +9,8 @@ using UnityEngine.UI;
 /// </summary>
 public class ShopItemList : MonoBehaviour
 {
-	/// <summary>
-	/// The item the list scrolls to when it first shows.
-	/// </summary>
-	public ShopItemTemplate InitialScrollItem { get; private set; }
-
 	public void SetInitialScrollToItem(ShopItemTemplate item)
 	{
-		InitialScrollItem = item;
 	}
 
 	/// <summary>

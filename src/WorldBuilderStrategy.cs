@@ -21,7 +21,6 @@ public class WorldBuilderStrategy : ITickable
 	public readonly Command<ZoneTemplate, ZoneNotifyTypes> OnZoneChanged = new Command<ZoneTemplate, ZoneNotifyTypes>();
 
 	private GameSessionModel GameSession;
-	private IPangolinCoroutineRunner CoroutineRunner;
 
 	private readonly List<RoadChunkModel> Chunks = new List<RoadChunkModel>();
 	private int ZoneIndex;
@@ -32,7 +31,6 @@ public class WorldBuilderStrategy : ITickable
 	public void Init(GameSessionModel gameSession, IPangolinCoroutineRunner coroutineRunner)
 	{
 		GameSession = gameSession;
-		CoroutineRunner = coroutineRunner;
 		ZoneIndex = 0;
 		GameSession.ActiveZoneTemplate = GameConfigHandler.Instance.Data.ZoneDatabase[0];
 		LayRoad();

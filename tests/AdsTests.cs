@@ -47,7 +47,7 @@ namespace Pangolin.Tests {
 				Assert.Equal(cash + 200, profile.Resources.Get(ResourceType.SoftCurrency1));
 
 				// Back on the menu the timed offer shows; with no ad served the watch ends without a reward and the offer stays.
-				Tap(HudPath + "FinishedHUD(Clone)/Finished");
+				BackToMenu();
 				RunUntil(() => Active(MainMenuPath + "/VideoNotification") && Player.Program.Find(MainMenuPath + "/VideoNotification").GetComponent<VideoNotification>().ActiveEvent != null, "the menu video offer");
 				cash = profile.Resources.Get(ResourceType.SoftCurrency1);
 				Tap(MainMenuPath + "/VideoNotification/Button");

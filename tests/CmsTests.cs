@@ -27,7 +27,7 @@ namespace Pangolin.Tests {
 				RunUntil(() => session.State == GameSessionModel.GameState.Playing, "the race under way");
 				session.PlayerVehicle.Health.Kill(new DamageSource());
 				Assert.True(RunUntil(HudPath + "FinishedHUD(Clone)", 600), "no results");
-				Tap(HudPath + "FinishedHUD(Clone)/Finished");
+				BackToMenu();
 				Assert.True(RunUntil(MainMenuPath, 300), "menu not back");
 				Assert.Equal("2", GameConfigHandler.Instance.Version);
 				Assert.True(File.Exists(Path.Combine(data, "GameConfig.bytes")));

@@ -141,9 +141,16 @@ namespace Pangolin.Tests {
 			Assert.True(RunUntil(() => Active(HudPath + "FinishedHUD(Clone)"), 30), "no results");
 		}
 
-		/// <summary>From the results back to the main menu.</summary>
+		/// <summary>From the results back to the main menu: the tap that leaves is taken once the results have played (the blocker is up).</summary>
 		public static void BackToMenu() {
-			Tap(HudPath + "FinishedHUD(Clone)/Finished");
+			// A video offer on the results holds the blocker down until it is answered: it is declined.
+			const string prompt = "RootUI(Clone)/TransitionLayer/VideoAdPrompt(Clone)";
+			RunUntil(() => Active(HudPath + "FinishedHUD(Clone)/Blocker") || Active(prompt), 30);
+			if (Active(prompt)) {
+				Tap(prompt + "/NoButton");
+			}
+			Assert.True(RunUntil(() => Active(HudPath + "FinishedHUD(Clone)/Blocker"), 30), "results not done");
+			Tap(HudPath + "FinishedHUD(Clone)/Blocker");
 			Frames(10);
 			Assert.True(RunUntil(() => Active(MainMenuPath), 30), "menu not back");
 		}

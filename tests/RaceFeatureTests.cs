@@ -68,7 +68,7 @@ namespace Pangolin.Tests {
 				Assert.True(App.Instance.Profile.LeagueBossKilled);
 				session.PlayerVehicle.Health.Kill(new DamageSource());
 				Assert.True(RunUntil(HudPath + "FinishedHUD(Clone)", 900), "no results");
-				Tap(HudPath + "FinishedHUD(Clone)/Finished");
+				BackToMenu();
 				Assert.True(RunUntil(MainMenuPath, 300), "menu not back");
 				Frames(30);
 

@@ -32,7 +32,7 @@ namespace Pangolin.Tests {
 				Assert.True(session.DistanceTravelled > 0f);
 				// Declining: the 5 s countdown runs out.
 				Assert.True(RunUntil(HudPath + "FinishedHUD(Clone)", 400), "no results");
-				Tap(HudPath + "FinishedHUD(Clone)/Finished");
+				BackToMenu();
 				Frames(10);
 				Assert.True(RunUntil(MainMenuPath, 300), "menu not back");
 				Assert.Null(Player.Program.Find(HudPath + "FinishedHUD(Clone)"));

@@ -7,11 +7,8 @@ namespace UI
 	/// </summary>
 	public class UnlockedStarSprite : MonoBehaviour
 	{
-		public int Stars { get; private set; }
-
 		public void Setup(int stars)
 		{
-			Stars = stars;
 		}
 	}
 }

@@ -12,10 +12,6 @@ namespace DG.Tweening {
             return Play(new ValueTweener<float>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t));
         }
 
-        public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration) {
-            return Play(new ValueTweener<int>(getter, setter, endValue, duration, (a, b, t) => (int)System.Math.Round(a + (b - a) * (double)t)));
-        }
-
         public static Tweener To(DOGetter<long> getter, DOSetter<long> setter, long endValue, float duration) {
             return Play(new ValueTweener<long>(getter, setter, endValue, duration, (a, b, t) => (long)System.Math.Round(a + (b - a) * (double)t)));
         }

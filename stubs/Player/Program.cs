@@ -211,6 +211,11 @@ namespace Player {
                 Console.WriteLine("tap: no object at " + path);
                 return;
             }
+            // A finger reaches only what is shown.
+            if (!go.activeInHierarchy) {
+                Console.WriteLine("tap: not active at " + path);
+                return;
+            }
             Component button = Named(go, "Button");
             if (button != null) {
                 object onClick = Member(button, "onClick");

@@ -1,16 +1,10 @@
 // Stand-in for the engine's UnityEngine.Bounds: an axis-aligned box.
 namespace UnityEngine {
     public struct Bounds {
-        private readonly Vector3 _center;
         private readonly Vector3 _size;
 
         public Bounds(Vector3 center, Vector3 size) {
-            _center = center;
             _size = size;
-        }
-
-        public Vector3 center {
-            get { return _center; }
         }
 
         public Vector3 size {

@@ -21,10 +21,6 @@ namespace UnityEngine {
             return _gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type) {
-            return _gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>() {
             return _gameObject.GetComponents<T>();
         }
@@ -33,16 +29,8 @@ namespace UnityEngine {
             return _gameObject.GetComponentInChildren<T>();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive) {
-            return _gameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>() {
             return _gameObject.GetComponentsInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) {
-            return _gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
         public T GetComponentInParent<T>() {

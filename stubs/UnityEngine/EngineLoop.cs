@@ -93,15 +93,6 @@ namespace UnityEngine {
             }
         }
 
-        /// <summary>Sends OnApplicationPause(paused) to every live script, as the engine does when the app goes to the background and back.</summary>
-        public static void Pause(bool paused) {
-            foreach (MonoBehaviour b in _behaviours.ToArray()) {
-                if (!b.destroyed) {
-                    Send(b, "OnApplicationPause", paused);
-                }
-            }
-        }
-
         private static void Each(string message) {
             foreach (MonoBehaviour b in _behaviours.ToArray()) {
                 if (b.started && !b.destroyed && b.isActiveAndEnabled) {

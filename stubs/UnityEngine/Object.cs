@@ -31,10 +31,6 @@ namespace UnityEngine {
 
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() {
-            return _id;
-        }
-
         public override string ToString() {
             return name + " (" + GetType().FullName + ")";
         }
@@ -90,11 +86,6 @@ namespace UnityEngine {
             Destroy(obj, 0f);
         }
 
-        [Obsolete("use Object.Destroy instead.")]
-        public static void DestroyObject(Object obj, float t) {
-            Destroy(obj, t);
-        }
-
         public static void DestroyImmediate(Object obj) {
             if (!obj) {
                 return;
@@ -136,26 +127,6 @@ namespace UnityEngine {
 
         // ---- cloning ----
 
-        public static Object Instantiate(Object original) {
-            return Clone(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent) {
-            return Clone(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) {
-            return Clone(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-            return Clone(original, null, false, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) {
-            return Clone(original, parent, false, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object {
             return (T)Clone(original, null, false, null, null);
         }
@@ -166,14 +137,6 @@ namespace UnityEngine {
 
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object {
             return (T)Clone(original, parent, worldPositionStays, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
-            return (T)Clone(original, null, false, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object {
-            return (T)Clone(original, parent, false, position, rotation);
         }
 
         private static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation) {

@@ -53,10 +53,6 @@ namespace UnityEngine {
             Save();
         }
 
-        public static int GetInt(string key) {
-            return GetInt(key, 0);
-        }
-
         public static int GetInt(string key, int defaultValue) {
             int v;
             return Data.ints.TryGetValue(key, out v) ? v : defaultValue;
@@ -68,10 +64,6 @@ namespace UnityEngine {
             Save();
         }
 
-        public static float GetFloat(string key) {
-            return GetFloat(key, 0f);
-        }
-
         public static float GetFloat(string key, float defaultValue) {
             float v;
             return Data.floats.TryGetValue(key, out v) ? v : defaultValue;
@@ -81,10 +73,6 @@ namespace UnityEngine {
             DeleteTyped(key);
             Data.floats[key] = value;
             Save();
-        }
-
-        public static string GetString(string key) {
-            return GetString(key, "");
         }
 
         public static string GetString(string key, string defaultValue) {

@@ -219,12 +219,6 @@ namespace UnityEngine {
             return Array.ConvertAll(names.Split(','), n => FindType(n.Trim()));
         }
 
-        /// <summary>The component type Resources/prefabs.txt names first for a path ("path: TypeName[, TypeName...]"; # starts a comment).</summary>
-        private static Type PrefabType(string path) {
-            Type[] listed = PrefabTypes(path);
-            return listed.Length > 0 ? listed[0] : null;
-        }
-
         private static string PrefabTypeName(string path) {
             if (_prefabTypes == null) {
                 _prefabTypes = new Dictionary<string, string>();

@@ -26,13 +26,6 @@ namespace UnityEngine {
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 
-        public Vector3 normalized {
-            get {
-                float m = magnitude;
-                return m > 1E-05f ? this / m : zero;
-            }
-        }
-
         public static float Distance(Vector3 a, Vector3 b) {
             return (a - b).magnitude;
         }

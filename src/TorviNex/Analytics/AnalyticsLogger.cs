@@ -7,13 +7,8 @@ namespace TorviNex.Analytics
 	/// </summary>
 	public abstract class AnalyticsLogger<TSettings> : IAnalyticsLogger
 	{
-		public TSettings Settings { get; private set; }
-		public CommonObjectSchema Schema { get; private set; }
-
 		public virtual void Init(TSettings settings, CommonObjectSchema schema)
 		{
-			Settings = settings;
-			Schema = schema;
 		}
 
 		public abstract void LogEvent(string eventName, Dictionary<string, object> parameters);

@@ -15,14 +15,12 @@ namespace com.torvinex.pangolin
 	/// </summary>
 	public class GlobalLeaderboardModel : IDisposable
 	{
-		private readonly IPangolinCoroutineRunner coroutineRunner;
 		private readonly Dictionary<int, LeagueRoomEntryTO> entries = new Dictionary<int, LeagueRoomEntryTO>();
 		private int? myPosition;
 		private DateTime lastFetchTime = DateTime.MinValue;
 
 		public GlobalLeaderboardModel(IPangolinCoroutineRunner coroutineRunner)
 		{
-			this.coroutineRunner = coroutineRunner;
 		}
 
 		/// <summary>
