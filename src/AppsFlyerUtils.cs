@@ -15,6 +15,7 @@ public static class AppsFlyerUtils
 	public static void Start()
 	{
 		Debug.Log("AppsFlyer: started, id '" + AppsFlyer.getAppsFlyerId() + "'");
+		AppsFlyer.init(FastLaneAppsFlyerTrackerCallbacks.RespondToFirstTimeInstallDeepLink, FastLaneAppsFlyerTrackerCallbacks.RespondToAppOpenDeepLink);
 	}
 
 	public static void TrackFirstPayment(string sku)

@@ -4,7 +4,7 @@ using JsonFx.Json;
 using UnityEngine;
 
 /// <summary>
-/// Handles the attribution service's conversion data for the first install.
+/// Handles the attribution service's conversion data for the first install and the links that open the app.
 /// </summary>
 public static class FastLaneAppsFlyerTrackerCallbacks
 {
@@ -36,14 +36,22 @@ public static class FastLaneAppsFlyerTrackerCallbacks
 		object deepLink;
 		if (data != null && data.TryGetValue("af_dp", out deepLink) && deepLink != null)
 		{
-			if (AppsFlyerUtils.OnDeepLinkAttributionRecieved != null)
-			{
-				AppsFlyerUtils.OnDeepLinkAttributionRecieved(deepLink.ToString());
-			}
-			else
-			{
-				AppsFlyerUtils.DeepLinkAttributionReferences.Add(deepLink.ToString());
-			}
+			RespondToAppOpenDeepLink(deepLink.ToString());
+		}
+	}
+
+	/// <summary>
+	/// A deep link goes to the app's listener, or is buffered until there is one.
+	/// </summary>
+	public static void RespondToAppOpenDeepLink(string link)
+	{
+		if (AppsFlyerUtils.OnDeepLinkAttributionRecieved != null)
+		{
+			AppsFlyerUtils.OnDeepLinkAttributionRecieved(link);
+		}
+		else
+		{
+			AppsFlyerUtils.DeepLinkAttributionReferences.Add(link);
 		}
 	}
 }

@@ -138,6 +138,9 @@ namespace Player {
                     case "type":
                         TypeText(parts[1], parts.Length > 2 ? parts[2] : "");
                         break;
+                    case "link":
+                        AppsFlyer.OpenLink(parts[1]);
+                        break;
                     case "screen":
                         foreach (GameObject root in EngineLoop.Roots()) {
                             Print(root.transform, 0);
