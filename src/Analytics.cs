@@ -32,10 +32,12 @@ public class Analytics
 		analytics.SessionId = Guid.NewGuid();
 		analytics.SessionStartTime = DateTime.UtcNow;
 		Debug.Log("Analytics: session " + analytics.SessionId + " started");
+		PangolinAnalytics.TrackSessionStart();
 	}
 
 	public static void EndSession()
 	{
+		PangolinAnalytics.TrackSessionEnd();
 		Debug.Log("Analytics: session " + GetInstance().SessionId + " ended");
 	}
 

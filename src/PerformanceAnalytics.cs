@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Performance measurements (start-up times, frame rates), logged with the common parameters.
+/// Performance measurements (start-up times, frame rates), logged with the common parameters and handed on to the loggers.
 /// </summary>
 public class PerformanceAnalytics
 {
@@ -19,5 +19,6 @@ public class PerformanceAnalytics
 			parts.Add(pair.Key + "=" + pair.Value);
 		}
 		Debug.Log("Performance " + name + ": " + string.Join(", ", parts.ToArray()));
+		Analytics.LogEvent(name, data);
 	}
 }
