@@ -364,7 +364,7 @@ public class PlayerResources : ResourcesCollection, IProfileComponent
 
             // For example, with progress 0.5, a base of 600 seconds and a multiplier of 2, the key
             // is full in 150 seconds.
-            float secondsUntilFull = (1 - currentCharger.KeyChargeProgress) * baseChargeRate / buffMultiplier;
+            float secondsUntilFull = (1 - currentCharger.GetKeyChargeProgress(currentTime, buffMultiplier)) * baseChargeRate / buffMultiplier;
             DateTime timeKeyRefreshed = currentTime.AddSeconds(secondsUntilFull);
 
             //within one of nextBuffEvent, or timeKeyRefreshed, whichever comes first

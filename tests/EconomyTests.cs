@@ -66,6 +66,22 @@ namespace Pangolin.Tests {
 			}
 		}
 
+		[Fact]
+		public void WithOneKeyMissingTheKeysFullTimeCountsTheChargeAlreadyMade() {
+			string data = NewData("pangolin-economy-");
+			try {
+				StartPastOnboarding(data);
+				PlayerResources resources = App.Instance.Profile.Resources;
+				Assert.True(resources.SpendKey());
+				// 120 of the 600 s charged: the last key is full 480 s from now.
+				AddServerSeconds(120);
+				DateTime now = ServerTime.Instance.GetCurrentTime();
+				Assert.InRange((resources.CalculateTimeKeysRecharged() - now).TotalSeconds, 479, 481);
+			} finally {
+				Stop();
+			}
+		}
+
 		// ---- B. Level-up, level rewards and upgrades
 
 		[Fact]

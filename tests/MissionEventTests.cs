@@ -60,6 +60,32 @@ namespace Pangolin.Tests {
 		}
 
 		[Fact]
+		public void TheListsClaimResolvesACompletedDailyMissionWithItsRewardItsStarAndANewDaily() {
+			string data = NewData("pangolin-missions-");
+			try {
+				StartGame(data);
+				PlayerProfile profile = App.Instance.Profile;
+				// Road Trip and a completed Daily Driver in the two slots.
+				profile.Missions.ActiveMissions.RemoveRange(1, 2);
+				profile.Missions.ActiveMissions.Add(new PlayerMissions.MissionEntry(
+					new MissionEntryTO { Mission = "mission-daily-races", Active = true, Complete = true }));
+				int cash = profile.Resources.Get(ResourceType.SoftCurrency1);
+
+				Tap(MainMenuPath + "/MissionsButton");
+				Assert.True(RunUntil(() => Active("RootUI(Clone)/DialogLayer/Missions(Clone)/List/ClaimButton"), 5), "no claim in the missions list");
+				Tap("RootUI(Clone)/DialogLayer/Missions(Clone)/List/ClaimButton");
+				// 120 cash and a star, which completes rank 1 (200 cash); a new daily takes the slot.
+				Assert.Equal(cash + 120 + 200, profile.Resources.Get(ResourceType.SoftCurrency1));
+				Assert.Equal("rank-2", profile.Missions.MissionRank.id);
+				Assert.Equal(new[] { "mission-races-1", "mission-daily-races" },
+					profile.Missions.ActiveMissions.ConvertAll(m => m.Template.id).ToArray());
+				Assert.False(profile.Missions.ActiveMissions[1].Entry.Complete);
+			} finally {
+				Stop();
+			}
+		}
+
+		[Fact]
 		public void AMissionTaggedAnyCountsWhateverTagsAreActive() {
 			string data = NewData("pangolin-missions-");
 			try {

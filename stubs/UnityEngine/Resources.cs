@@ -172,12 +172,14 @@ namespace UnityEngine {
                 if (!key.StartsWith(path + "/")) {
                     continue;
                 }
-                // A child no serialized field made is added under the prefab (the engine's prefab holds it as authored).
+                // A child no serialized field made is added under the prefab, or under the child its path names (the engine's
+                // prefab holds it as authored).
                 string name = key.Substring(path.Length + 1);
                 Transform child = prefab.transform.Find(name);
                 if (child == null) {
-                    child = new GameObject(name, true, true).transform;
-                    child.SetParentRaw(prefab.transform);
+                    int slash = name.LastIndexOf('/');
+                    child = new GameObject(name.Substring(slash + 1), true, true).transform;
+                    child.SetParentRaw(slash < 0 ? prefab.transform : prefab.transform.Find(name.Substring(0, slash)));
                 }
                 foreach (string entry in PrefabTypeName(key).Split(',')) {
                     // "Button > Method": a button whose click calls Method of the prefab's main component.

@@ -54,5 +54,15 @@ namespace com.torvinex.pangolin.ui
                 rows.Add(row);
             }
         }
+
+        /// <summary>
+        /// The list's claim button: resolves the completed daily missions (rewards, rank stars) and refills their slots.
+        /// </summary>
+        public void Claim()
+        {
+            List<PlayerMissions.MissionEntry> claimed = new List<PlayerMissions.MissionEntry>();
+            App.Instance.Profile.Missions.ResolveMissions(ref claimed, MissionCategoryType.Daily, true);
+            Refresh();
+        }
     }
 }
