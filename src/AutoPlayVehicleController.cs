@@ -7,10 +7,10 @@ public class AutoPlayVehicleController : BaseVehicleController {
 	float handlingDistance;
 
 	public AutoPlayVehicleController (IInputController playerInput) {
-		PlayerInput = playerInput;
+		PlayerInput = playerInput as AutoPlayInputController;
 	}
 
-	public IInputController PlayerInput { get; private set; }
+	public AutoPlayInputController PlayerInput { get; private set; }
 
 	public override void Init ( GameSessionModel gameSession, VehicleModel vehicle ) {
 		base.Init ( gameSession, vehicle );

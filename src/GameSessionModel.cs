@@ -377,7 +377,7 @@ public class GameSessionModel
 		vehicle.IsPlayer = isPlayer;
 		vehicle.IsTransformation = isTransformation;
 		vehicle.Team = isPlayer ? Teams.Player : Teams.Enemy;
-		vehicle.Controller = isPlayer ? (BaseVehicleController)new AutoPlayVehicleController(InputController) : new AIVehicleController();
+		vehicle.Controller = isPlayer ? (BaseVehicleController)new PlayerVehicleController(InputController) : new AIVehicleController();
 		vehicle.Init(this);
 		vehicle.Controller.Init(this, vehicle);
 

@@ -130,11 +130,14 @@ namespace Pangolin.Tests {
 			}
 		}
 
-		/// <summary>Play from the menu, let the car be destroyed, decline the continue: the results show.</summary>
+		/// <summary>Play from the menu, destroy the car once the race runs (so it earns nothing by itself), decline the continue: the results show.</summary>
 		public static void RaceToResults() {
 			Tap(MainMenuPath + "/PlayButton");
 			Assert.True(RunUntil(() => Active(HudPath + "StartingHUD(Clone)"), 30), "no start HUD");
 			Input.SetTouch(true);
+			GameSessionModel session = UnityEngine.Object.FindObjectOfType<GameRunner>().GameSession;
+			Assert.True(RunUntil(() => session.State == GameSessionModel.GameState.Playing, 30), "the race did not start");
+			session.PlayerVehicle.Health.Kill(new DamageSource());
 			Assert.True(RunUntil(() => Active(HudPath + "ContinueHUD(Clone)"), 60), "no continue offer");
 			Input.SetTouch(false);
 			Tap(HudPath + "ContinueHUD(Clone)/NoThanks");

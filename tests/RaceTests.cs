@@ -26,8 +26,8 @@ namespace Pangolin.Tests {
 			try {
 				GameRunner runner = StartRace(data);
 				GameSessionModel session = runner.GameSession;
-				// The player's car drives at most 20 s of race time (1200 frames) before its health is gone.
-				Assert.True(RunUntil(HudPath + "ContinueHUD(Clone)", 1500), "no continue offer");
+				// The touch held still, the car stays in its lane until obstacles and enemy shots have taken its health.
+				Assert.True(RunUntil(HudPath + "ContinueHUD(Clone)", 10000), "no continue offer");
 				Assert.False(session.PlayerVehicle.Health.IsAlive);
 				Assert.True(session.DistanceTravelled > 0f);
 				// Declining: the 5 s countdown runs out.
