@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using com.torvinex.pangolin.config;
 
 /// <summary>
-/// The buffs active on a vehicle or obstacle, and the modifiers they add up to. The buff templates
-/// carry no modifier values (only invulnerability, screen wipe, effect, lifetime and mission tag),
-/// so every modifier stays neutral with or without buffs.
+/// The buffs active on a vehicle or obstacle, and the modifiers they add up to: bonuses are summed,
+/// modifiers multiplied, flags set by any buff.
 /// </summary>
 public class Buffable : IModelComponent
 {
@@ -16,20 +15,20 @@ public class Buffable : IModelComponent
 
 	private Health _health;
 
-	public float DifficultyBonus { get { return Neutral(0f); } }
-	public float DifficultyModifier { get { return Neutral(1f); } }
-	public float DamageModifier { get { return Neutral(1f); } }
-	public float SpeedBonus { get { return Neutral(0f); } }
-	public float SpeedModifier { get { return Neutral(1f); } }
-	public float ShotCountModifier { get { return Neutral(1f); } }
-	public int ExtraShots { get { return (int)Neutral(0f); } }
-	public float FireRateModifier { get { return Neutral(1f); } }
-	public float ScoreModifier { get { return Neutral(1f); } }
-	public float CollisionScaleModifier { get { return Neutral(1f); } }
-	public float XPModifier { get { return Neutral(1f); } }
-	public bool Piercing { get { return Neutral(0f) != 0f; } }
-	public bool Critical { get { return Neutral(0f) != 0f; } }
-	public bool Zoom { get { return Neutral(0f) != 0f; } }
+	public float DifficultyBonus { get { return Sum(t => t.difficultyBonus); } }
+	public float DifficultyModifier { get { return Product(t => t.difficultyModifier); } }
+	public float DamageModifier { get { return Product(t => t.damageModifier); } }
+	public float SpeedBonus { get { return Sum(t => t.speedBonus); } }
+	public float SpeedModifier { get { return Product(t => t.speedModifier); } }
+	public float ShotCountModifier { get { return Product(t => t.shotCountModifier); } }
+	public int ExtraShots { get { return (int)Sum(t => t.extraShots); } }
+	public float FireRateModifier { get { return Product(t => t.fireRateModifier); } }
+	public float ScoreModifier { get { return Product(t => t.scoreModifier); } }
+	public float CollisionScaleModifier { get { return Product(t => t.collisionScaleModifier); } }
+	public float XPModifier { get { return Product(t => t.xpModifier); } }
+	public bool Piercing { get { return _buffs.Exists(b => b.Template.piercing); } }
+	public bool Critical { get { return _buffs.Exists(b => b.Template.critical); } }
+	public bool Zoom { get { return _buffs.Exists(b => b.Template.zoom); } }
 
 	public void Init(Health health)
 	{
@@ -103,8 +102,29 @@ public class Buffable : IModelComponent
 		}
 	}
 
-	private float Neutral(float value)
+	/// <summary>
+	/// Bonuses of the active buffs add up.
+	/// </summary>
+	private float Sum(Func<BuffTemplate, float> value)
 	{
-		return value;
+		float sum = 0f;
+		foreach (BuffModel buff in _buffs)
+		{
+			sum += value(buff.Template);
+		}
+		return sum;
+	}
+
+	/// <summary>
+	/// Modifiers of the active buffs multiply; with none the modifier is 1.
+	/// </summary>
+	private float Product(Func<BuffTemplate, float> value)
+	{
+		float product = 1f;
+		foreach (BuffModel buff in _buffs)
+		{
+			product *= value(buff.Template);
+		}
+		return product;
 	}
 }

@@ -78,6 +78,9 @@ public class GameSessionModel
 		SessionResources = new ResourcesCollection(new EventBus());
 		LeagueRoom = App.Instance.Network.LeagueRoom;
 		RaceID = Guid.NewGuid().ToString();
+		PlayerBuffTemplates = playerBuffTemplates;
+		// The world builder starts the race in this zone; none means the config's first.
+		ActiveZoneTemplate = raceSettingOverride == null ? null : raceSettingOverride.ZoneTemplate;
 		OnBossSpawned.AddListener(v => BossVehicle = v);
 		OnBossDefeated.AddListener(OnBossVehicleDefeated);
 	}
@@ -88,6 +91,7 @@ public class GameSessionModel
 	public ResourcesCollection SessionResources { get; private set; }
 	public LeagueRoomModel LeagueRoom { get; private set; }
 	public string RaceID { get; private set; }
+	public PlayerBuffTemplate[] PlayerBuffTemplates { get; private set; }
 
 	public IInputController InputController { get; set; }
 	public WorldBuilderStrategy WorldBuilderStrategy { get; set; }
@@ -343,10 +347,14 @@ public class GameSessionModel
 			{
 				CreateDroneModel(player, Player.Garage.Drones[i], i);
 			}
+			// The player's active buffs act on the car through the race buffs of the same ids.
+			foreach (PlayerBuffTemplate buff in PlayerBuffTemplates)
+			{
+				player.Buffs.AddBuff(GameConfigHandler.Instance.Data.GetBuffDatabaseById(buff.Id));
+			}
 		}
 		else
 		{
-			player.Init(this);
 			player.Controller.Init(this, player);
 			Vehicles.Add(player);
 			OnVehicleCreated.Fire(player);

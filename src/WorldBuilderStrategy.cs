@@ -26,13 +26,14 @@ public class WorldBuilderStrategy : ITickable
 	private int ZoneIndex;
 
 	/// <summary>
-	/// The race starts in the first zone of the config, with the screen covered by its road.
+	/// The race starts in the session's start zone, else the first zone of the config, with the
+	/// screen covered by its road.
 	/// </summary>
 	public void Init(GameSessionModel gameSession, IPangolinCoroutineRunner coroutineRunner)
 	{
 		GameSession = gameSession;
-		ZoneIndex = 0;
-		GameSession.ActiveZoneTemplate = GameConfigHandler.Instance.Data.ZoneDatabase[0];
+		ZoneIndex = System.Math.Max(0, System.Array.IndexOf(GameConfigHandler.Instance.Data.ZoneDatabase, GameSession.ActiveZoneTemplate));
+		GameSession.ActiveZoneTemplate = GameConfigHandler.Instance.Data.ZoneDatabase[ZoneIndex];
 		LayRoad();
 	}
 
