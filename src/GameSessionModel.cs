@@ -78,7 +78,7 @@ public class GameSessionModel
 		SessionResources = new ResourcesCollection(new EventBus());
 		LeagueRoom = App.Instance.Network.LeagueRoom;
 		RaceID = Guid.NewGuid().ToString();
-		PlayerBuffTemplates = playerBuffTemplates;
+		_playerBuffTemplates = playerBuffTemplates;
 		// The world builder starts the race in this zone; none means the config's first.
 		ActiveZoneTemplate = raceSettingOverride == null ? null : raceSettingOverride.ZoneTemplate;
 		OnBossSpawned.AddListener(v => BossVehicle = v);
@@ -86,12 +86,12 @@ public class GameSessionModel
 	}
 
 	private uint _nextInstanceId;
+	private readonly PlayerBuffTemplate[] _playerBuffTemplates;
 
 	public PlayerProfile Player { get; private set; }
 	public ResourcesCollection SessionResources { get; private set; }
 	public LeagueRoomModel LeagueRoom { get; private set; }
 	public string RaceID { get; private set; }
-	public PlayerBuffTemplate[] PlayerBuffTemplates { get; private set; }
 
 	public IInputController InputController { get; set; }
 	public WorldBuilderStrategy WorldBuilderStrategy { get; set; }
@@ -348,7 +348,7 @@ public class GameSessionModel
 				CreateDroneModel(player, Player.Garage.Drones[i], i);
 			}
 			// The player's active buffs act on the car through the race buffs of the same ids.
-			foreach (PlayerBuffTemplate buff in PlayerBuffTemplates)
+			foreach (PlayerBuffTemplate buff in _playerBuffTemplates)
 			{
 				player.Buffs.AddBuff(GameConfigHandler.Instance.Data.GetBuffDatabaseById(buff.Id));
 			}
