@@ -79,6 +79,7 @@ public class MainMenu : BaseDialog
 	private void OpenOptions()
 	{
 		OptionsDialog options = RootUI.AddDialogPrefab(Resources.Load<OptionsDialog>("UIPrefabs/Options"));
+		options.ControlSlider.onValueChanged.AddListener(options.SliderValueChanged);
 		options.MusicToggle.onValueChanged.AddListener(options.MusicToggleChanged);
 		options.SoundToggle.onValueChanged.AddListener(options.SoundToggleChanged);
 		options.BugButton.GetComponent<Button>().onClick.AddListener(options.ReportBug);

@@ -27,6 +27,11 @@ public class Sound
 
 	public void Play(string soundEvent)
 	{
+		// Sound effects follow the Options sound toggle, as music follows the music toggle.
+		if (!PlayerPrefKeys.SoundEnabledValueCached)
+		{
+			return;
+		}
 		Debug.Log("Sound: play " + soundEvent);
 	}
 

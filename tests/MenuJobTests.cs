@@ -113,6 +113,31 @@ namespace Pangolin.Tests {
 		}
 
 		[Fact]
+		public void SoundOffSilencesTheSoundEffectsButNotTheMusic() {
+			string data = NewData("pangolin-sound-");
+			try {
+				StartOffline(data);
+				Tap(MainMenuPath + "/OptionsButton");
+				Frames(5);
+				Tap(OptionsPath + "/SoundToggle");
+
+				// The radio's next track plays its static (an effect) and the track (music).
+				TextWriter console = Console.Out;
+				var log = new StringWriter();
+				Console.SetOut(log);
+				try {
+					App.Instance.RadioManager.NextTrack();
+				} finally {
+					Console.SetOut(console);
+				}
+				Assert.Contains("Sound: music", log.ToString());
+				Assert.DoesNotContain("Sound: play", log.ToString());
+			} finally {
+				Stop();
+			}
+		}
+
+		[Fact]
 		public void AnUnknownRecoveryCodeSaysRecoveryFailedAndKeepsTheAccount() {
 			string data = NewData("pangolin-options-bad-");
 			GameServer.Server server = StartServer(Path.Combine(data, "server"));

@@ -51,8 +51,16 @@ namespace OnePF
             if (handler != null) handler(purchase);
         }
 
+        /// <summary>Restores the sales the store holds as paid and not consumed, then reports the restore done.</summary>
         public static void restoreTransactions()
         {
+            var paid = StoreLedger.Owned().FindAll(s => s.Paid);
+            UnityEngine.Debug.Log("OpenIAB: restoring " + paid.Count + " paid purchase(s)");
+            foreach (StoreLedger.Sale sale in paid)
+            {
+                var handler = OpenIABEventManager.transactionRestoredEvent;
+                if (handler != null) handler(sale.ToPurchase());
+            }
             OpenIABEventManager.Raise(OpenIABEventManager.restoreSucceededEvent);
         }
 

@@ -216,6 +216,17 @@ namespace Player {
                 Console.WriteLine("tap: not active at " + path);
                 return;
             }
+            // As in the engine, a control takes no tap while it, or a canvas group over it, is not interactable.
+            UnityEngine.UI.Selectable control = go.GetComponent<UnityEngine.UI.Selectable>();
+            bool interactable = control == null || control.interactable;
+            for (Transform t = go.transform; t != null; t = t.parent) {
+                CanvasGroup group = t.GetComponent<CanvasGroup>();
+                interactable &= group == null || group.interactable;
+            }
+            if (!interactable) {
+                Console.WriteLine("tap: not interactable at " + path);
+                return;
+            }
             Component button = Named(go, "Button");
             if (button != null) {
                 object onClick = Member(button, "onClick");
@@ -233,9 +244,15 @@ namespace Player {
 
         private static void TypeText(string path, string text) {
             GameObject go = Find(path);
+            // A slider takes the number typed as its value.
+            UnityEngine.UI.Slider slider = go == null ? null : go.GetComponent<UnityEngine.UI.Slider>();
+            if (slider != null) {
+                slider.value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+                return;
+            }
             Component field = go == null ? null : Named(go, "InputField");
             if (field == null) {
-                Console.WriteLine("type: no InputField at " + path);
+                Console.WriteLine("type: no InputField or Slider at " + path);
                 return;
             }
             field.GetType().GetProperty("text").SetValue(field, text);

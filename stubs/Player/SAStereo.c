@@ -1,5 +1,6 @@
-/* Stand-in for the device's native music plug-in (the SAStereo_* entry points the iOS player links in as "__Internal"):
-   a device with no music library access and no Apple Music subscription, where nothing plays. */
+/* Stand-in for the device's native plug-ins that the iOS player links in as "__Internal": the music plug-in (the SAStereo_*
+   entry points), a device with no music library access and no Apple Music subscription, where nothing plays; and the
+   store's rating prompt (SpaceApe_TryRateGameDialog), which this device never shows. */
 
 typedef void (*StatusCallback)(int iosMusicStatus, int appleMusicStatus, int storeCountryCodeState, const char *musicStoreCountry);
 typedef void (*PlaybackStateCallback)(int playbackState);
@@ -52,6 +53,12 @@ int SAStereo_getDeviceMusicState(void)
 }
 
 int SAStereo_isMediaPickerActive(void)
+{
+    return 0;
+}
+
+/* No native rating prompt is shown: 0 lets the game show its own rate-game dialog. */
+int SpaceApe_TryRateGameDialog(void)
 {
     return 0;
 }

@@ -311,6 +311,10 @@ namespace UnityEngine {
                 return null;
             }
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) {
+                // A canvas group governs everything under its object: the widget's own group sits on the widget's object.
+                if (type == typeof(CanvasGroup) && holder != null) {
+                    return holder.GetComponent<CanvasGroup>() ?? holder.gameObject.AddComponent<CanvasGroup>();
+                }
                 // A reference to a component that an enclosing object of the prefab carries points at that one.
                 for (Transform t = holder == null || type == typeof(GameObject) ? null : holder.transform.parent; t != null; t = t.parent) {
                     Component enclosing = t.gameObject.GetComponent(type);
