@@ -286,7 +286,7 @@ public class App : MonoBehaviour
 		LoginStartMode StartMode = LoginStartMode.Online;
         // Dev login runs two sessions. The first loads the saved profile and flushes pending
         // network work, waiting at most 5 seconds. It is then torn down and replaced by a fresh
-        // profile in DevLogin mode, which waits without limit for its first sync.
+        // profile in DevLogin mode, which waits for its first sync; a refused login goes on offline.
         if (PlayerPrefs.HasKey("DEV_LOGIN")) {
             // do a little two-stager to let you start logged out so we can listen to who's playing the game
 			// come back here to get your saved profile
@@ -323,7 +323,8 @@ public class App : MonoBehaviour
             StartMode = LoginStartMode.DevLogin;
 
             Network.Init(CoroutineRunner, ProfileUtil, StartMode);
-            while(!Network.HaveDoneInitialSync) { yield return null; }
+            while(!Network.HaveDoneInitialSync && !Network.ConnectionProvider.IsOfflineMode) { yield return null; }
+            if(!Network.HaveDoneInitialSync) { ProfileUtil.LoadFromDisk(); }
         } else {
             ProfileUtil.LoadFromDisk();
         }

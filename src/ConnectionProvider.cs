@@ -21,6 +21,7 @@ public class ConnectionProvider : IConnectionProvider, IRpcServicesHandler, INet
     public bool IsConnectInProgress { get; set; }
     public bool IsConnected { get; set; }
     public bool IsAuthenticated { get; set; }
+    public bool IsOfflineMode { get; set; }
     public string AppVersion { get { return "1.35.1.5168"; } }
 
     public RpcServices Services { get; private set; }
@@ -132,6 +133,12 @@ public class ConnectionProvider : IConnectionProvider, IRpcServicesHandler, INet
 	}
 	static void ShowUpgrade(bool force)
 	{
+		// Shown once; the forced one (the server takes this version no more) cannot be closed.
+		if (shownUpgrade) return;
+		shownUpgrade = true;
+		BasicDialog.AppendSequence(Lang.Tran("upgrade-message", "A new version of the game is out!"), !force, new BasicDialog.Button[] {
+			new BasicDialog.Button { Text = Lang.Tran("upgrade-button", "Update"), IsClose = !force, Action = () => Application.OpenURL("market://details?id=" + Application.identifier) }
+		});
 	}
 
 	public void ReceivedUnhandledError(RpcError err)
@@ -221,6 +228,7 @@ public class ConnectionProvider : IConnectionProvider, IRpcServicesHandler, INet
 		switch (result.code)
 		{
 		        case LoginResult.Code.OfflineMode:
+                    IsOfflineMode = true;
                     break;
 
 		    case LoginResult.Code.ShowDevLogin:

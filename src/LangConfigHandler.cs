@@ -68,4 +68,13 @@ public class LangConfigHandler : ConfigHandle<LangConfig>, ITranslator{
 			Logger.WarnCh("config", "Not saving langconfig ", config.version, Pangolin.Utility.VersionCompare.ParseVersion(config.version), " as it's not compatible with ", AppVersion, Pangolin.Utility.VersionCompare.ParseVersion(AppVersion));
 		}
 	}
+
+	/// <summary>
+	/// An incompatible config is not put in use either, as GameConfigHandler.Set does.
+	/// </summary>
+	public override void Set(byte[] bytes) {
+		if(AppConfig.IsConfigCompatibleWithApp(raksha.ProtoItem.FromBytes<LangConfig>(bytes, null))) {
+			base.Set(bytes);
+		}
+	}
 }

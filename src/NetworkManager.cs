@@ -76,6 +76,7 @@ public class NetworkManager {
     }
 
     private bool tryConnectNow = false;
+    private bool tornDown = false;
 
     /// <summary>For the purpose of eliminating redundant player profile sends, we track
     /// when we last sent a player profile up to the server.</summary>
@@ -131,6 +132,7 @@ public class NetworkManager {
     }
 
     public void Teardown( PlayerProfileUtil profileUtil ) {
+        tornDown = true;
         var cp = this.ConnectionProvider;
         if ( cp != null ) {
             cp.Services.Disconnect();
@@ -441,7 +443,7 @@ public class NetworkManager {
     IEnumerator NetworkTask() {
         yield return null;
 
-        while (true) {
+        while (!tornDown) {
             yield return null;
 
             if (State == NetworkState.Disconnected) {

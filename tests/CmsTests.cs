@@ -59,5 +59,21 @@ namespace Pangolin.Tests {
 			Assert.Equal("1", handler.Version);
 			Assert.False(File.Exists(handler.GetCachePath()));
 		}
+
+		[Fact]
+		public void ALanguageConfigNotMadeForThisAppVersionIsNeitherCachedNorUsed() {
+			string dir = NewData("pangolin-cms-lang-");
+			Application.persistentDataPath = dir;
+			string json = Path.Combine(dir, "LangConfig.json");
+			File.WriteAllText(json, File.ReadAllText(Path.Combine(Resources.Root, "config", "LangConfig.json")).Replace("\"maximumClientVersion\": \"99.0\"", "\"maximumClientVersion\": \"1.0\""));
+			byte[] bytes = File.ReadAllBytes(GameServer.Cms.Publish(dir, "LangConfig", "3", json));
+			var handler = new LangConfigHandler(raksha.RakshaItem.DefaultRoot, FastlaneBakedConfigRoot.BakedRoot);
+			var info = new ConfigLoader.Info { type = handler.Name, version = "3" };
+
+			new ConfigLoader(handler, info, info, bytes).Apply();
+
+			Assert.Equal("1", handler.Version);
+			Assert.False(File.Exists(handler.GetCachePath()));
+		}
 	}
 }

@@ -130,7 +130,7 @@ namespace GameServer {
                 string version;
                 if (settings.Maintenance) {
                     // Unanswered: the status says why.
-                } else if (message.service != "userservice" && IsOutOfDate(settings, message.service, call, out version)) {
+                } else if (message.service != "userservice" && IsOlder(settings.ClientVersion, message.service, call, out version)) {
                     // The header alone answers: the client's version is older than the oldest served.
                     header.status = GatewayStatus.OUT_OF_DATE;
                     header.newversion = new VersionInfoTO();
@@ -143,6 +143,10 @@ namespace GameServer {
                 } else if (settings.Banned.Contains(session.Clide)) {
                     calls[i].error = ErrorBanned;
                 } else if (message.service == "gameservice") {
+                    // A client older than the latest release is still served, and told of the release.
+                    if (IsOlder(settings.LatestVersion, message.service, call, out version)) {
+                        header.newversion = new VersionInfoTO();
+                    }
                     ProtoItem body = GameCall(call, accounts.ByClide(session.Clide));
                     if (body == null) {
                         calls[i].error = ErrorUnknownCall;
@@ -163,9 +167,10 @@ namespace GameServer {
 
         /// <summary>
         /// Whether the version the call's request header gives (the game service's app version, the content service's
-        /// client version) is older than the operator's oldest served; a call that gives none is served.
+        /// client version) is older than the operator's given version (the oldest served, the latest release); a call
+        /// that gives none is not.
         /// </summary>
-        private static bool IsOutOfDate(Operator settings, string service, RpcCall call, out string version) {
+        private static bool IsOlder(string operatorVersion, string service, RpcCall call, out string version) {
             version = null;
             if (service == "gameservice") {
                 var header = ProtoItem.FromBytes<com.torvinex.pangolin.commands.RequestHeader>(call.header ?? new byte[0]);
@@ -173,8 +178,8 @@ namespace GameServer {
             } else if (service == "cms") {
                 version = ProtoItem.FromBytes<com.torvinex.cms.RequestHeader>(call.header ?? new byte[0]).clientVersion;
             }
-            return !string.IsNullOrEmpty(settings.ClientVersion) && !string.IsNullOrEmpty(version)
-                && Pangolin.Utility.VersionCompare.Compare(version, settings.ClientVersion) < 0;
+            return !string.IsNullOrEmpty(operatorVersion) && !string.IsNullOrEmpty(version)
+                && Pangolin.Utility.VersionCompare.Compare(version, operatorVersion) < 0;
         }
 
         private static string CallName(string service, int code) {
