@@ -277,6 +277,7 @@ public class GameSessionModel
 	/// </summary>
 	public void Tick(float deltaTime)
 	{
+		CheckTransformationSpawn();
 		for (int i = Projectiles.Count - 1; i >= 0; i--)
 		{
 			ProjectileModel projectile = i < Projectiles.Count ? Projectiles[i] : null;
@@ -437,6 +438,7 @@ public class GameSessionModel
 		if (vehicle == TransformationVehicle)
 		{
 			TransformationVehicle = null;
+			ActiveVehicle = PlayerVehicle;
 		}
 	}
 
@@ -621,6 +623,29 @@ public class GameSessionModel
 		foreach (Reward reward in rewards)
 		{
 			yield return reward;
+		}
+	}
+
+	/// <summary>
+	/// Once the race has driven the player's distance to a transformation (and no boss is out), one
+	/// of the player's transformation vehicles takes over as the active vehicle, once a race.
+	/// </summary>
+	private void CheckTransformationSpawn()
+	{
+		if (!FeatureFlags.Transformations || TransformationVehicle != null || BossVehicle != null || IsSpawningOrPending
+			|| Player.Stats.Get(StatType.PickupTransformation, StatScopeType.Race) > 0 || DistanceTravelled < Player.Stats.Get(StatType.DistanceToTransformation))
+		{
+			return;
+		}
+		VehicleModel transformation = CreateVehicleModel(true, true, SelectWeighted(Player.Garage.Vehicles.FindAll(v => Player.AvailableVehicles.Contains(v.Template)
+			&& GameConfigHandler.Instance.Data.GetTransformationVehicleDatabaseById(v.Template) != null), v => 1f));
+		if (transformation != null)
+		{
+			transformation.Health.MaxHealth = transformation.Template.health;
+			transformation.Health.CurrentHealth = transformation.Template.health;
+			ActiveVehicle = transformation;
+			Player.Stats.Add(StatType.PickupTransformation);
+			OnTransformationSpawned.Fire(transformation);
 		}
 	}
 

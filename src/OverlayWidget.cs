@@ -18,6 +18,8 @@ public class OverlayWidget : MonoBehaviour
 		// Preloads the animation and hides the widget, so ShowOverlay only needs to activate it.
 		this.AnimationSequence.PreloadSequence(true);
 		base.gameObject.SetActive(false);
+		// Like the race's HUDs, the overlays go with their race.
+		App.Instance.ProfileUtil.CurrentProfileBus.AddListener<com.torvinex.pangolin.events.GameEndedEvent>(ended => Destroy(base.gameObject), base.gameObject);
 	}
 
 	/// <summary>

@@ -130,11 +130,12 @@ namespace Pangolin.Tests {
 			}
 		}
 
-		/// <summary>Play from the menu, let the car be destroyed, decline the continue: the results show.</summary>
-		public static void RaceToResults() {
+		/// <summary>Play from the menu (racing, if given, acts on the started race), let the car be destroyed, decline the continue: the results show.</summary>
+		public static void RaceToResults(Action<GameSessionModel> racing = null) {
 			Tap(MainMenuPath + "/PlayButton");
 			Assert.True(RunUntil(() => Active(HudPath + "StartingHUD(Clone)"), 30), "no start HUD");
 			Input.SetTouch(true);
+			racing?.Invoke(UnityEngine.Object.FindObjectOfType<GameRunner>().GameSession);
 			Assert.True(RunUntil(() => Active(HudPath + "ContinueHUD(Clone)"), 60), "no continue offer");
 			Input.SetTouch(false);
 			Tap(HudPath + "ContinueHUD(Clone)/NoThanks");

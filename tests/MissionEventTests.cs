@@ -95,10 +95,16 @@ namespace Pangolin.Tests {
 					"the server heard of no event mission");
 
 				PlayerProfile profile = App.Instance.Profile;
-				RaceToResults();
-				// An event mission runs, so the results open with the event panel, the mission done.
+				// A rally token lies where the car drives, as a kill drops it.
+				RaceToResults(session => {
+					RunUntil(() => session.State == GameSessionModel.GameState.Playing && session.PlayerVehicle.IsActive, "the car on the road");
+					session.CreatePickupModel(GameConfigHandler.Instance.Data.GetPickupDatabaseById("pickup-rally"), session.PlayerVehicle);
+				});
+				// An event mission runs, so the results open with the event panel, the mission done by the token collected.
 				Assert.True(Active(HudPath + "FinishedHUD(Clone)/EventResults"));
 				Assert.Equal("Rally Start", TextAt(HudPath + "FinishedHUD(Clone)/EventResults/EventTitle"));
+				Assert.Equal("1", TextAt(HudPath + "FinishedHUD(Clone)/EventResults/Collected"));
+				Assert.True(RunUntil(() => TextAt(HudPath + "FinishedHUD(Clone)/EventResults/MissionProgressText") == "1/1", 5), "the bar shows no 1/1");
 				Assert.True(profile.Events.ActiveMission.Entry.Complete);
 				BackToMenu();
 

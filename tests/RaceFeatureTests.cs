@@ -25,6 +25,8 @@ namespace Pangolin.Tests {
 			try {
 				StartOffline(data, settle: 30);
 				GameSessionModel session = StartSecondRace();
+				// The transformation, which comes first and holds the boss back, is put away as it shows.
+				session.OnTransformationSpawned.AddListener(v => v.Health.Kill(new DamageSource()));
 				VehicleModel boss = null;
 				session.OnBossSpawned.AddListener(v => boss = v);
 				bool defeated = false;
@@ -118,19 +120,24 @@ namespace Pangolin.Tests {
 		}
 
 		[Fact]
-		public void TransformationOverlaysWaitInTheHudAndTheTransformationDistanceCountsDown() {
+		public void TheTransformationComesOnceItsDistanceIsDrivenAndTheCarComesBackAfterIt() {
 			string data = NewData("pangolin-transform-");
 			try {
 				StartOffline(data, settle: 30);
 				GameSessionModel session = StartSecondRace();
-				Frames(2);
-				long toTransformation = App.Instance.Profile.Stats.Get(StatType.DistanceToTransformation);
-				Assert.InRange(toTransformation, 60, 90);
-				Assert.NotNull(Player.Program.Find(HudPath + "TransformationOverlay(Clone)"));
-				Assert.NotNull(Player.Program.Find(HudPath + "TransformationEndOverlay(Clone)"));
-				session.PlayerVehicle.Health.Kill(new DamageSource());
-				Assert.True(RunUntil(HudPath + "FinishedHUD(Clone)", 900), "no results");
-				Assert.Equal(toTransformation - (long)session.DistanceTravelled, App.Instance.Profile.Stats.Get(StatType.DistanceToTransformation));
+				VehicleModel transformation = null;
+				session.OnTransformationSpawned.AddListener(v => transformation = v);
+				RunUntil(() => transformation != null, "a transformation", 10);
+				Assert.True(session.DistanceTravelled >= App.Instance.Profile.Stats.Get(StatType.DistanceToTransformation));
+				Assert.NotNull(GameConfigHandler.Instance.Data.GetTransformationVehicleDatabaseById(transformation.Template.id));
+				Assert.Same(transformation, session.ActiveVehicle);
+				Assert.False(session.PlayerVehicle.IsActive);
+				Assert.Equal(1L, App.Instance.Profile.Stats.Get(StatType.PickupTransformation, StatScopeType.Race));
+				Assert.True(Active(HudPath + "TransformationOverlay(Clone)"), "no transformation overlay");
+				transformation.Health.Kill(new DamageSource());
+				RunUntil(() => session.TransformationVehicle == null, "the transformation gone", 5);
+				Assert.Same(session.PlayerVehicle, session.ActiveVehicle);
+				Assert.True(Active(HudPath + "TransformationEndOverlay(Clone)"), "no transformation end overlay");
 			} finally {
 				Stop();
 			}

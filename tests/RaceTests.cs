@@ -32,10 +32,16 @@ namespace Pangolin.Tests {
 				Assert.True(session.DistanceTravelled > 0f);
 				// Declining: the 5 s countdown runs out.
 				Assert.True(RunUntil(HudPath + "FinishedHUD(Clone)", 400), "no results");
+				// The last panel shows the race's score and the best score.
+				Assert.True(RunUntil(HudPath + "FinishedHUD(Clone)/Blocker", 1200), "results not done");
+				Assert.Equal(StringUtils.AddCommasToLong(session.TotalScore), TextAt(HudPath + "FinishedHUD(Clone)/ScoreResults/Score"));
+				Assert.Equal(StringUtils.AddCommasToLong(session.TotalScore), TextAt(HudPath + "FinishedHUD(Clone)/ScoreResults/BestScore"));
 				BackToMenu();
 				Frames(10);
 				Assert.True(RunUntil(MainMenuPath, 300), "menu not back");
 				Assert.Null(Player.Program.Find(HudPath + "FinishedHUD(Clone)"));
+				// The race's overlays went with it.
+				Assert.Null(Player.Program.Find(HudPath + "MissionCompleteOverlay(Clone)"));
 
 				UserProfileTO saved = ProtoInput.FromBytes<UserProfileTO>(File.ReadAllBytes(data + PlayerProfileUtil.UserProfilePath), null);
 				Assert.Equal(1L, App.Instance.Profile.Stats.Get(StatType.GamesPlayed, StatScopeType.Global));
