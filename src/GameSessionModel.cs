@@ -78,11 +78,15 @@ public class GameSessionModel
 		SessionResources = new ResourcesCollection(new EventBus());
 		LeagueRoom = App.Instance.Network.LeagueRoom;
 		RaceID = Guid.NewGuid().ToString();
+		_playerBuffTemplates = playerBuffTemplates;
+		// The world builder starts the race in this zone; none means the config's first.
+		ActiveZoneTemplate = raceSettingOverride == null ? null : raceSettingOverride.ZoneTemplate;
 		OnBossSpawned.AddListener(v => BossVehicle = v);
 		OnBossDefeated.AddListener(OnBossVehicleDefeated);
 	}
 
 	private uint _nextInstanceId;
+	private readonly PlayerBuffTemplate[] _playerBuffTemplates;
 
 	public PlayerProfile Player { get; private set; }
 	public ResourcesCollection SessionResources { get; private set; }
@@ -344,10 +348,14 @@ public class GameSessionModel
 			{
 				CreateDroneModel(player, Player.Garage.Drones[i], i);
 			}
+			// The player's active buffs act on the car through the race buffs of the same ids.
+			foreach (PlayerBuffTemplate buff in _playerBuffTemplates)
+			{
+				player.Buffs.AddBuff(GameConfigHandler.Instance.Data.GetBuffDatabaseById(buff.Id));
+			}
 		}
 		else
 		{
-			player.Init(this);
 			player.Controller.Init(this, player);
 			Vehicles.Add(player);
 			OnVehicleCreated.Fire(player);
@@ -378,7 +386,7 @@ public class GameSessionModel
 		vehicle.IsPlayer = isPlayer;
 		vehicle.IsTransformation = isTransformation;
 		vehicle.Team = isPlayer ? Teams.Player : Teams.Enemy;
-		vehicle.Controller = isPlayer ? (BaseVehicleController)new AutoPlayVehicleController(InputController) : new AIVehicleController();
+		vehicle.Controller = isPlayer ? (BaseVehicleController)new PlayerVehicleController(InputController) : new AIVehicleController();
 		vehicle.Init(this);
 		vehicle.Controller.Init(this, vehicle);
 
@@ -439,6 +447,7 @@ public class GameSessionModel
 		{
 			TransformationVehicle = null;
 			ActiveVehicle = PlayerVehicle;
+			PlayerVehicle.IsActive = true;
 		}
 	}
 
@@ -628,7 +637,8 @@ public class GameSessionModel
 
 	/// <summary>
 	/// Once the race has driven the player's distance to a transformation (and no boss is out), one
-	/// of the player's transformation vehicles takes over as the active vehicle, once a race.
+	/// of the player's transformation vehicles takes over as the active vehicle, once a race; the
+	/// player's car waits off the road until the transformation is destroyed.
 	/// </summary>
 	private void CheckTransformationSpawn()
 	{
@@ -644,6 +654,7 @@ public class GameSessionModel
 			transformation.Health.MaxHealth = transformation.Template.health;
 			transformation.Health.CurrentHealth = transformation.Template.health;
 			ActiveVehicle = transformation;
+			PlayerVehicle.IsActive = false;
 			Player.Stats.Add(StatType.PickupTransformation);
 			OnTransformationSpawned.Fire(transformation);
 		}

@@ -97,8 +97,9 @@ namespace Pangolin.Tests {
 				PlayerProfile profile = App.Instance.Profile;
 				// A rally token lies where the car drives, as a kill drops it.
 				RaceToResults(session => {
-					RunUntil(() => session.State == GameSessionModel.GameState.Playing && session.PlayerVehicle.IsActive, "the car on the road");
+					RunUntil(() => session.PlayerVehicle.IsActive, "the car on the road");
 					session.CreatePickupModel(GameConfigHandler.Instance.Data.GetPickupDatabaseById("pickup-rally"), session.PlayerVehicle);
+					RunUntil(() => session.Pickups.Count == 0, "the token collected");
 				});
 				// An event mission runs, so the results open with the event panel, the mission done by the token collected.
 				Assert.True(Active(HudPath + "FinishedHUD(Clone)/EventResults"));
