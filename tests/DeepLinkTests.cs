@@ -14,7 +14,7 @@ namespace Pangolin.Tests {
 			AppsFlyerUtils.OnDeepLinkAttributionRecieved = null;
 			AppsFlyer.OpenLink("fastlane://loot/cash");
 			try {
-				StartOffline(data);
+				StartPastOnboarding(data);
 				PlayerProfile profile = App.Instance.Profile;
 				int cash = GameConfigHandler.Instance.GlobalConfig.StartingSoftCurrency1 + 1000;
 				Assert.Equal(cash, profile.Resources.Get(ResourceType.SoftCurrency1));

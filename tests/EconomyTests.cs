@@ -14,17 +14,6 @@ namespace Pangolin.Tests {
 		private const string DialogLayer = "RootUI(Clone)/DialogLayer/";
 		private const string ShopPath = DialogLayer + "ShopMenu(Clone)/ItemList/";
 
-		/// <summary>Offline to the menu, past the new player's onboarding phase and news.</summary>
-		private static void StartPastOnboarding(string data) {
-			StartOffline(data, 30);
-			foreach (string button in new[] { "RateGamePhase(Clone)/NoButton", "RateGameDialog(Clone)/NoButton", "NewsDialog(Clone)/externalLinkDismissButton/button" }) {
-				if (RunUntil(DialogLayer + button, 120)) {
-					Tap(DialogLayer + button);
-					Frames(30);
-				}
-			}
-		}
-
 		private static void AddServerSeconds(int seconds) {
 			long now = DateUtils.DateTimeToUnixMs(ServerTime.Instance.GetCurrentTime());
 			ServerTime.Instance.SetCurrentTime(now + seconds * 1000L);

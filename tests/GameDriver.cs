@@ -55,6 +55,17 @@ namespace Pangolin.Tests {
 			Start(data, MenuShown, "the main menu", settle: settle);
 		}
 
+		/// <summary>Offline to the menu, past the new player's onboarding phase and news.</summary>
+		public static void StartPastOnboarding(string data) {
+			StartOffline(data, 30);
+			foreach (string button in new[] { "RateGamePhase(Clone)/NoButton", "RateGameDialog(Clone)/NoButton", "NewsDialog(Clone)/externalLinkDismissButton/button" }) {
+				if (RunUntil("RootUI(Clone)/DialogLayer/" + button, 120)) {
+					Tap("RootUI(Clone)/DialogLayer/" + button);
+					Frames(30);
+				}
+			}
+		}
+
 		/// <summary>
 		/// To the main menu with the first sync done against the server stand-in, then settle frames. A cinta given is
 		/// stored for the environment first, so the login sends it.
