@@ -141,13 +141,19 @@ namespace Pangolin.Tests {
 			}
 		}
 
-		/// <summary>Play from the menu, let racing (if given) act on the running race, then destroy the car (so it earns nothing by itself), decline the continue: the results show.</summary>
-		public static void RaceToResults(Action<GameSessionModel> racing = null) {
+		/// <summary>From the menu, the play button and the touch held; the session once playing.</summary>
+		public static GameSessionModel StartRace() {
 			Tap(MainMenuPath + "/PlayButton");
 			Assert.True(RunUntil(() => Active(HudPath + "StartingHUD(Clone)"), 30), "no start HUD");
 			Input.SetTouch(true);
 			GameSessionModel session = UnityEngine.Object.FindObjectOfType<GameRunner>().GameSession;
 			Assert.True(RunUntil(() => session.State == GameSessionModel.GameState.Playing, 30), "the race did not start");
+			return session;
+		}
+
+		/// <summary>Play from the menu, let racing (if given) act on the running race, then destroy the car (so it earns nothing by itself), decline the continue: the results show.</summary>
+		public static void RaceToResults(Action<GameSessionModel> racing = null) {
+			GameSessionModel session = StartRace();
 			racing?.Invoke(session);
 			session.PlayerVehicle.Health.Kill(new DamageSource());
 			Assert.True(RunUntil(() => Active(HudPath + "ContinueHUD(Clone)"), 60), "no continue offer");

@@ -11,12 +11,7 @@ namespace Pangolin.Tests {
 		/// <summary>From the menu with one race already counted (the flags' requirement), the play button; the runner once playing.</summary>
 		private static GameSessionModel StartSecondRace() {
 			App.Instance.Profile.Stats.Add(StatType.GamesPlayed);
-			Tap(MainMenuPath + "/PlayButton");
-			Assert.True(RunUntil(HudPath + "StartingHUD(Clone)", 600), "no start HUD");
-			Input.SetTouch(true);
-			GameSessionModel session = Object.FindObjectOfType<GameRunner>().GameSession;
-			RunUntil(() => session.State == GameSessionModel.GameState.Playing, "the race playing");
-			return session;
+			return StartRace();
 		}
 
 		[Fact]
@@ -57,10 +52,7 @@ namespace Pangolin.Tests {
 				server = StartServer(serverData);
 				StartOnline(data, settle: 30);
 				RunUntil(() => App.Instance.Network.LeagueRoom.BossScoreToBeat == 1, "the room's boss");
-				Tap(MainMenuPath + "/PlayButton");
-				Assert.True(RunUntil(HudPath + "StartingHUD(Clone)", 600), "no start HUD");
-				Input.SetTouch(true);
-				GameSessionModel session = Object.FindObjectOfType<GameRunner>().GameSession;
+				GameSessionModel session = StartRace();
 				RunUntil(() => session.BossVehicle != null, "the league boss", 15);
 				Assert.True(session.IsLeaguePromotionBoss);
 				Assert.Equal("league-boss-1", session.BossVehicle.Template.id);

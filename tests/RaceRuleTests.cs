@@ -1,22 +1,11 @@
 using com.torvinex.pangolin.config;
 using com.torvinex.pangolin.model;
-using UnityEngine;
 using Xunit;
 using static Pangolin.Tests.GameDriver;
 
 namespace Pangolin.Tests {
 	/// <summary>Rules of the race itself: shots destroying enemies, buffs changing the car's modifiers.</summary>
 	public class RaceRuleTests {
-		/// <summary>Offline from the menu, the play button and the touch held; the session once playing.</summary>
-		private static GameSessionModel StartRace() {
-			Tap(MainMenuPath + "/PlayButton");
-			Assert.True(RunUntil(HudPath + "StartingHUD(Clone)", 600), "no start HUD");
-			Input.SetTouch(true);
-			GameSessionModel session = Object.FindObjectOfType<GameRunner>().GameSession;
-			RunUntil(() => session.State == GameSessionModel.GameState.Playing, "the race playing");
-			return session;
-		}
-
 		[Fact]
 		public void ThePlayersShotsDestroyAnEnemyAheadInItsLane() {
 			string data = NewData("pangolin-rules-");
