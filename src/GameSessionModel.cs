@@ -670,6 +670,8 @@ public class GameSessionModel
 			// The profile keeps the kill until the server has promoted the player (NetworkManager
 			// asks for the promotion on its sync).
 			Player.LeagueBossKilled = true;
+			// The promotion boss clears the stage: GameRunner plays the stage clear, StageClearedHUD ends the race.
+			State = GameState.StageComplete;
 		}
 		BossVehicle = null;
 	}

@@ -46,8 +46,9 @@ public class RivalTracker : ITickable
 
 	/// <summary>
 	/// The rival is the lowest score of the room (the player's own best among them) still above
-	/// the race score; once every score is beaten it stays the top one. A change of rival makes the
-	/// old one the last rival and is reported, with whether the race has beaten the player's best.
+	/// the race score; once every score is beaten it is the player's own entry, the top score holder.
+	/// A change of rival makes the old one the last rival and is reported, with whether the race has
+	/// beaten the player's best.
 	/// </summary>
 	public void Tick(float deltaTime)
 	{
@@ -65,19 +66,14 @@ public class RivalTracker : ITickable
 	private LeagueRoomEntryModel SelectRival(long score)
 	{
 		LeagueRoomEntryModel next = null;
-		LeagueRoomEntryModel top = PlayerLeagueEntry;
 		foreach (LeagueRoomEntryModel entry in Candidates())
 		{
 			if (entry.Score > score && (next == null || entry.Score < next.Score))
 			{
 				next = entry;
 			}
-			if (entry.Score > top.Score)
-			{
-				top = entry;
-			}
 		}
-		return next ?? top;
+		return next ?? PlayerLeagueEntry;
 	}
 
 	private IEnumerable<LeagueRoomEntryModel> Candidates()

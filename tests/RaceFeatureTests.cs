@@ -60,8 +60,10 @@ namespace Pangolin.Tests {
 				session.BossVehicle.Health.Kill(new DamageSource());
 				RunUntil(() => session.LeaguePromotionBossDefeated, "the league boss defeated", 5);
 				Assert.True(App.Instance.Profile.LeagueBossKilled);
-				session.PlayerVehicle.Health.Kill(new DamageSource());
+				// The stage clear ends the race, with the car still alive.
+				Assert.True(RunUntil(HudPath + "StageClearedHUD(Clone)", 10), "no stage clear");
 				Assert.True(RunUntil(HudPath + "FinishedHUD(Clone)", 900), "no results");
+				Assert.True(session.PlayerVehicle.Health.IsAlive);
 				BackToMenu();
 				Assert.True(RunUntil(MainMenuPath, 300), "menu not back");
 				Frames(30);
@@ -80,16 +82,14 @@ namespace Pangolin.Tests {
 		}
 
 		[Fact]
-		public void ARivalPassedInTheRoomDrivesOntoTheRoadWithItsOverlay() {
+		public void TheRoomsTopPlayerPassedDrivesOntoTheRoadAsARivalWithItsOverlay() {
 			string data = NewData("pangolin-rival-");
 			try {
 				StartOffline(data, settle: 30);
-				// A room as the server sends it: a rival passed once the race has driven past the rivals' minimum distance, and
-				// one out of reach, who becomes the next rival.
+				// A room as the server sends it: its top player, passed once the race has driven past the rivals' minimum distance.
 				App.Instance.Network.RecievedLeagueRoom(new com.torvinex.pangolin.model.LeagueRoomTO {
 					Entries = new[] {
 						new com.torvinex.pangolin.model.LeagueRoomEntryTO { Clide = "00000098", Score = 2000, PlayerInfo = new com.torvinex.pangolin.model.PlayerInfoTO { Name = "Rival", Level = 1 } },
-						new com.torvinex.pangolin.model.LeagueRoomEntryTO { Clide = "00000099", Score = 1000000000, PlayerInfo = new com.torvinex.pangolin.model.PlayerInfoTO { Name = "Top", Level = 1 } },
 					},
 				});
 				GameSessionModel session = StartSecondRace();

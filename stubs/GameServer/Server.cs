@@ -337,9 +337,13 @@ namespace GameServer {
             }
         }
 
-        /// <summary>The players whose stored profile is in the same league tier, best high score first, and the operator's league boss.</summary>
+        /// <summary>
+        /// The players whose stored profile is in the same league tier (tier 1 for an account with no profile yet, as the
+        /// game makes every new player), best high score first, and the operator's league boss.
+        /// </summary>
         private LeagueRoomTO Room(UserProfileTO profile) {
-            List<LeagueRoomEntryTO> entries = profile == null ? new List<LeagueRoomEntryTO>() : Entries(p => p.LeagueTier == profile.LeagueTier);
+            int tier = profile == null ? 1 : profile.LeagueTier;
+            List<LeagueRoomEntryTO> entries = Entries(p => p.LeagueTier == tier);
             long bossScore = Operator.Read(dataDir).LeagueBossScore;
             if (bossScore > 0) {
                 entries.Add(new LeagueRoomEntryTO { Clide = "BOSS", Score = bossScore, PlayerInfo = new PlayerInfoTO { Name = "BOSS" } });
