@@ -35,6 +35,7 @@ public class AIVehicleController : BaseVehicleController, IPoolableModel, IIdent
     /// </summary>
     public void PoolReset()
     {
+        DOTween.Kill(this);
         this.MoveSequenceIndex      = 0;
         this.MoveSequenceTimer.Reset();
         this.ObstacleSequenceIndex  = 0;
@@ -72,12 +73,12 @@ public class AIVehicleController : BaseVehicleController, IPoolableModel, IIdent
                     // hold that follows it.
                     MoveSequenceItem sequenceItem = this.Model.Template.moveSequence.moves[MoveSequenceIndex];
                     DOTween.To(() => { return this.Model.Runner.Position; }, (p) => { this.Model.Runner.Position = p; }, 
-                               sequenceItem.position, sequenceItem.travelDuration);
+                               sequenceItem.position, sequenceItem.travelDuration).SetTarget(this);
                     // Distance is tweened to activationDistance minus the move's offset. For
                     // example, activationDistance 900 and distance 200 give 700, which keeps the
                     // boss inside the activation band.
                     DOTween.To(() => { return this.Model.Runner.Distance; }, (d) => { this.Model.Runner.Distance = d; }, 
-                               this.Model.Template.moveSequence.activationDistance - sequenceItem.distance, sequenceItem.travelDuration);
+                               this.Model.Template.moveSequence.activationDistance - sequenceItem.distance, sequenceItem.travelDuration).SetTarget(this);
                     this.MoveSequenceTimer.Start(sequenceItem.stayDuration + sequenceItem.travelDuration);
                     // Both indices wrap with modulo, so the moves and obstacle lists loop forever.
                     // The length check above keeps this away from a modulo by zero on an empty

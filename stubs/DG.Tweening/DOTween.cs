@@ -63,6 +63,18 @@ namespace DG.Tweening {
             return count;
         }
 
+        /// <summary>Kills every playing tween whose target is target; returns how many.</summary>
+        public static int Kill(object target) {
+            int count = 0;
+            foreach (Tween tween in Active.ToArray()) {
+                if (tween.isActive && Equals(tween.target, target)) {
+                    tween.Kill();
+                    count++;
+                }
+            }
+            return count;
+        }
+
         /// <summary>
         /// Like DOTween's default safe mode: a tween whose target was destroyed is killed, and one that
         /// throws (in a setter or callback) is logged and killed instead of stopping the others.

@@ -14,6 +14,11 @@ namespace DG.Tweening {
             return t;
         }
 
+        public static T SetTarget<T>(this T t, object target) where T : Tween {
+            t.target = target;
+            return t;
+        }
+
         public static T SetDelay<T>(this T t, float delay) where T : Tween {
             t.delay = delay;
             return t;
