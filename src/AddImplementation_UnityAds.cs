@@ -10,6 +10,8 @@ public class AddImplementation_UnityAds : IAds
 {
     private readonly Command<AdsType, AdsResult> _OnAdResult = new Command<AdsType, AdsResult>();
 
+    private AdsType _currentAdType = AdsType.RewardedVideo;
+
     public AddImplementation_UnityAds()
     {
 
@@ -82,6 +84,7 @@ public class AddImplementation_UnityAds : IAds
 
             if (!string.IsNullOrEmpty(zone))
             {
+                _currentAdType = type;
                 PlayRewardedVideo(zone);
             }
             else
@@ -122,11 +125,11 @@ public class AddImplementation_UnityAds : IAds
     }
 
     /// <summary>
-    /// Every result is reported as RewardedVideo, including results of interstitial ads.
+    /// Every result is reported with the type of the ad that was last requested to play.
     /// </summary>
     private void OnShowAdResultCallback(ShowResult result)
     {
-        const AdsType ADS_TYPE = AdsType.RewardedVideo;
+        AdsType ADS_TYPE = _currentAdType;
         switch (result)
         {
             case ShowResult.Failed:
