@@ -42,9 +42,11 @@ public class AllInOneLoginCommand : com.torvinex.rpc.AbstractUserServiceCommand
 
         }
 
-        // This overwrites the loginBy chosen above, so the LoginBy field decides the method
-        // actually sent.
-        request.loginBy = LoginBy;
+        // Without a username, the LoginBy field decides the method actually sent.
+        if (Username == null)
+        {
+            request.loginBy = LoginBy;
+        }
 
         Debug.LogFormat("Login cinta={0} username={1}", request.cinta, request.username);
         request.migrateLogins = MigrationType;
