@@ -868,6 +868,7 @@ public class App : MonoBehaviour
             if(raceSettingOverride == null) {
                 raceSettingOverride = this.RaceOverrides;
             }
+            IsStartingGame = true;
             startNewGameStarted = Time.realtimeSinceStartup;
             Profile.EventBus.Fire(new GameStartingEvent());
             CoroutineRunner.StartProfiledCoroutine("StartNewGame", StartNewGameTask(raceSettingOverride));
@@ -1015,6 +1016,7 @@ public class App : MonoBehaviour
                     OpenShopMenu("no_fuel_dialog");
             }}});
             }
+            IsStartingGame = false;
             yield break;
         }
 

@@ -54,6 +54,23 @@ namespace Pangolin.Tests {
 		}
 
 		[Fact]
+		public void ADoubleTapOnPlayStartsOneRaceForOneKey() {
+			string data = NewData("pangolin-race-");
+			try {
+				LoadStartup(data);
+				Assert.True(RunUntil(MainMenuPath, 900), "no main menu");
+				Frames(30);
+				int keys = App.Instance.Profile.Resources.Get(ResourceType.SoftCurrency2);
+				Tap(MainMenuPath + "/PlayButton");
+				Tap(MainMenuPath + "/PlayButton");
+				Assert.True(RunUntil(HudPath + "StartingHUD(Clone)", 600), "no start HUD");
+				Assert.Equal(keys - 1, App.Instance.Profile.Resources.Get(ResourceType.SoftCurrency2));
+			} finally {
+				Stop();
+			}
+		}
+
+		[Fact]
 		public void TheDeathOfThePlayersCarReachesTheAnalyticsLoggerWithTheRaceId() {
 			string data = NewData("pangolin-race-");
 			try {
