@@ -111,9 +111,9 @@ public class ConnectionProvider : IConnectionProvider, IRpcServicesHandler, INet
                 if (App.Instance.Profile != null) {
                     App.Instance.Profile.StopMaintenanceMode(); //just in case
                 }
-                // Unlike the check above, this reads App.Instance.Profile without a null check, so
-                // it needs the profile to already exist when the status is OK.
-                if (latestVersion != null && App.Instance.Profile.Resources.Level >= GameConfigHandler.Instance.Data.NetworkConfig.ShowOptionalUpgradeMinLevel) { //version check
+                // Like the check above, this skips the version check while App.Instance.Profile
+                // is not loaded yet.
+                if (latestVersion != null && App.Instance.Profile != null && App.Instance.Profile.Resources.Level >= GameConfigHandler.Instance.Data.NetworkConfig.ShowOptionalUpgradeMinLevel) { //version check
                     ShowUpgrade(false);	
                 }
                 handled = true;
