@@ -481,9 +481,8 @@ public class EventsDisplayWidget : MonoBehaviour
 			if (eventDatabaseById != null && eventDatabaseById.MinPlayerLevel > Profile.Resources.Level)
 			{
 				ActiveElement = EventLevelLockedRoot;
-				// The required level is read from ActiveTemplate, while the check above looks up
-				// ShowingEvent; the two agree only while ActiveEvent is the showing event.
-				EventLevelLockedText.text = Lang.Tran("event-playerlevellocked-desc", "levelreq", ActiveTemplate.MinPlayerLevel.ToString(), "Come back when you're level [levelreq] to join this event.");
+				// The required level is read from the same ShowingEvent template the check above uses.
+				EventLevelLockedText.text = Lang.Tran("event-playerlevellocked-desc", "levelreq", eventDatabaseById.MinPlayerLevel.ToString(), "Come back when you're level [levelreq] to join this event.");
 			}
 		}
 		// Exactly one state root stays active; each is toggled against ActiveElement so switching
