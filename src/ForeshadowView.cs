@@ -11,7 +11,7 @@ public class ForeshadowView : MonoBehaviour, ITickable, IPoolableGameObject {
     public SpriteRenderer Sprite { get; protected set; }
 
     /// <summary>
-    /// Gives null for obstacles without a foreshadow prefab; otherwise takes an instance from the
+    /// Gives null for obstacles without a loadable foreshadow prefab; otherwise takes an instance from the
     /// pool and sets it up.
     /// </summary>
     public static ForeshadowView MakeView(ObstacleModel model, GameObject parent, GameObjectPool pool) {
@@ -20,6 +20,7 @@ public class ForeshadowView : MonoBehaviour, ITickable, IPoolableGameObject {
         var template = ResourceCache.Load<GameObject>(model.Definition.foreshadowPrefab);
         if (template == null) {
             Debug.LogError("FAILED to load " + model.Definition.foreshadowPrefab);
+            return null;
         }
         var obj = pool.TryGet(template);
         obj.transform.SetParent(parent.transform, false);
