@@ -47,6 +47,7 @@ public class GameConfigHandler : ConfigHandle<GameConfig> {
     protected override bool IsCacheExpired() {
         if (App.Instance == null) {
             Debug.Log("App.instance == null");
+            return false;
         }
         // A cached config counts as expired whenever the app version changed.
         return App.Instance.DidAppVersionChange();
