@@ -10,7 +10,7 @@ public static class GameObjectExtentions
         where T : class {           
         while(transform != null){
             T t = transform.GetComponent<T>();
-            if(t != null) return t;
+            if((t as UnityEngine.Object) != null) return t;
             transform = transform.parent;
         }
         return null;
