@@ -497,6 +497,7 @@ public class NetworkManager {
 
         if ( this.State != NetworkState.Connected || ! this.ConnectionProvider.IsAuthenticated ) {
             BasicDialog.AppendSequence(Lang.Tran("help-recoverynoconnect", "Cannot connect to server."), true );
+            this.AccountRecoveryInProgress = false;
             this.OnRecoverLogin( null );
             yield break;
         }

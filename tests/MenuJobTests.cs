@@ -162,6 +162,27 @@ namespace Pangolin.Tests {
 			}
 		}
 
+		[Fact]
+		public void OfflineEachRecoveryTrySaysItCannotConnect() {
+			StartPastOnboarding(NewData("pangolin-options-offline-"));
+			try {
+				Tap(MainMenuPath + "/OptionsButton");
+				Frames(5);
+				OptionsDialog options = Player.Program.Find(OptionsPath).GetComponent<OptionsDialog>();
+				for (int i = 0; i < 2; i++) {
+					TypeText(OptionsPath + "/RecoveryCodeInput", "ANYCODE" + i);
+					RunUntil(() => Player.Program.Find("RootUI(Clone)/DialogLayer/RecoveryCodeConfirm(Clone)") != null, "the recovery confirm dialog");
+					Tap("RootUI(Clone)/DialogLayer/RecoveryCodeConfirm(Clone)/textButton/button");
+					RunUntil(() => options.RecoveryCodeOutput.text == "Recovery failed." && Active("RootUI(Clone)/DialogLayer/BasicDialog(Clone)"), "the failure");
+					Assert.Equal("Cannot connect to server.", TextAt("RootUI(Clone)/DialogLayer/BasicDialog(Clone)/message"));
+					Tap("RootUI(Clone)/DialogLayer/BasicDialog(Clone)/background");
+					Frames(60);
+				}
+			} finally {
+				Stop();
+			}
+		}
+
 		// ---- C. Notifications
 
 		[Fact]
