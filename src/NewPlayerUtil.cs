@@ -13,8 +13,8 @@ public static class NewPlayerUtil
 	private const string USERNAME_KEY = "USERNAME";
 
 	/// <summary>
-	/// Missions stays null when the config has no starting mission flow, and the activation loop
-	/// below then throws on Missions.Length.
+	/// Missions is left empty when the config has no starting mission flow, so no mission starts
+	/// active.
 	/// </summary>
 	public static UserProfileTO CreateFreshProfileTo(GameConfigHandler gameConfig)
 	{
@@ -67,6 +67,10 @@ public static class NewPlayerUtil
 				Current = 0L,
 				Start = 0L
 			});
+		}
+		else
+		{
+			userProfileTO.Missions = new MissionEntryTO[0];
 		}
 		// Only the first ActiveMissionCount missions start active. With 5 missions and a count of
 		// 3, missions 0 to 2 are active and 3 to 4 wait.
