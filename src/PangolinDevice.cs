@@ -51,8 +51,8 @@ public class PangolinDevice
 				{
 				}
 
-				// This always runs and overwrites the Android Build.MODEL value, even when that
-				// lookup succeeded.
+				// This runs only when the Android Build.MODEL lookup did not yield a value.
+				if (_model == null)
 				try
 				{
 					_model = SystemInfo.deviceModel;
