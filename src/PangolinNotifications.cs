@@ -72,7 +72,7 @@ public class PangolinNotifications
                     if (App.HasProfile)
                     {
                         DateTime time = App.Instance.Profile.Shop.GetNextExpiryTime();
-                        var adjustedTime = time.AddSeconds(notification.offset);
+                        var adjustedTime = time < DateTime.MaxValue ? time.AddSeconds(notification.offset) : time;
                         // DateTime.MaxValue stands for no upcoming expiry; the stored offer
                         // notification time is then reset.
                         if (adjustedTime > DateTime.UtcNow && time < DateTime.MaxValue)
