@@ -413,9 +413,9 @@ public class PlayerAds : IProfileComponent, IDisposable
 		if (App.Instance.Network.State != NetworkManager.NetworkState.Connected)
 			return TriggerVideoEventResult.ERROR_Offline;
 		
-		// Uses a strict greater-than, so with MaxPrompts = 3 a fourth prompt is still allowed on
-		// the same day.
-		if (videoEventType != VideoEventType.Interstitial && Profile.Stats.Get(StatType.VideoPromptsSeen, StatScopeType.Day) > GameConfigHandler.Instance.VideoAdConstants.MaxPrompts)
+		// Uses greater-or-equal, so with MaxPrompts = 3 no fourth prompt is allowed on the same
+		// day.
+		if (videoEventType != VideoEventType.Interstitial && Profile.Stats.Get(StatType.VideoPromptsSeen, StatScopeType.Day) >= GameConfigHandler.Instance.VideoAdConstants.MaxPrompts)
 			return TriggerVideoEventResult.ERROR_MaxVideosWatched;
 		
 		if (videoEventType != VideoEventType.Interstitial && ActiveVideoEntry != null)
@@ -462,9 +462,9 @@ public class PlayerAds : IProfileComponent, IDisposable
 			if (videoEvent.Event != videoEventType)
 				continue;
 			
-			// The strict greater-than lets a template be picked DailyCount + 1 times a day before
-			// it is excluded. A DailyCount of 0 or less means no limit.
-			if (entry != null && videoEvent.DailyCount > 0 && entry.GetEventCount(videoEvent) > videoEvent.DailyCount)
+			// A template can be picked DailyCount times a day before it is excluded. A DailyCount
+			// of 0 or less means no limit.
+			if (entry != null && videoEvent.DailyCount > 0 && entry.GetEventCount(videoEvent) >= videoEvent.DailyCount)
 				continue;
 
 			if (videoEvent.Feature != null && !FeatureFlags.CheckFlag(videoEvent.Feature))

@@ -65,7 +65,7 @@ namespace Pangolin.Tests {
 		}
 
 		[Fact]
-		public void AfterAnOfferItsSlotCoolsDownOthersWaitTheGlobalCooldownAndPromptsStopPastTheDailyMaximum() {
+		public void AfterAnOfferItsSlotCoolsDownOthersWaitTheGlobalCooldownAndPromptsStopAtTheDailyMaximum() {
 			string data = NewData("pangolin-ads-");
 			GameServer.Server server = StartServer(Path.Combine(data, "server"));
 			try {
@@ -84,9 +84,11 @@ namespace Pangolin.Tests {
 				Assert.Equal(cooldown - 1, videos.VideoEventEntries[VideoEventType.OnMainMenu].Cooldown);
 				// The menu offer's 60 s global cooldown holds back the results offer.
 				Assert.Equal(PlayerAds.TriggerVideoEventResult.ERROR_OnGlobalCooldown, videos.TriggerVideoEvent(VideoEventType.OnRaceResults));
-				// One prompt seen today; past MaxPrompts (3) no offer is made at all.
+				// One prompt seen today; at MaxPrompts (3) no offer is made at all.
 				Assert.Equal(1L, App.Instance.Profile.Stats.Get(StatType.VideoPromptsSeen, StatScopeType.Day));
-				App.Instance.Profile.Stats.Add(StatType.VideoPromptsSeen, 3);
+				App.Instance.Profile.Stats.Add(StatType.VideoPromptsSeen, 2);
+				Assert.Equal(PlayerAds.TriggerVideoEventResult.ERROR_MaxVideosWatched, videos.TriggerVideoEvent(VideoEventType.OnRaceResults));
+				App.Instance.Profile.Stats.Add(StatType.VideoPromptsSeen, 1);
 				Assert.Equal(PlayerAds.TriggerVideoEventResult.ERROR_MaxVideosWatched, videos.TriggerVideoEvent(VideoEventType.OnRaceResults));
 			} finally {
 				Stop(server);
