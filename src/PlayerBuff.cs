@@ -117,9 +117,9 @@ public class PlayerBuff
         // A stored tick value of 0 falls back to the template's duration.
         Duration = buffTo.DurationTicks == 0 ? new TimeSpan(0, 0, BuffTemplate.DurationSeconds) : new TimeSpan(buffTo.DurationTicks);
         RacesRemaining = (int)buffTo.RemainingRacesCount;
-        // The type is worked out from the remaining races, so a race-limited buff saved with 0
-        // races left reloads as a timed buff.
-        BuffType = buffTo.RemainingRacesCount <= 0 ? PlayerBuffType.Timed : PlayerBuffType.RaceLimited;
+        // The type is worked out from the template, or from the remaining races when no template is found.
+        bool raceLimited = BuffTemplate != null ? BuffTemplate.IsRaceAmountLimitedBuff() : buffTo.RemainingRacesCount > 0;
+        BuffType = raceLimited ? PlayerBuffType.RaceLimited : PlayerBuffType.Timed;
     }
 
     internal void PopulateToTO(ActiveBuffTO buffTo)
