@@ -80,6 +80,7 @@ public class PlayerBuffs : IProfileComponent
             if (existingBuffMatchTemplate != null)
             {
                 existingBuffMatchTemplate.Add(template, overrideSecondsRemaining);
+                playerProfile.MarkDirty();
             }
         }
         else
