@@ -301,7 +301,7 @@ public class PlayerEvents : IProfileComponent
         if (mission != null && mission.Template != null && mission.Template.MissionCategory == MissionCategoryType.Event)
         {
             EventEntryTO activeEvent = this.ActiveEvent;
-            if (activeEvent != null && activeEvent.ActiveMission.Mission == mission.Template.id)
+            if (activeEvent != null && activeEvent.ActiveMission != null && activeEvent.ActiveMission.Mission == mission.Template.id)
             {
                 // Notify the server that mission has been completed
                 App.Instance.Network.NotifyEventMissionCompleted(activeEvent.ActiveEvent, mission.Template.id);
