@@ -200,7 +200,7 @@ public class PlayerMissions : IProfileComponent, IDisposable
 		// need to refill category, otherwise it'll remove itself and give the player less than allocated number of missions
 		if (removeCount > 0 && refillResolved)
 		{
-			RefreshDailyMissions(true, true, removeCount);
+			RefreshDailyMissions(true, true, removeCount, resolveCategory);
 		}
 	}
 	
