@@ -719,7 +719,7 @@ public class PlayerMissions : IProfileComponent, IDisposable
 		
 			// get the buff multiplier at beginning of timespan.  if it changes at end of time period,
 			// we'll recalculate the proper timespan
-			float jobChargeRateMultipler = Profile.Buffs.GetJobRechargeRateMultiplier(nextEvent);
+			float jobChargeRateMultipler = Profile.Buffs.GetJobRechargeRateMultiplier(calculatedTime);
 			
 			// see how long it'd take to charge at this rate.  as the jobCharger becomes faster, it doesn't get slower...
 			DateTime timeForJobCharge = calculatedTime.AddSeconds(((1.0f - calcJobCharger.JobChargeProgress)*secondsPerJob) / jobChargeRateMultipler);

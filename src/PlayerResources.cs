@@ -360,7 +360,7 @@ public class PlayerResources : ResourcesCollection, IProfileComponent
         while (numKeysNeeded > 0 && numWhileLoopCalls-- > 0)
         {
             DateTime nextBuffEvent = Profile.Buffs.GetNextBuffEvent(currentTime);
-            float buffMultiplier = Profile.Buffs.GetKeyRechargeRateMultiplier(nextBuffEvent);
+            float buffMultiplier = Profile.Buffs.GetKeyRechargeRateMultiplier(currentTime);
 
             // For example, with progress 0.5, a base of 600 seconds and a multiplier of 2, the key
             // is full in 150 seconds.
