@@ -15,7 +15,7 @@ public class RecoverLoginCommand : AbstractUserServiceCommand
     public RecoverLoginCommand(string code, bool detachOldCintas)
     {
         // The code is sent uppercase, so lowercase input still matches; a null code throws here.
-        this.recoveryCode = code.ToUpper();
+        this.recoveryCode = code.ToUpperInvariant();
         this.detachOldCintas = detachOldCintas;
     }
 
