@@ -89,6 +89,22 @@ public static class ResourceCache
                 }
             }
 
+            if( scope == Scope.Permanent )
+            {
+                foreach( KeyValuePair<Type, ResourceTypeMap.ResourceTypeCache> typeKvp in map )
+                {
+                    var sceneCache = GetOrCreate( Scope.Scene, typeKvp.Key );
+                    foreach( string key in typeKvp.Value.Keys )
+                    {
+                        UnityEngine.Object o;
+                        if( sceneCache.TryGetValue( key, out o ) && o == null )
+                        {
+                            sceneCache.Remove( key );
+                        }
+                    }
+                }
+            }
+
             map.Clear();
         }
     }
@@ -286,7 +302,7 @@ public static class ResourceCache
                         if( isSprite )
                         {
                             // covert the texture to a Sprite
-						    resource = Sprite.Create(originalTexture, new Rect(0, 0, originalTexture.width, originalTexture.height), new Vector2(originalTexture.width >> 1, originalTexture.height >> 1));
+						    resource = Sprite.Create(originalTexture, new Rect(0, 0, originalTexture.width, originalTexture.height), new Vector2(0.5f, 0.5f));
 
                             if( Application.isEditor && !Application.isPlaying )
                             {
@@ -361,7 +377,7 @@ public static class ResourceCache
 
                         if( isSprite )
                         {
-						    resource = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(texture.width >> 1, texture.height >> 1));
+						    resource = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 
                             if( Application.isEditor && !Application.isPlaying )
                             {
@@ -428,9 +444,9 @@ public static class ResourceCache
             if( resource )
             {
                 // The 1x1 size and format are placeholders; LoadImage resizes the texture to the
-                // image. The true argument makes it non-readable afterwards.
+                // image. It stays readable only when its raw data is written to the disk cache.
                 t = new Texture2D( 1, 1, TextureFormat.ARGB4444, false, false );
-                t.LoadImage( resource.bytes, true );
+                t.LoadImage( resource.bytes, PlayerPrefKeys.PrecachingValueCached != PlayerPrefKeys.PrecachingTypes.CacheToDisk );
                 t.name = resourcePath;
                 if( Application.isEditor && !Application.isPlaying )
                 {
