@@ -484,14 +484,14 @@ public class UIAnimSequenceStep
             return;
         }
         float time = 0;
-        // Drives the clip time from 0 to 1 over Duration, so only the first second of the clip is
-        // sampled, whatever the clip's length. Example: with Duration 2, the clip is sampled at
+        // Drives the clip time from 0 to the clip's length over Duration, so the whole clip is
+        // sampled. Example: with a one second clip and Duration 2, the clip is sampled at
         // 0.5 after one second.
         AddTween(sequence, DOTween.To(() => time, v =>
         {
             time = v;
             clip.SampleAnimation(animation.gameObject, time);
-        }, 1f, Duration));
+        }, clip.length, Duration));
     }
 
     private void DoDisappear( Sequence sequence, float currentPosition)
