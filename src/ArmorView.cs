@@ -37,10 +37,11 @@ public class ArmorView : MonoBehaviour , IPoolableGameObject {
     }
 
     public static ArmorView MakeView(VehicleModel model, GameObject parent, GameObjectPool pool) {
-        // Execution continues after a failed load, so the next line dereferences a missing prefab.
+        // A failed load is logged and no armour view is made.
         var prefab = ResourceCache.Load<ArmorView>(model.Template.armorPrefab);
         if(!prefab) {
             Debug.LogError("FAILED to load " + model.Template.armorPrefab);
+            return null;
         }
 
         // Reuses a pooled instance; Init resets its state since it may hold a previous vehicle's

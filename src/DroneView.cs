@@ -24,6 +24,7 @@ public class DroneView : MonoBehaviour, ITickable
         if (assets == null)
         {
             Debug.LogError("FAILED to load " + model.Template.prefab);
+            return null;
         }
         var go = Instantiate(assets);
         go.transform.SetParent(parent.transform, false);

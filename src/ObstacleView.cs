@@ -35,6 +35,7 @@ public class ObstacleView : MonoBehaviour, ITickable, IPoolableGameObject
 		if (original == null)
 		{
 			Debug.LogError("FAILED to load " + model.Definition.prefab);
+			return null;
 		}
 		PooledGameObject pooledGameObject = pool.TryGet(original);
 		pooledGameObject.transform.SetParent(parent.transform, false);

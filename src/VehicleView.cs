@@ -46,6 +46,8 @@ public class VehicleView : MonoBehaviour, ITickable, IPoolableGameObject
 
 	private PooledGameObject ShieldInstance;
 
+	private bool? defaultShowLateralMovement;
+
 	private Dictionary<BuffTemplate, PooledGameObject> BuffEffectsCache = new Dictionary<BuffTemplate, PooledGameObject>();
 
 	private List<WeaponView> Weapons = new List<WeaponView>();
@@ -90,11 +92,11 @@ public class VehicleView : MonoBehaviour, ITickable, IPoolableGameObject
 			prefabPath = App.Instance.Profile.Events.GetEventPrefabPath(model.Template.eventPrefabOverride);
 		}
 		var prefab = ResourceCache.Load<VehicleView>(prefabPath);
-		// A missing prefab is only logged; execution continues and the pool call below runs with a
-		// null reference.
+		// A missing prefab is logged and no view is made.
 		if(prefab == null)
 		{
 			Debug.LogError("FAILED to load " + model.Template.prefab);
+			return null;
 		}
 		var obj = pool.TryGet(prefab.gameObject);
 
@@ -113,7 +115,7 @@ public class VehicleView : MonoBehaviour, ITickable, IPoolableGameObject
         // buffs on a reused instance does not compound the scale.
         view.ColliderScale = prefab.DamageCollider.size;
 
-        if (view.WeaponMountSprite != null)
+        if (view.WeaponMountSprite != null && model.Template.weaponSystem != null)
         {
             // Mount values are in hundredths of a world unit; for example, MountPosition 50 and
             // MountDistance 120 give a local position of (0.5, 1.2).
@@ -184,6 +186,11 @@ public class VehicleView : MonoBehaviour, ITickable, IPoolableGameObject
 		Model = model;
 		modelInstanceId = model.InstanceId;
 		Pool = pool;
+
+		if (defaultShowLateralMovement == null)
+			defaultShowLateralMovement = ShowLateralMovement;
+		else
+			ShowLateralMovement = defaultShowLateralMovement.Value;
 
 		Sprite = GetComponent<SpriteRenderer>();
 		// Scale is chosen so the sprite's height matches the template's worldSize in world units.
@@ -511,6 +518,19 @@ public class VehicleView : MonoBehaviour, ITickable, IPoolableGameObject
 			weapon.PooledObject.Release();
 		}
 		Weapons.Clear();
+
+		if (ShieldInstance != null)
+		{
+			ShieldInstance.Release();
+			ShieldInstance = null;
+		}
+
+		foreach (var kvp in BuffEffectsCache)
+		{
+			if (kvp.Value != null)
+				kvp.Value.Release();
+		}
+		BuffEffectsCache.Clear();
 
 		ReleaseHealthTracker();
 

@@ -64,8 +64,11 @@ public class ViewManager : MonoBehaviour
 	private void OnVehicleCreated(VehicleModel model)
 	{
 		VehicleView view = VehicleView.MakeView(model, gameObject, Pool);
-		VehicleViews[model] = view;
-		Views.Add(view);
+		if (view != null)
+		{
+			VehicleViews[model] = view;
+			Views.Add(view);
+		}
 	}
 
 	private void OnVehicleDestroyed(VehicleModel model)
@@ -83,8 +86,11 @@ public class ViewManager : MonoBehaviour
 	private void OnObstacleCreated(ObstacleModel model)
 	{
 		ObstacleView view = ObstacleView.MakeView(model, gameObject, Pool);
-		ObstacleViews[model] = view;
-		Views.Add(view);
+		if (view != null)
+		{
+			ObstacleViews[model] = view;
+			Views.Add(view);
+		}
 
 		ForeshadowView foreshadow = ForeshadowView.MakeView(model, gameObject, Pool);
 		if (foreshadow != null)
@@ -117,8 +123,11 @@ public class ViewManager : MonoBehaviour
 	private void OnDroneCreated(DroneModel model)
 	{
 		DroneView view = DroneView.MakeView(model, gameObject, Pool);
-		DroneViews[model] = view;
-		Views.Add(view);
+		if (view != null)
+		{
+			DroneViews[model] = view;
+			Views.Add(view);
+		}
 	}
 
 	private void OnDroneDestroyed(DroneModel model)
