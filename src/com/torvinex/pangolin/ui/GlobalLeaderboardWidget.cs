@@ -638,6 +638,8 @@ namespace com.torvinex.pangolin.ui
             // remove all entries to show the network status message again
             entries.Clear();
             ClearAllItems();
+            topIndex = 0;
+            leaderboardContent.sizeDelta = new Vector2(leaderboardContent.sizeDelta.x, 0);
             UpdateNetworkStatusDisplay();
         }
 
