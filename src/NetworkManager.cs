@@ -819,9 +819,9 @@ public class NetworkTransactionLog {
         //first, pull the filenames that respresent requests that have been persisted
         foreach (var filename in filenames) {
             var shortName = System.IO.Path.GetFileNameWithoutExtension( filename );
-            long num;
-            if ( long.TryParse( shortName, out num ) ) {
-                persistedIds.Add( num );
+            long id;
+            if ( long.TryParse( shortName, out id ) ) {
+                persistedIds.Add( id );
             }
         }
 

@@ -22,14 +22,14 @@ public static class NumberUtil
 	/// </summary>
 	public static string TranMultiplierAsBonusPercent(float keyRechargeMultiplier)
 	{
-		float num = keyRechargeMultiplier - 1f;
+		float bonus = keyRechargeMultiplier - 1f;
 		// A deviation of 1/256 or less counts as no bonus, which hides float noise near 1.0.
-		bool flag = Mathf.Abs(num) > 0.00390625f;
+		bool hasBonus = Mathf.Abs(bonus) > 0.00390625f;
 		// Very small deviations above the threshold round to 0 and then return null from
 		// TranBonusPercent.
-		int bonusPercent = Mathf.RoundToInt(num * 100f);
+		int bonusPercent = Mathf.RoundToInt(bonus * 100f);
 		string result = null;
-		if (flag)
+		if (hasBonus)
 		{
 			result = NumberUtil.TranBonusPercent(bonusPercent);
 		}

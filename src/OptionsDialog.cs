@@ -76,7 +76,7 @@ public class OptionsDialog : BaseDialog
 				this.SetActivetoggle(thisToggle);
 			});
 		}
-		com.torvinex.pangolin.config.StatCondition[] array = Array.ConvertAll(this.BugStatConditions, (StatCondition s) => new com.torvinex.pangolin.config.StatCondition
+		com.torvinex.pangolin.config.StatCondition[] bugConditions = Array.ConvertAll(this.BugStatConditions, (StatCondition s) => new com.torvinex.pangolin.config.StatCondition
 		{
 			Scope = s.Scope,
 			Stat = s.Stat,
@@ -84,8 +84,8 @@ public class OptionsDialog : BaseDialog
 			Test = s.Test
 		});
 		// The bug button shows only for players whose stats meet the configured conditions.
-		bool flag = App.Instance.Profile.Stats.CheckConditions(array, this.TestType);
-		this.BugButton.gameObject.SetActive(flag);
+		bool showBugButton = App.Instance.Profile.Stats.CheckConditions(bugConditions, this.TestType);
+		this.BugButton.gameObject.SetActive(showBugButton);
 		this.RestorePurchasesButton.gameObject.SetActive(Application.platform == RuntimePlatform.IPhonePlayer);
 		this.RecoveryCodeInput.characterLimit = GameConfigHandler.Instance.Data.GlobalConfig.RecoveryCodeFieldMaxCharacters;
 		base.StartCoroutine(this.OnStart());

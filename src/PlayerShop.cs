@@ -139,16 +139,15 @@ public class PlayerShop : IProfileComponent, IDisposable
     ShopConfig shopConfig = GameConfigHandler.Instance.Data.ShopConfig;
     if (shopConfig == null || DateTime.UtcNow < GetShopCooldownFinish())
       return;
-    int num1 = CountActiveTimedShopItems();
-    int num2 = shopConfig.TimeLimitedBundleDisplayAmount - num1;
-    if (num2 <= 0)
+    int freeSlots = shopConfig.TimeLimitedBundleDisplayAmount - CountActiveTimedShopItems();
+    if (freeSlots <= 0)
       return;
-    bool flag = false;
+    bool activated = false;
     // Each draw excludes already-active items, so one pass never activates the same template
     // twice; a null pick leaves a slot empty.
-    for (int index = 0; index < num2; ++index)
-      flag |= TryActivateItem();
-    if (!flag)
+    for (int index = 0; index < freeSlots; ++index)
+      activated |= TryActivateItem();
+    if (!activated)
       return;
     profile.MarkDirty();
   }
@@ -216,7 +215,7 @@ public class PlayerShop : IProfileComponent, IDisposable
   /// </summary>
   private bool TryActivateItem()
   {
-    ShopItemTemplate shopItemTemplate = GameSessionModel.SelectWeighted(GameConfigHandler.Instance.Data.ShopItems.Where(si => Requirements.AreValid(si.VisibleRequirement, profile, (object) si) && si.Duration > 0 && !IsShopItemActive(si)), template => template.Weighting);
+    ShopItemTemplate shopItemTemplate = GameSessionModel.SelectWeighted(GameConfigHandler.Instance.Data.ShopItems.Where(si => Requirements.AreValid(si.VisibleRequirement, profile, si) && si.Duration > 0 && !IsShopItemActive(si)), template => template.Weighting);
     bool flag = shopItemTemplate != null;
     if (flag)
       ActivateItem(shopItemTemplate);
@@ -371,9 +370,7 @@ public class PlayerShop : IProfileComponent, IDisposable
   {
     try
     {
-      string str1 = JsonWriter.Serialize(lastSeenShopTemplateIds);
-      string str2 = Application.persistentDataPath + PlayerShopCacheFilename;
-      File.WriteAllText(str2, str1);
+      File.WriteAllText(Application.persistentDataPath + PlayerShopCacheFilename, JsonWriter.Serialize(lastSeenShopTemplateIds));
     }
     catch (Exception)
     {
@@ -468,22 +465,22 @@ public class PlayerShop : IProfileComponent, IDisposable
           return false;
       }
     }
-    return Requirements.AreValid(template.VisibleRequirement, App.Instance.Profile, (object) template);
+    return Requirements.AreValid(template.VisibleRequirement, App.Instance.Profile, template);
   }
 
   public int CountActiveTimedShopItems()
   {
-    int num = 0;
+    int count = 0;
     using (IEnumerator<ShopItemTemplate> enumerator = GameConfigHandler.Instance.Data.ShopItems.AsEnumerable().GetEnumerator())
     {
       while (enumerator.MoveNext())
       {
         ShopItemTemplate current = enumerator.Current;
-        if (current.Duration > 0 && Requirements.AreValid(current.VisibleRequirement, profile, (object) current) && IsShopItemActive(current))
-          ++num;
+        if (current.Duration > 0 && Requirements.AreValid(current.VisibleRequirement, profile, current) && IsShopItemActive(current))
+          ++count;
       }
     }
-    return num;
+    return count;
   }
 
   public IEnumerable<ShopItemTemplate> GetActiveShopItems()
@@ -507,7 +504,7 @@ public class PlayerShop : IProfileComponent, IDisposable
 
   public bool IsShopItemActiveAndValid(ShopItemTemplate si)
   {
-    return Requirements.AreValid(si.VisibleRequirement, profile, (object) si) && IsShopItemActive(si);
+    return Requirements.AreValid(si.VisibleRequirement, profile, si) && IsShopItemActive(si);
   }
 
   /// <summary>
@@ -528,12 +525,12 @@ public class PlayerShop : IProfileComponent, IDisposable
   /// </summary>
   public ShopItemTemplate GetFirstInsufficientFundsItem(ResourceType resource, int requiredQuantity)
   {
-    ShopItemTemplate[] array = GetInsufficientFundsItems(resource).OrderBy(item => (ArrayUtils.Find(RewardUtil.GetChest(item).Rewards, r =>
+    ShopItemTemplate[] itemsByAmount = GetInsufficientFundsItems(resource).OrderBy(item => (ArrayUtils.Find(RewardUtil.GetChest(item).Rewards, r =>
     {
       CurrencyReward currencyReward = r as CurrencyReward;
       return currencyReward != null && currencyReward.Currency.type == resource;
     }) as CurrencyReward).Currency.amount).ToArray();
-    foreach (ShopItemTemplate shopItemTemplate in array)
+    foreach (ShopItemTemplate shopItemTemplate in itemsByAmount)
     {
       Reward reward = ArrayUtils.Find(RewardUtil.GetChest(shopItemTemplate).Rewards, r =>
       {
