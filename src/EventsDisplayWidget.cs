@@ -194,15 +194,14 @@ public class EventStateElement : MonoBehaviour
 			return;
 		}
 		SpriteRenderer spriteRenderer = ResourceCache.Load<SpriteRenderer>(template.EventVehiclePrefab);
-		VehicleView component = spriteRenderer.GetComponent<VehicleView>();
 		Material sharedMaterial = spriteRenderer.sharedMaterial;
 		VehicleCustomImage.sprite = spriteRenderer.sprite;
 		Texture carTexture = ResourceCache.Load<Texture>(template.CarTexture);
 		Texture specTex = sharedMaterial.GetTexture("_SpecTex");
-		Color colorFromHexString = template.Colour1.GetColorFromHexString();
-		Color colorFromHexString2 = template.Colour2.GetColorFromHexString();
-		Color colorFromHexString3 = template.Colour3.GetColorFromHexString();
-		VehicleSpriteUtil.SetupColours(VehicleCustomImage.material, carTexture, specTex, colorFromHexString, colorFromHexString2, colorFromHexString3);
+		Color colour1 = template.Colour1.GetColorFromHexString();
+		Color colour2 = template.Colour2.GetColorFromHexString();
+		Color colour3 = template.Colour3.GetColorFromHexString();
+		VehicleSpriteUtil.SetupColours(VehicleCustomImage.material, carTexture, specTex, colour1, colour2, colour3);
 	}
 
 	public void Set(MissionEntryTO entry, MissionTemplate template)
