@@ -410,7 +410,7 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 			}
 			else if (GameSession.ActiveZoneFauna.SpawnMode == com.torvinex.pangolin.config.AISpawnMode.BottomLanes)
 			{
-				if(vehicleModel.Runner.Distance > 1600 + vehicleModel.Template.worldSize)
+				if(vehicleModel.Runner.Distance > GameConstants.VirtualScreenHeight + vehicleModel.Template.worldSize)
 				{
 					GameSession.DestroyVehicleModel(vehicleModel);
 				}
@@ -558,7 +558,7 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 				//set initial position of the ai based on zone spawn configuration
 				if (GameSession.ActiveZoneFauna.SpawnMode == com.torvinex.pangolin.config.AISpawnMode.Random)
 				{
-					int laneWidth = 187;
+					int laneWidth = GameConstants.LaneWidth;
 					
 					float vehicleLane = (-(laneWidth * 2) + (lane * laneWidth));
 					vehicleModel.Runner.Position = vehicleLane;
@@ -576,7 +576,7 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 				}
 				else if (GameSession.ActiveZoneFauna.SpawnMode == com.torvinex.pangolin.config.AISpawnMode.BottomLanes)
 				{
-					int laneWidth = 187;
+					int laneWidth = GameConstants.LaneWidth;
 					
 					//even though we don't use top/bottom lanes in the player lane and so we 'only' have three lane position we
 					//need to align our aggressors horizontally to the same lane setup - meaning they 'thirst and jump' from lane 
@@ -734,14 +734,14 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 					case com.torvinex.pangolin.config.ObstacleSpawnType.FixedPosition:
 						float lane = (flipSequence == false ? obstacle.spawnLane : -obstacle.spawnLane);
 						obstacleModel.Flipped = flipSequence;
-						obstacleModel.Runner.Position = lane * 187f;
+						obstacleModel.Runner.Position = lane * GameConstants.LaneWidth;
 						break;
 					case com.torvinex.pangolin.config.ObstacleSpawnType.PlayerPosition:
 						float flippedPlayerlane = (flipSequence == false ? obstacle.spawnLane : -obstacle.spawnLane);
-						obstacleModel.Runner.Position = GameSession.ActiveVehicle.Runner.Position + (flippedPlayerlane * 187f);
+						obstacleModel.Runner.Position = GameSession.ActiveVehicle.Runner.Position + (flippedPlayerlane * GameConstants.LaneWidth);
 						break;
 					case com.torvinex.pangolin.config.ObstacleSpawnType.RandomPosition:
-						obstacleModel.Runner.Position = Random.Range(-2.5f, 2.5f) * 187f;
+						obstacleModel.Runner.Position = Random.Range(-2.5f, 2.5f) * GameConstants.LaneWidth;
 						break;
 				}
 
@@ -750,7 +750,7 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 					obstacleModel.Runner.Position = clampToLane(obstacleModel.Runner.Position);
 				}
 
-				obstacleModel.Runner.Distance = 1600f + obstacle.template.startDistance + offset;
+				obstacleModel.Runner.Distance = GameConstants.VirtualScreenHeight + obstacle.template.startDistance + offset;
 				obstacleModel.FollowSpeed = obstacle.followPlayerSpeed;
 				obstacleModel.Buffs.AddBuff(obstacle.template.activeBuff);
 
@@ -794,7 +794,7 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 
 	private static float clampToLane(float position)
 	{
-		return Mathf.RoundToInt(position / 187f) * 187;
+		return Mathf.RoundToInt(position / GameConstants.LaneWidth) * GameConstants.LaneWidth;
 	}
 
 	private void SpawnVehicleInObstacleSequence(com.torvinex.pangolin.config.ObstacleSequenceItem obstacle, bool flipSequence, float spawnDistance)
@@ -811,7 +811,7 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 				break;
 			case com.torvinex.pangolin.config.ObstacleSpawnType.PlayerPosition:
 				float flippedPlayerlane = (flipSequence == false ? obstacle.spawnLane : -obstacle.spawnLane);
-				lane = Mathf.RoundToInt((GameSession.ActiveVehicle.Runner.Position / 187f) + flippedPlayerlane);
+				lane = Mathf.RoundToInt((GameSession.ActiveVehicle.Runner.Position / GameConstants.LaneWidth) + flippedPlayerlane);
 				break;
 			case com.torvinex.pangolin.config.ObstacleSpawnType.RandomPosition:
 				lane = Random.Range(-2.5f, 2.5f);
@@ -897,7 +897,7 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 		bossVehicle.Health.CurrentHealth = health;
 
 		bossVehicle.Runner.Position = 0.0f;
-		bossVehicle.Runner.Distance = 1600f + distance;
+		bossVehicle.Runner.Distance = GameConstants.VirtualScreenHeight + distance;
 		bossVehicle.Team = Teams.Enemy;
 
 		GameSession.IsLeaguePromotionBoss = isLeagueBoss;

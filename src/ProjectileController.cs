@@ -19,8 +19,8 @@ public class ProjectileController : IController, ITickable
 		Model.Runner.Position += Model.Direction.x * speed * deltaTime;
 		Model.Runner.Distance += Model.Direction.y * speed * deltaTime;
 
-		bool offRoad = Model.Runner.Distance < -Model.Size || Model.Runner.Distance > RoadRunner.RoadLength + Model.Size
-			|| Model.Runner.Position < -RoadRunner.RoadWidth || Model.Runner.Position > RoadRunner.RoadWidth;
+		bool offRoad = Model.Runner.Distance < -Model.Size || Model.Runner.Distance > GameConstants.VirtualScreenHeight + Model.Size
+			|| Model.Runner.Position < -GameConstants.RoadWidth || Model.Runner.Position > GameConstants.RoadWidth;
 		if (Model.Spent || offRoad || speed <= 0f)
 		{
 			GameSession.DestroyProjectileModel(Model);

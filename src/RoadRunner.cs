@@ -6,9 +6,6 @@ using UnityEngine;
 /// </summary>
 public class RoadRunner : IModelComponent
 {
-	public const float RoadWidth = 935f;
-	public const float RoadLength = 1600f;
-
 	public float Position;
 	public float Distance;
 	public float LateralSpeed;
@@ -23,7 +20,7 @@ public class RoadRunner : IModelComponent
 	/// </summary>
 	public Vector2 Normalised
 	{
-		get { return new Vector2((Position + RoadWidth * 0.5f) / RoadWidth, Distance / RoadLength); }
+		get { return new Vector2((Position + GameConstants.RoadWidth * 0.5f) / GameConstants.RoadWidth, Distance / GameConstants.VirtualScreenHeight); }
 	}
 
 	public void Tick(float deltaTime)

@@ -75,7 +75,7 @@ public class WorldBuilderStrategy : ITickable
 	{
 		RoadChunkTemplate[] templates = GameConfigHandler.Instance.Data.RoadChunkDatabase;
 		float top = Chunks.Count == 0 ? 0f : Chunks[Chunks.Count - 1].Distance + Chunks[Chunks.Count - 1].Length;
-		while (top <= RoadRunner.RoadLength)
+		while (top <= GameConstants.VirtualScreenHeight)
 		{
 			RoadChunkTemplate template = GameSessionModel.SelectWeighted(templates.Length, i => templates[i].weighting, i => templates[i]);
 			if (template == null || template.length <= 0)
