@@ -392,9 +392,9 @@ public class EventsDisplayWidget : MonoBehaviour
 			Profile.EventBus.AddListener<EventStartedEvent>(onEventStarted, base.gameObject);
 			Profile.EventBus.AddListener<EventFinishedEvent>(onEventFinished, base.gameObject);
 			Profile.EventBus.AddListener<EventHiddenEvent>(onEventHidden, base.gameObject);
-			// Subscribed with Delegate.Combine and removed in OnDestroy; without the removal the
+			// Subscribed here and removed in OnDestroy; without the removal the
 			// events object would keep calling into a destroyed widget.
-			Profile.Events.OnActivationStatusChanged = (Action<PlayerEvents.ActivationStatus>)Delegate.Combine(Profile.Events.OnActivationStatusChanged, new Action<PlayerEvents.ActivationStatus>(OnActivationStatusChanged));
+			Profile.Events.OnActivationStatusChanged += OnActivationStatusChanged;
 			App.Instance.ProfileUtil.CurrentProfileBus.AddListener<LevelUpEvent>(onLevelUp);
 			// ActiveEvent must be assigned before RefreshActiveElement and Set, because its setter
 			// also resolves ActiveTemplate, which the level-lock text and Update depend on.
@@ -497,7 +497,7 @@ public class EventsDisplayWidget : MonoBehaviour
 	{
 		if (Profile != null && Profile.Events != null)
 		{
-			Profile.Events.OnActivationStatusChanged = (Action<PlayerEvents.ActivationStatus>)Delegate.Remove(Profile.Events.OnActivationStatusChanged, new Action<PlayerEvents.ActivationStatus>(OnActivationStatusChanged));
+			Profile.Events.OnActivationStatusChanged -= OnActivationStatusChanged;
 			App.Instance.ProfileUtil.CurrentProfileBus.RemoveListener<LevelUpEvent>(onLevelUp);
 		}
 	}

@@ -203,11 +203,11 @@ public class OptionsDialog : BaseDialog
 		this.recoveryInProgress = true;
 		// Subscribes for the length of the request only. Close also unsubscribes, in case the
 		// dialog closes mid-request.
-		App.Instance.Network.OnRecoverLogin = (Action<string>)Delegate.Combine(App.Instance.Network.OnRecoverLogin, new Action<string>(this.OnRecoverLogin));
+		App.Instance.Network.OnRecoverLogin += this.OnRecoverLogin;
 		this.RecoveryCodeOutput.color = Color.white;
 		this.RecoveryCodeOutput.text = Lang.Tran("help-recoverycodesprogress", "Recovering account...");
 		yield return App.Instance.Network.RecoverAccount(recoveryCode);
-		App.Instance.Network.OnRecoverLogin = (Action<string>)Delegate.Remove(App.Instance.Network.OnRecoverLogin, new Action<string>(this.OnRecoverLogin));
+		App.Instance.Network.OnRecoverLogin -= this.OnRecoverLogin;
 		this.recoveryInProgress = false;
 		yield break;
 	}
@@ -215,7 +215,7 @@ public class OptionsDialog : BaseDialog
 	public override void Close()
 	{
 		base.Close();
-		App.Instance.Network.OnRecoverLogin = (Action<string>)Delegate.Remove(App.Instance.Network.OnRecoverLogin, new Action<string>(this.OnRecoverLogin));
+		App.Instance.Network.OnRecoverLogin -= this.OnRecoverLogin;
 	}
 
 	private void OnRecoverLogin(string recoveredCinta)
