@@ -15,7 +15,6 @@ public static class DamageSources
 		return new DamageSource() { type = Buff, id = buffTemplate == null ? null : buffTemplate.id };
 	}
 
-	//SKKK-3061
 	//Instead of selecting the first buff id from the buff list, we use the most recently added buff to list because buff list is only sorted when it is added
 	public static DamageSource GetBuff(List<BuffModel> buffs)
 	{

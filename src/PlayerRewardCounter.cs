@@ -91,7 +91,7 @@ public class PlayerRewardCounter : IProfileComponent, IRewardCounter
             }
             else
             {
-                //For the workaround for TONK-13391, we need another condition - applying a buff which just gives
+                //We need another condition - applying a buff which just gives
                 //money to a user who already has the max permanent cash equal to the reward they are about to get,
                 //shouldn't count as being able to consume the chest, because they won't gain anything except
                 //the time taken to open the chest
