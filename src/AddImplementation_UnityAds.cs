@@ -129,17 +129,17 @@ public class AddImplementation_UnityAds : IAds
     /// </summary>
     private void OnShowAdResultCallback(ShowResult result)
     {
-        AdsType ADS_TYPE = _currentAdType;
+        AdsType adType = _currentAdType;
         switch (result)
         {
             case ShowResult.Failed:
-                OnAdResult.Fire(ADS_TYPE, AdsResult.Failed);
+                OnAdResult.Fire(adType, AdsResult.Failed);
                 break;
             case ShowResult.Skipped:
-                OnAdResult.Fire(ADS_TYPE, AdsResult.Skipped);
+                OnAdResult.Fire(adType, AdsResult.Skipped);
                 break;
             case ShowResult.Finished:
-                OnAdResult.Fire(ADS_TYPE, AdsResult.Finished);
+                OnAdResult.Fire(adType, AdsResult.Finished);
                 break;
             default:
                 Logger.WarnCh("VideoAds", "Unknown ad result type '" + result + "'.");

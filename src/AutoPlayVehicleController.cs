@@ -160,7 +160,7 @@ public class AutoPlayVehicleController : BaseVehicleController {
 			// units along a 1600-wide span centred for the vehicle size, e.g. x 0.5 gives 800
 			// minus half worldSize.
 			var distance = ( ( PlayerInput.Runner.Normalised.x - 0.5f ) * Model.Template.handlingMultiplier ) + 0.5f;
-			var distanceByUnits = distance * 1600f - Model.Template.worldSize * 0.5f;
+			var distanceByUnits = distance * GameConstants.VirtualScreenHeight - Model.Template.worldSize * 0.5f;
 
 			switch ( Model.Template.handlingType ) {
 				case HandlingType.Simple:

@@ -164,8 +164,8 @@ public class ExperienceResults : BaseResults {
 
     private IEnumerator StartSequence() {
         IsSkipped = false;
-        var tallySoft = TallySoftCurrency1();
-        var tallyPremium = TallyPremiumCurrency1();
+        TallySoftCurrency1();
+        TallyPremiumCurrency1();
 
         // Holds the step for 0.6 s, or less if the player taps.
         yield return StartCoroutine(PredicateWait(0.6f, () => IsSkipped == false));

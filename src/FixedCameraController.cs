@@ -43,18 +43,18 @@ public class FixedCameraController : ICameraController, ILateTickable {
         ZoomValue = Mathf.SmoothDamp(ZoomValue, (GameSession.ActiveVehicle.Template.zoom || GameSession.ActiveVehicle.Buffs.Zoom ? 0f : 1f), ref ZoomVelocity, 0.3f);
         // Extra size ratio: 0 when not zoomed, up to 0.25 when fully zoomed, plus any
         // per-orientation device offset.
-        float moveRatio = MoveRatio - ZoomValue * MoveRatio;
+        float extraSizeRatio = MoveRatio - ZoomValue * MoveRatio;
         if(UiConfig != null) {
-            moveRatio += UiConfig.inGameCameraZoom;
+            extraSizeRatio += UiConfig.inGameCameraZoom;
         } 
 
         // Horizontal follow factor, from 0.25 when not zoomed down to 0 when fully zoomed.
-        float zoomValue = MoveRatio - (1f - ZoomValue) * MoveRatio;
+        float followFactor = MoveRatio - (1f - ZoomValue) * MoveRatio;
         float cameraX = GameSession.ActiveVehicle.Runner.Position;
 
-        Camera.transform.position = Vector3.SmoothDamp(Camera.transform.position, StartPos + new Vector3(cameraX * zoomValue, 0, 0), ref MoveVelocity, 0.15f);
+        Camera.transform.position = Vector3.SmoothDamp(Camera.transform.position, StartPos + new Vector3(cameraX * followFactor, 0, 0), ref MoveVelocity, 0.15f);
 
         // With MoveRatio 0.25 and full zoom, the size grows to 1.25 times the starting size.
-        Camera.orthographicSize = StartZoom * (1f + moveRatio);
+        Camera.orthographicSize = StartZoom * (1f + extraSizeRatio);
     }
 }

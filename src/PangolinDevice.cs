@@ -44,8 +44,8 @@ public class PangolinDevice
 			{
 				try
 				{
-					AndroidJavaClass obj = new AndroidJavaClass("android.os.Build");
-					_model = obj.GetStatic<string>("MODEL");
+					AndroidJavaClass buildClass = new AndroidJavaClass("android.os.Build");
+					_model = buildClass.GetStatic<string>("MODEL");
 				}
 				catch (Exception)
 				{

@@ -108,8 +108,7 @@ public class PlayerEvents : IProfileComponent
                 return null;
             }
 
-            var currentEvents = EventLog;
-            foreach (EventEntryTO entry in currentEvents)
+            foreach (EventEntryTO entry in EventLog)
             {
                 var eventTemplate = GameConfigHandler.Instance.Data.GetEventDatabaseById(entry.ActiveEvent);
                 if (eventTemplate == null || !eventTemplate.Enabled || entry.EventState == EventStateType.Inactive)
@@ -135,8 +134,7 @@ public class PlayerEvents : IProfileComponent
                 return null;
             }
 
-            var currentEvents = EventLog;
-            foreach (EventEntryTO entry in currentEvents)
+            foreach (EventEntryTO entry in EventLog)
             {
                 var eventTemplate = GameConfigHandler.Instance.Data.GetEventDatabaseById(entry.ActiveEvent);
                 // Besides being Active, the event must be enabled and within the player's level. A
@@ -553,7 +551,6 @@ public class PlayerEvents : IProfileComponent
             else
             {
                 CurrentActivationStatus = ActivationStatus.Failed;
-                string result = (null == response) ? "null" : response.result.ToString();
             }
         }));
         
@@ -576,8 +573,8 @@ public class PlayerEvents : IProfileComponent
         TryStartEventMission(existingEventTO);
         
         // Set sprites
-        EventTemplate leftsideTemplateMain = GameConfigHandler.Instance.Data.GetEventDatabaseById(existingEventTO.ActiveEvent);
-        SetPickupSprite(leftsideTemplateMain, existingEventTO);
+        EventTemplate eventTemplate = GameConfigHandler.Instance.Data.GetEventDatabaseById(existingEventTO.ActiveEvent);
+        SetPickupSprite(eventTemplate, existingEventTO);
         
         Profile.EventBus.Fire(new EventStartedEvent { entry = existingEventTO });           
         Profile.MarkDirty();
@@ -687,8 +684,7 @@ public class PlayerEvents : IProfileComponent
                     App.Instance.Network.NotifyEventMissionStart(eventTemplate.id, activeMissionTemplate.id);
                     
                     // Analytics - event mission started event
-                    string eventId = eventTemplate.id;
-                    PangolinAnalytics.TrackMissionStart(activeMissionTemplate.id, eventId);
+                    PangolinAnalytics.TrackMissionStart(activeMissionTemplate.id, eventTemplate.id);
                     
                     // Start mission intro flow
                     ShowMissionIntro(activeMissionTemplate);

@@ -166,7 +166,7 @@ public class PlayerProfile : IPlayerProfile, IDisposable
 
 	private void InitMusicStats()
 	{
-		Stats.Set(StatType.IsIosPlatform, (Application.platform == RuntimePlatform.IPhonePlayer) ? (long) 1 : (long) 0, null, false);
+		Stats.Set(StatType.IsIosPlatform, (Application.platform == RuntimePlatform.IPhonePlayer) ? 1 : 0, null, false);
 		Stats.Set(StatType.AppleMusicSub, IsMusicSetup() ? 1 : 0, null, false);
 
 		CheckMusicGift();
@@ -1052,7 +1052,7 @@ public class PlayerProfile : IPlayerProfile, IDisposable
 	internal void ApplySingleReward(Reward reward, string source, bool addToPurchaseStats = false)
 	{
 		string trackReward = "Reward";
-		long amountReward = (long)reward.quantity;
+		long amountReward = reward.quantity;
 
 
 
@@ -1073,23 +1073,23 @@ public class PlayerProfile : IPlayerProfile, IDisposable
 				if (currencyReward.Currency.type == ResourceType.MaxSoftCurrency2)
 				{
 					// if the user has less than the cap, then update the non max currency to the max amount
-					int currCap = 0;
+					int topUpAmount = 0;
 					// A MaxSoftCurrency2 reward also tops up SoftCurrency2 to its cap, granting at
 					// least the reward amount. Example: cap 100, holding 70, reward 20 gives 30.
 					// Holding 95 with reward 20 gives 20.
 					if (Resources.Get(ResourceType.SoftCurrency2) < Resources.GetCap(ResourceType.SoftCurrency2))
 					{
 						// get the amount of currency2 to top us up
-						currCap = Resources.GetCap(ResourceType.SoftCurrency2) - Resources.Get(ResourceType.SoftCurrency2);
+						topUpAmount = Resources.GetCap(ResourceType.SoftCurrency2) - Resources.Get(ResourceType.SoftCurrency2);
 					}
-					if (currCap < modifiedRewardAmt)
+					if (topUpAmount < modifiedRewardAmt)
 					{
-						currCap = modifiedRewardAmt;
+						topUpAmount = modifiedRewardAmt;
 					}
 						
 					// add the amount to currency2
-					ApplyResource(ResourceType.SoftCurrency2, currCap, addToPurchaseStats, true, true);
-					amountReward = currCap;
+					ApplyResource(ResourceType.SoftCurrency2, topUpAmount, addToPurchaseStats, true, true);
+					amountReward = topUpAmount;
 
 				}
 
@@ -1148,8 +1148,7 @@ public class PlayerProfile : IPlayerProfile, IDisposable
 			StatReward statReward = reward as StatReward;
 			if (statReward != null && statReward.stat != StatType.None)
 			{
-				StatAwardType awardt = statReward.awardType;
-				switch (awardt)
+				switch (statReward.awardType)
 				{
 					case StatAwardType.Set:
 						Stats.Set(statReward.stat, statReward.amount);

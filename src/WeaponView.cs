@@ -210,11 +210,11 @@ public class WeaponView : MonoBehaviour, ITickable, IPoolableGameObject
             if (LaserBeam != null)
             {
                 //centre and scale beam.
-                var pos = LaserBeam.transform.localScale;
+                var scale = LaserBeam.transform.localScale;
                 // The beam is stretched to the distance, with the sprite size converted at 100
                 // units per size unit.
-                pos.y = laserDistance / (LaserBeam.sprite.bounds.size.y * 100);
-                LaserBeam.transform.localScale = pos;
+                scale.y = laserDistance / (LaserBeam.sprite.bounds.size.y * GameConstants.PixelsPerUnit);
+                LaserBeam.transform.localScale = scale;
             }
         }
     }
@@ -238,9 +238,9 @@ public class WeaponView : MonoBehaviour, ITickable, IPoolableGameObject
         {
             for (int iter = 0; iter < renderers.Length; iter++)
             {
-                var time = renderers[iter].color;
-                time.a = 0;
-                renderers[iter].color = time;
+                var color = renderers[iter].color;
+                color.a = 0;
+                renderers[iter].color = color;
 
                 positionRotations.Animations[iter] = renderers[iter].GetComponentInChildren<SpriteAnimation>();
                 positionRotations.Positions[iter] = renderers[iter].transform.localPosition;
@@ -331,9 +331,9 @@ public class WeaponView : MonoBehaviour, ITickable, IPoolableGameObject
             var prefab = ResourceCache.Load<GameObject>(BulletImpactPrefab);
             if (prefab != null)
             {
-                var gameObject = Pool.TryGet(prefab);
-                gameObject.transform.position = point;
-                gameObject.transform.rotation = transform.rotation;
+                var impact = Pool.TryGet(prefab);
+                impact.transform.position = point;
+                impact.transform.rotation = transform.rotation;
             }
         }
     }
