@@ -276,10 +276,10 @@ public class App : MonoBehaviour
 
         // AWS settings are applied only after the Amazon UnityInitializer object exists. The loop
         // waits one frame at a time and never times out.
-        var uniIiInitializer = GameObject.FindObjectOfType<Amazon.UnityInitializer>();
-        while (uniIiInitializer == null) {
+        var unityInitializer = GameObject.FindObjectOfType<Amazon.UnityInitializer>();
+        while (unityInitializer == null) {
             yield return null;
-            uniIiInitializer = GameObject.FindObjectOfType<Amazon.UnityInitializer>();
+            unityInitializer = GameObject.FindObjectOfType<Amazon.UnityInitializer>();
         }
         AWSConfigs.HttpClient = AWSConfigs.HttpClientOption.UnityWebRequest;
 
@@ -515,31 +515,23 @@ public class App : MonoBehaviour
 
     void PrecacheCommonResources() {        
         // The precache setting is read from a cached PlayerPrefs value. Off skips every preload.
-        if ((PlayerPrefKeys.PrecachingTypes)PlayerPrefKeys.PrecachingValueCached == PlayerPrefKeys.PrecachingTypes.Off) {
+        if (PlayerPrefKeys.PrecachingValueCached == PlayerPrefKeys.PrecachingTypes.Off) {
             return;
         }
         var config = GameConfigHandler.Instance;
-
-        DateTime start = DateTime.UtcNow;
 
         foreach (var sprite in config.GlobalConfig.PreCacheSprites) {
             Precache<Sprite>(sprite);
         }
 
-        start = DateTime.UtcNow;
-
         foreach (var texture in config.GlobalConfig.PreCacheTextures) {
             Precache<Texture2D>(texture);
         }
-
-        start = DateTime.UtcNow;
 
         foreach (var dialog in config.GlobalConfig.PreCacheDialogs) {
             Precache<BaseDialog>(dialog);
         }
 
-        start = DateTime.UtcNow;
-        
         foreach (var vehicle in config.Data.PlayerVehicleDatabase) {
             Precache<VehicleView>(vehicle.prefab);
             // The same vehicle prefab path is loaded as both VehicleView and SpriteRenderer, so
@@ -556,8 +548,6 @@ public class App : MonoBehaviour
             }
          
         }
-
-        start = DateTime.UtcNow;
 
         foreach (var weapon in config.Data.WeaponDatabase) {
             
@@ -937,8 +927,8 @@ public class App : MonoBehaviour
     void SpawnPersistentUIs() {
         if (RadioView == null) {
             // True on iOS as well as in the editor, which matches the Stereo/Radio split in Start.
-            var isEditor = Application.platform == RuntimePlatform.IPhonePlayer || Application.isEditor;
-            var radioPrefab = Resources.Load<GameObject>(!isEditor ? "UIPrefabs/RadioMenu" : "UIPrefabs/StereoUI");
+            var useStereoUI = Application.platform == RuntimePlatform.IPhonePlayer || Application.isEditor;
+            var radioPrefab = Resources.Load<GameObject>(!useStereoUI ? "UIPrefabs/RadioMenu" : "UIPrefabs/StereoUI");
             RadioView = RootUI.AddPrefabToLayer(radioPrefab, RootUI.OverlayLayer);
         }
 
@@ -952,7 +942,7 @@ public class App : MonoBehaviour
 
     void CheckMenuVideoPrompts() {
         Profile.Videos.CheckAllEventDurations();
-        var result = Profile.Videos.TriggerVideoEvent(VideoEventType.OnMainMenu);
+        Profile.Videos.TriggerVideoEvent(VideoEventType.OnMainMenu);
     }
 
     IEnumerator VerifyPlayerProfile() {

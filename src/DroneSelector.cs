@@ -119,13 +119,13 @@ public class DroneSelector : MonoBehaviour
         if (Background != null)
         {
             // Make this background image consistent aspect no matter the screen size
-            float d = Background.rectTransform.rect.height;
-            float d1 = Background.rectTransform.rect.width;
-            float yd1 = d * BackgroundAspect;
+            float height = Background.rectTransform.rect.height;
+            float width = Background.rectTransform.rect.width;
+            float expectedWidth = height * BackgroundAspect;
             // Widens the UV rect so the image keeps its aspect. Example: height 100, width 324
-            // gives 162 expected, yd = 0.5, uvRect x -0.5, width 1.5.
-            float yd = 0.5f*((d1 / yd1) - 1);
-            Background.uvRect = new Rect(-yd, 0, 1+yd, 1);
+            // gives 162 expected, uvOffset = 0.5, uvRect x -0.5, width 1.5.
+            float uvOffset = 0.5f*((width / expectedWidth) - 1);
+            Background.uvRect = new Rect(-uvOffset, 0, 1+uvOffset, 1);
         }
 
         OnDroneFocused.Fire(Slot, FocusedDrone);

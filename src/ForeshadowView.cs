@@ -22,10 +22,10 @@ public class ForeshadowView : MonoBehaviour, ITickable, IPoolableGameObject {
             Debug.LogError("FAILED to load " + model.Definition.foreshadowPrefab);
             return null;
         }
-        var obj = pool.TryGet(template);
-        obj.transform.SetParent(parent.transform, false);
+        var instance = pool.TryGet(template);
+        instance.transform.SetParent(parent.transform, false);
         // Pooled instances may already carry the component, so it is added only when missing.
-        var view = obj.gameObject.AddMissingComponent<ForeshadowView>();
+        var view = instance.gameObject.AddMissingComponent<ForeshadowView>();
         view.Init(model, pool);
         return view;
     }

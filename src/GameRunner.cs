@@ -171,9 +171,9 @@ public class GameRunner : MonoBehaviour
 	private void LoadOverlay<T>(string name) where T : OverlayWidget
 	{
 		T uiObject = Resources.Load<T>(name);
-		T baseHUD = App.Instance.RootUI.AddPrefabToHud<T>(uiObject);
+		T overlay = App.Instance.RootUI.AddPrefabToHud<T>(uiObject);
 
-		baseHUD.Init(GameSession);
+		overlay.Init(GameSession);
 	}
 #region Game life-cycle methods
 	protected void OnDestroy()
@@ -501,13 +501,13 @@ public class GameRunner : MonoBehaviour
 		}
 		
 		// Changing the shared material affects every renderer that uses it, not only this prefab.
-		var obj = ResourceCache.Load<SpriteRenderer>(eventData.EventVehiclePrefab);
+		var vehicleRenderer = ResourceCache.Load<SpriteRenderer>(eventData.EventVehiclePrefab);
 
 		// If the texture name is empty, the material is left unchanged.
 		if(!string.IsNullOrEmpty(eventData.CarTexture))
 		{
 			TextureUtils.UpdateCustomMaterial(
-				obj.sharedMaterial,
+				vehicleRenderer.sharedMaterial,
 				ResourceCache.Load<Texture>(eventData.CarTexture),
 				UnityStringUtils.GetColorFromHexString(eventData.Colour1),
 				UnityStringUtils.GetColorFromHexString(eventData.Colour2),

@@ -77,10 +77,10 @@ public class ObstacleView : MonoBehaviour, ITickable, IPoolableGameObject
 		// Does nothing until Start has cached the renderer and a sprite is assigned.
 		if (this.Sprite && this.Sprite.sprite != null)
 		{
-			float d = ViewManager.CalculateWorldScale(this.Model.Definition.worldSize, this.Sprite.sprite.bounds.size.y);
+			float scale = ViewManager.CalculateWorldScale(this.Model.Definition.worldSize, this.Sprite.sprite.bounds.size.y);
 			// A negative x scale mirrors a flipped obstacle. Lane position maps to world x and
 			// distance to world y.
-			base.transform.localScale = new Vector3((!this.Model.Flipped) ? d : (0f - d), d, 1f);
+			base.transform.localScale = new Vector3((!this.Model.Flipped) ? scale : (0f - scale), scale, 1f);
 			base.transform.position = new Vector3(this.Model.Runner.Position, this.Model.Runner.Distance, 0f);
 		}
 	}
@@ -108,21 +108,21 @@ public class ObstacleView : MonoBehaviour, ITickable, IPoolableGameObject
 		{
 			return;
 		}
-		VehicleCollisionEvent component = other.transform.GetComponent<VehicleCollisionEvent>();
-		if (component == null)
+		VehicleCollisionEvent collisionEvent = other.transform.GetComponent<VehicleCollisionEvent>();
+		if (collisionEvent == null)
 		{
 			return;
 		}
 		// The contact point is the midpoint between the two transforms.
-		Vector3 vector = Vector3.Lerp(other.transform.position, base.transform.position, 0.5f);
+		Vector3 contactPoint = Vector3.Lerp(other.transform.position, base.transform.position, 0.5f);
 		// Dodge-only colliders report a near miss and never apply damage.
-		if (component.OnlySendDodgeEvent)
+		if (collisionEvent.OnlySendDodgeEvent)
 		{
-			this.Model.OnDodge(component.ParentVehicle.Model, vector);
+			this.Model.OnDodge(collisionEvent.ParentVehicle.Model, contactPoint);
 		}
 		else
 		{
-			this.Model.Controller.CollisionEventFromView(component.ParentVehicle.Model, vector);
+			this.Model.Controller.CollisionEventFromView(collisionEvent.ParentVehicle.Model, contactPoint);
 		}
 	}
 

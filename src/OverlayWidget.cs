@@ -27,8 +27,8 @@ public class OverlayWidget : MonoBehaviour
 	/// </summary>
 	protected void FindAndPrepareTexts()
 	{
-		Text[] componentsInChildren = base.gameObject.GetComponentsInChildren<Text>();
-		OverlayWidget.PrecacheTexts(componentsInChildren);
+		Text[] texts = base.gameObject.GetComponentsInChildren<Text>();
+		OverlayWidget.PrecacheTexts(texts);
 	}
 
 	protected static void PrecacheTexts(Text[] texts)

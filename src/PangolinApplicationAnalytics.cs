@@ -35,9 +35,9 @@ public class PangolinApplicationAnalytics : BaseApplicationAnalytics
 			{
 				languageCached = PreciseLocale.GetLanguageID();
 			}
-			catch (Exception obj)
+			catch (Exception ex)
 			{
-				Logger.ErrorCh("PreciseLocale", 35, "Precise locale failed to GetLanguageID: ", obj);
+				Logger.ErrorCh("PreciseLocale", 35, "Precise locale failed to GetLanguageID: ", ex);
 			}
 
 			// Falls back to the system ISO 639-1 key only when the precise lookup threw or gave an
@@ -48,9 +48,9 @@ public class PangolinApplicationAnalytics : BaseApplicationAnalytics
 				{
 					languageCached = LocaleKeyMap.GetSystemIso6391Key(string.Empty);
 				}
-				catch (Exception obj)
+				catch (Exception ex)
 				{
-					Logger.ErrorCh("PreciseLocale", 35, "LocaleKeyMap.GetSystemIso6391Key failed:", obj);
+					Logger.ErrorCh("PreciseLocale", 35, "LocaleKeyMap.GetSystemIso6391Key failed:", ex);
 				}
 
 				if (string.IsNullOrEmpty(languageCached))
@@ -71,9 +71,9 @@ public class PangolinApplicationAnalytics : BaseApplicationAnalytics
 			{
 				regionCached = PreciseLocale.GetRegion();
 			}
-			catch (Exception obj)
+			catch (Exception ex)
 			{
-				Logger.ErrorCh("PreciseLocale", 35, "Precise locale failed to GetRegion: ", obj);
+				Logger.ErrorCh("PreciseLocale", 35, "Precise locale failed to GetRegion: ", ex);
 			}
 		}
 		// Runs outside the cache check so that any empty result, including one left after an

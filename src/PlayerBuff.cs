@@ -72,8 +72,7 @@ public class PlayerBuff
 
         // A null override uses the template's duration. An override of 0 gives a zero-length timed
         // buff.
-        TimeSpan durationBuffTemplate = new TimeSpan(0, 0, durationSecondsOverride == null ? buffTemplate.DurationSeconds : durationSecondsOverride.Value);
-        Duration = durationBuffTemplate;
+        Duration = new TimeSpan(0, 0, durationSecondsOverride == null ? buffTemplate.DurationSeconds : durationSecondsOverride.Value);
 
         RacesRemaining = buffTemplate.RaceAmountLimit;
         BuffType = buffTemplate.IsRaceAmountLimitedBuff() ? PlayerBuffType.RaceLimited : PlayerBuffType.Timed;
@@ -89,8 +88,8 @@ public class PlayerBuff
         switch(BuffType)
         {
             case PlayerBuffType.Timed:
-                TimeSpan durationBuffTemplate = new TimeSpan(0, 0, durationSecondsOverride == null ? buffTemplate.DurationSeconds : durationSecondsOverride.Value);
-                Duration = Duration.Add(durationBuffTemplate);
+                TimeSpan addedDuration = new TimeSpan(0, 0, durationSecondsOverride == null ? buffTemplate.DurationSeconds : durationSecondsOverride.Value);
+                Duration = Duration.Add(addedDuration);
                 break;
 
             case PlayerBuffType.RaceLimited:

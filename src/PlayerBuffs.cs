@@ -322,8 +322,8 @@ public class PlayerBuffs : IProfileComponent
     {
         if (buffTemplateTag == null) return 0;
 
-        var hasRaceLimitedActiveBuff = HasActiveBuff(buffTemplateTag);
-        if (!hasRaceLimitedActiveBuff) return 0;
+        var hasTaggedBuff = HasActiveBuff(buffTemplateTag);
+        if (!hasTaggedBuff) return 0;
 
         var matchingBuffs = buffs.FindAll(s => s.BuffTemplate.Tag != null && s.BuffTemplate.Tag.id == buffTemplateTag.id && s.BuffType == PlayerBuff.PlayerBuffType.RaceLimited);
         if (matchingBuffs.Count == 0) return 0;
@@ -339,8 +339,8 @@ public class PlayerBuffs : IProfileComponent
 
         // A tag match alone is not enough. Only timed buffs with an end time count, and the
         // soonest EndTime is used.
-        var hasRaceLimitedActiveBuff = HasActiveBuff(buffTemplateTag);
-        if (!hasRaceLimitedActiveBuff) return new TimeSpan();
+        var hasTaggedBuff = HasActiveBuff(buffTemplateTag);
+        if (!hasTaggedBuff) return new TimeSpan();
 
         var matchingBuffs = buffs.FindAll(s => s.HasEndTime && s.BuffTemplate.Tag != null && s.BuffTemplate.Tag.id == buffTemplateTag.id && s.BuffType == PlayerBuff.PlayerBuffType.Timed);
         if (matchingBuffs.Count == 0) return new TimeSpan();

@@ -133,11 +133,11 @@ public class PlayerMissions : IProfileComponent, IDisposable
 
 	public TimeSpan RemainingCooldown { get; private set; }
 	
-	internal bool IsStatTracked(StatType dodgedStat)
+	internal bool IsStatTracked(StatType stat)
 	{
 		foreach(MissionEntry missionEntry in AllActiveMissions())
 		{
-			if((!missionEntry.Entry.Complete) && (missionEntry.Template.Stat == dodgedStat))
+			if((!missionEntry.Entry.Complete) && (missionEntry.Template.Stat == stat))
 			{
 				return true;
 			}
@@ -457,7 +457,7 @@ public class PlayerMissions : IProfileComponent, IDisposable
 		
 			// Stars go in one at a time with a rank check after each, so a mission worth more
 			// stars than a rank needs can pass several ranks.
-			for(int numStarsNeeded = 0; numStarsNeeded < template.NumStars; numStarsNeeded++)
+			for(int starsAdded = 0; starsAdded < template.NumStars; starsAdded++)
 			{
 				Profile.Resources.Add(ResourceType.MissionStars, 1);
 				CompleteMissionRank();
@@ -708,11 +708,11 @@ public class PlayerMissions : IProfileComponent, IDisposable
 		int secondsPerJob = GameConfigHandler.Instance.Data.GlobalConfig.JobRechargeSeconds;
 		
 		// just in case we get stuck in a forever loop - but only go through a max of 5000 buffs, we should 
-		int bufferEventLimit = 5000;
+		int buffEventLimit = 5000;
 		
 		// finish all jobs (ignore sanity if forever is 5 billion years, because loop will end 
 		// early if you hit 5,000 buff events)
-		while(numJobsToCalculate > 0 && bufferEventLimit-- > 0)
+		while(numJobsToCalculate > 0 && buffEventLimit-- > 0)
 		{
 			// get the next buff or 'record' event
 			DateTime nextEvent = Profile.Buffs.GetNextBuffEvent(calculatedTime);

@@ -167,10 +167,10 @@ public static class ResourceCache
                 jpegLoader.enabled = false;
             }
 
-            Sprite srite = ResourceCache.Load<Sprite>(resourcePath, scope);
-            if( srite != null )
+            Sprite sprite = ResourceCache.Load<Sprite>(resourcePath, scope);
+            if( sprite != null )
             {
-                img.sprite = srite;
+                img.sprite = sprite;
             }
         }
     }

@@ -98,17 +98,17 @@ public class VehicleView : MonoBehaviour, ITickable, IPoolableGameObject
 			Debug.LogError("FAILED to load " + model.Template.prefab);
 			return null;
 		}
-		var obj = pool.TryGet(prefab.gameObject);
+		var instance = pool.TryGet(prefab.gameObject);
 
 		// make sure we set the parent before init'ing so all the inherited value calculations work
-		obj.transform.SetParent(parent.transform, false);
+		instance.transform.SetParent(parent.transform, false);
 
-		var view = obj.gameObject.GetComponent<VehicleView>();
+		var view = instance.gameObject.GetComponent<VehicleView>();
 		view.Init(model, pool);
 
 		if (isEventVehicle)
 		{
-			OverrideEventVehicleLook(obj);
+			OverrideEventVehicleLook(instance);
 		}
 
         // The size is read from the prefab, not the instance, so a collider already scaled by
@@ -135,7 +135,7 @@ public class VehicleView : MonoBehaviour, ITickable, IPoolableGameObject
                     var weapontemplate = model.Weapons.GetWeapon(i, originalLevel);
 					if (weapontemplate != null)
                     {
-						var weapon = WeaponView.MakeView(model.Weapons, model.Template.weaponSystem.weaponHardpoints[i], weapontemplate, obj.gameObject, pool);
+						var weapon = WeaponView.MakeView(model.Weapons, model.Template.weaponSystem.weaponHardpoints[i], weapontemplate, instance.gameObject, pool);
 						if (weapon != null)
 							view.Weapons.Add(weapon);
 					}

@@ -74,7 +74,7 @@ public class VideoPromptDialog : BaseDialog {
                             }
                         }
                         if (buffReward.PlayerBuff.KeyRechargeRateBonusPercent > 0) {
-                            var boost = Instantiate(this.ResourceBoostItem, this.Content, false) as ResourceBoostSymbol;
+                            var boost = Instantiate(this.ResourceBoostItem, this.Content, false);
                             boost.Set(buffReward.PlayerBuff);
                             boost.gameObject.SetActive(true);
                         }
@@ -91,20 +91,20 @@ public class VideoPromptDialog : BaseDialog {
     private void AddRewardToCarousel(CurrencyReward reward) {
 
         if (reward.Currency != null) {
-            var symbol = Instantiate(this.ResourceItem, this.Content, false) as ResourceSymbol;
+            var symbol = Instantiate(this.ResourceItem, this.Content, false);
             symbol.Set(reward.Currency.type, RewardUtil.GetModifiedRewardAmountAtCurrentLevel(reward));
             symbol.gameObject.SetActive(true);
         }
     }
 
     private void AddCurrencyToCarousel(Resource resource) {
-        var symbol = Instantiate(this.ResourceItem, this.Content, false) as ResourceSymbol;
+        var symbol = Instantiate(this.ResourceItem, this.Content, false);
         symbol.Set(resource.type, resource.amount);
         symbol.gameObject.SetActive(true);
     }
 
     private void AddChestToCarousel(ChestTemplate chest) {
-        var symbol = Instantiate(this.chestItem, this.Content, false) as ChestAmountIcon;
+        var symbol = Instantiate(this.chestItem, this.Content, false);
         symbol.Setup(chest);
         symbol.gameObject.SetActive(true);
     }

@@ -135,7 +135,7 @@ public class WeaponSystem : IModelComponent, ITickable, ITeamMember
                     {
                         // With targetMultiplier 1 this adds nothing; with 2 the spread is up to
                         // ±90 degrees, scaled by the per-shot random value in [-1, 1].
-                        aimMod += (float)WeaponStateMap[hardPoint].RandomNumber * (hardPoint.targetMultiplier - 1) * 90f;
+                        aimMod += WeaponStateMap[hardPoint].RandomNumber * (hardPoint.targetMultiplier - 1) * 90f;
                     }
                     // The angle is negated so a positive aimAngle turns clockwise. Player weapons
                     // face up and all others face down.
@@ -176,7 +176,7 @@ public class WeaponSystem : IModelComponent, ITickable, ITeamMember
                             var randomMod = WeaponStateMap[hardPoint].RandomNumber;
                             // For example, RandomNumber 0.5 with targetMultiplier 3 shifts the
                             // target x by 0.5 * 935 * 0.5 * 2 = 467.5 units.
-                            target.x += (float)randomMod * 935f * 0.5f * (hardPoint.targetMultiplier - 1);
+                            target.x += randomMod * GameConstants.RoadWidth * 0.5f * (hardPoint.targetMultiplier - 1);
                             target.y += hardPoint.targetOffset;
                         }
                         // The hardpoint offset is subtracted so the direction starts from the
@@ -194,7 +194,7 @@ public class WeaponSystem : IModelComponent, ITickable, ITeamMember
                 if (GameSession != null)
                 {
                     var randomMod = WeaponStateMap[hardPoint].RandomNumber;
-                    var dir = new Vector2((float)randomMod * 935f * 0.5f * hardPoint.targetMultiplier, hardPoint.targetOffset).normalized;
+                    var dir = new Vector2(randomMod * GameConstants.RoadWidth * 0.5f * hardPoint.targetMultiplier, hardPoint.targetOffset).normalized;
                     return new Vector2(dir.x, dir.y);
                 }
                 break;
@@ -239,14 +239,14 @@ public class WeaponSystem : IModelComponent, ITickable, ITeamMember
             return null;
         }
 
-        var hmmWeapon = Hardpoints[hardPoint];
-        if (hmmWeapon == null || hmmWeapon.weaponProgression == null)
+        var hardpointItem = Hardpoints[hardPoint];
+        if (hardpointItem == null || hardpointItem.weaponProgression == null)
         {
             return null;
         }
 
-        var left = Mathf.Clamp(level, 0, hmmWeapon.weaponProgression.weaponLevels.Length - 1);
-        return hmmWeapon.weaponProgression.weaponLevels[left].weapon;
+        var levelIndex = Mathf.Clamp(level, 0, hardpointItem.weaponProgression.weaponLevels.Length - 1);
+        return hardpointItem.weaponProgression.weaponLevels[levelIndex].weapon;
     }
 
     /// <summary>

@@ -150,8 +150,8 @@ namespace com.torvinex.pangolin.time {
         /// </summary>
         public DateTime ServerToLocalTime(long serverTime)
         {
-            long localTime = serverTime - GetCurrentTimeLongMs();
-            return DateTime.UtcNow.AddMilliseconds(localTime);
+            long offsetFromNowMs = serverTime - GetCurrentTimeLongMs();
+            return DateTime.UtcNow.AddMilliseconds(offsetFromNowMs);
         }
 
         public DateTime ServerToLocalTime(DateTime serverTime) {
