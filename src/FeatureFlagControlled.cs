@@ -17,16 +17,16 @@ public class FeatureFlagControlled : MonoBehaviour {
 
     private void Awake() {
         if (!string.IsNullOrEmpty(FlagID)) {
-            bool enabled = CalculateEnabled();
-            gameObject.SetActive(enabled);
+            bool shouldBeActive = CalculateEnabled();
+            gameObject.SetActive(shouldBeActive);
         }
     }
 
     private void OnEnable() {
         if (!string.IsNullOrEmpty(FlagID)) {
-            bool enabled = CalculateEnabled();
+            bool shouldBeActive = CalculateEnabled();
             // Can only switch the object off here, never on.
-            if (!enabled) gameObject.SetActive(false);
+            if (!shouldBeActive) gameObject.SetActive(false);
         }
     }
 

@@ -103,8 +103,8 @@ public class PangolinNotifications
         {
             // The cast keeps only the low 32 bits of the tick count; the generator is seeded once
             // and reused on every pass.
-            var seconds = DateTime.UtcNow.Ticks;
-            random = new SARandom(new [] {(int) seconds});
+            var ticks = DateTime.UtcNow.Ticks;
+            random = new SARandom(new [] {(int) ticks});
         }
 
         var parameters = new NotificationParameters();

@@ -137,12 +137,11 @@ public class PlayerAds : IProfileComponent, IDisposable
 		
 		if (!VideoEventEntries.TryGetValue(videoEventTemplate.Event, out entry))
 		{
-			VideoEntryTO videoEntryTO = new VideoEntryTO
+			entry = new VideoEntryTO
 			{
 				Event = videoEventTemplate.Event,
 			};
-			VideoEventEntries[videoEventTemplate.Event] = videoEntryTO;
-			entry = videoEntryTO;
+			VideoEventEntries[videoEventTemplate.Event] = entry;
 		}
 		
 		if (entry != null)
@@ -225,7 +224,7 @@ public class PlayerAds : IProfileComponent, IDisposable
 		
 		if (result == AdsResult.Finished && entry != null && template != null && template.Reward != null)
 		{
-			PlayerProfile.AwardChestResult awardResult = Profile.AwardChest(template.Reward, "Ad", true, true);
+			Profile.AwardChest(template.Reward, "Ad", true, true);
 		}
 		
 		// A finished ad always uses up the offer. The local entry is set to null so the next block
@@ -485,21 +484,19 @@ public class PlayerAds : IProfileComponent, IDisposable
 		if (selection.Count == 0)
 			return TriggerVideoEventResult.ERROR_NoAvailableEvents;
 
-		int count = selection.Count;
 		// Chooses among the eligible templates by their Weighting values.
-		VideoEventTemplate targetVideoEvent = GameSessionModel.SelectWeighted<VideoEventTemplate>(count, s => selection[s].Weighting, s => selection[s]);
+		VideoEventTemplate targetVideoEvent = GameSessionModel.SelectWeighted<VideoEventTemplate>(selection.Count, s => selection[s].Weighting, s => selection[s]);
 		
 		if (targetVideoEvent == null)
 			return TriggerVideoEventResult.ERROR_NullEvent;
 		
 		if (entry == null)
 		{
-			VideoEntryTO videoEntryTO = new VideoEntryTO
+			entry = new VideoEntryTO
 			{
 				Event = videoEventType,
 			};
-			VideoEventEntries[videoEventType] = videoEntryTO;
-			entry = videoEntryTO;
+			VideoEventEntries[videoEventType] = entry;
 		}
 		
 		entry.IncrementEventCount(targetVideoEvent);

@@ -73,7 +73,7 @@ public class PlayerInputController : IInputController, ITickable
 
 		// Sensitivity picks between 400 and 500 pixels per inch, then scales by 1.25; a value of
 		// 0.5 gives 450 * 1.25 = 562.5.
-		MovementPerInch = Mathf.Lerp(400f, 500f, PlayerPrefKeys.ControlSensitivityValueCached) * 1.25f;
+		MovementPerInch = Mathf.Lerp(GameConstants.MinMovementPerInch, GameConstants.MaxMovementPerInch, PlayerPrefKeys.ControlSensitivityValueCached) * 1.25f;
 
 		if (UiConfig != null)
 		{
@@ -140,16 +140,14 @@ public class PlayerInputController : IInputController, ITickable
 			float screenX = Input.mousePosition.x;
 			// Position is measured from where the touch began, not per frame, so a drag gives the
 			// same offset whatever the frame rate.
-			float inchesMoved = (screenX - (float)StartScreenX) / ScreenDPI;	
+			float inchesMoved = (screenX - StartScreenX) / ScreenDPI;	
 			float dist = inchesMoved * MovementPerInch;
 			
-			int laneWidth = 935;
-
 			float oldPosition = runner.Position;
 			float newPosition = StartModelPosition + dist;
 			// Keeps the runner within half of 935 on each side of the centre, from -467.5 to
 			// 467.5.
-			newPosition = Mathf.Clamp(newPosition, -(float)laneWidth/2, (float)laneWidth/2);
+			newPosition = Mathf.Clamp(newPosition, -GameConstants.RoadWidth/2, GameConstants.RoadWidth/2);
 			
 			runner.Position = newPosition;
 			// Uses old minus new, so moving right gives a negative lateral speed.

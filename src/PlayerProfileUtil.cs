@@ -112,7 +112,7 @@ public class PlayerProfileUtil
 
         try
         {
-            string saveFilePath = Application.persistentDataPath + PlayerProfileUtil.UserProfileBackupPath;
+            string backupFilePath = Application.persistentDataPath + PlayerProfileUtil.UserProfileBackupPath;
             string backup2FilePath = Application.persistentDataPath + PlayerProfileUtil.UserProfileBackup2Path;
             string profilePath = Application.persistentDataPath + PlayerProfileUtil.UserProfilePath;
             string profileTempPath = Application.persistentDataPath + PlayerProfileUtil.UserProfileTempPath;
@@ -121,16 +121,16 @@ public class PlayerProfileUtil
             if (saveBytes.SequenceEqual(saveBackBytes))
             {
                 //save file
-                if (File.Exists(saveFilePath))
+                if (File.Exists(backupFilePath))
                 {
                     // Backup rotation: the old first backup goes to backup2 before File.Replace
                     // overwrites it with the current main save. So backup2 lags two saves behind
                     // the main file.
-                    File.Copy(saveFilePath, backup2FilePath, true);
+                    File.Copy(backupFilePath, backup2FilePath, true);
                 }
                 if (File.Exists(profilePath))
                 {
-                    File.Replace(profileTempPath, profilePath, saveFilePath, true);
+                    File.Replace(profileTempPath, profilePath, backupFilePath, true);
                 }
                 else
                 {
@@ -147,9 +147,9 @@ public class PlayerProfileUtil
 
     public void CreateNewPlayer()
     {
-        UserProfileTO toSave = NewPlayerUtil.CreateFreshProfileTo(GameConfigHandler.Instance);
+        UserProfileTO freshProfileTO = NewPlayerUtil.CreateFreshProfileTo(GameConfigHandler.Instance);
         Profile = new PlayerProfile();
-        Profile.PopulateFromTO(toSave);
+        Profile.PopulateFromTO(freshProfileTO);
         Profile.MarkDirty();
     }
 
@@ -193,9 +193,9 @@ public class PlayerProfileUtil
             byte[] fileBytes = File.ReadAllBytes(saveFileName);
             try
             {
-                UserProfileTO loadEdTo = ProtoInput.FromBytes<UserProfileTO>(fileBytes, null);
+                UserProfileTO loadedTO = ProtoInput.FromBytes<UserProfileTO>(fileBytes, null);
                 Profile = new PlayerProfile();
-                if (!Profile.PopulateFromTO(loadEdTo))
+                if (!Profile.PopulateFromTO(loadedTO))
                 {
                     Profile = null;
                 }
@@ -248,10 +248,10 @@ public class PlayerProfileUtil
 
     void CreateAutoPlayProfile()
     {
-        UserProfileTO toSave = NewPlayerUtil.CreateFreshProfileTo(GameConfigHandler.Instance);
+        UserProfileTO freshProfileTO = NewPlayerUtil.CreateFreshProfileTo(GameConfigHandler.Instance);
 
         Profile = new PlayerProfile();
-        Profile.PopulateFromTO(toSave);
+        Profile.PopulateFromTO(freshProfileTO);
         Profile.MarkDirty();
         // Random.Range with ints excludes the upper bound, so the suffix is 1000000 to 9999998.
         Profile.Name = "AutoPlay_" + Random.Range(1000000, 9999999);

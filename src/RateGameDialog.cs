@@ -94,9 +94,9 @@ public class RateGameDialog : BaseDialog
 
 	public void GiveFeedback()
 	{
-	    PlayerProfile PlayerProfile = App.Instance.Profile;
+	    PlayerProfile profile = App.Instance.Profile;
 		SendMail(string.Format(
-			Lang.Tran("feedback-report-subject", "Feedback Report: {0}"), PlayerProfile.GetServerOrLocalClide()), string.Format(
+			Lang.Tran("feedback-report-subject", "Feedback Report: {0}"), profile.GetServerOrLocalClide()), string.Format(
 				Lang.Tran("feedback-report-body", @"Hi! 
 
 I have some feedback regarding Fastlane:
@@ -114,7 +114,7 @@ Version: {3}
 Language: {4}
 League: {5}
 "),
-		PlayerProfile.Name, PlayerProfile.GetServerOrLocalClide(), SystemInfo.deviceModel, GameVersion.Full, DeviceSettings.Language, PlayerProfile.LeagueTier));
+		profile.Name, profile.GetServerOrLocalClide(), SystemInfo.deviceModel, GameVersion.Full, DeviceSettings.Language, profile.LeagueTier));
 	}
 
 

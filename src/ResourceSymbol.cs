@@ -130,7 +130,7 @@ public class ResourceSymbol : MonoBehaviour, IPoolableGameObject
         Setup( load.profile );
     }
 
-    void HandleBuffsChanged( BuffsChangedEvent obj)
+    void HandleBuffsChanged( BuffsChangedEvent buffsChanged)
     {
 		AutoUpdateBonusFromProfile();
 	}

@@ -342,9 +342,9 @@ public class UIAnimSequenceStep
         });
     }
 
-    private void DoReset( Sequence sequence, float currentPosition, ControlTypes position)
+    private void DoReset( Sequence sequence, float currentPosition, ControlTypes resetType)
     {
-        switch (position)
+        switch (resetType)
         {
             case ControlTypes.Position:
                 sequence.InsertCallback(currentPosition + Delay, () =>

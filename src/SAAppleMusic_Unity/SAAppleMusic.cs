@@ -258,14 +258,14 @@ public class SAAppleMusic : MonoBehaviour
 	{
 		// 1 is the library authorisation bit only. Unlike most methods here, this one has no
 		// platform check.
-		SAStereo_initialiseAppleMusicWithCallback(1, AppleMusicStatusCallback, devicePlayer);
+		SAStereo_initialiseAppleMusicWithCallback((int)eFeaturesRequired.IOS_MUSIC_LIBRARY_AUTHORISATION, AppleMusicStatusCallback, devicePlayer);
 	}
 
 	public static void RequestAppleMusicSubscriptionStatusAuthorisation(eDevicePlayer devicePlayer)
 	{
 		// 3 is the library bit ORed with the subscription bit (1 | 2). The country code bit is not
 		// requested.
-		SAStereo_initialiseAppleMusicWithCallback(3, AppleMusicStatusCallback, devicePlayer);
+		SAStereo_initialiseAppleMusicWithCallback((int)eFeaturesRequired.IOS_MUSIC_LIBRARY_AUTHORISATION | (int)eFeaturesRequired.APPLE_MUSIC_SUBSCRIPTION_STATUS, AppleMusicStatusCallback, devicePlayer);
 	}
 
 	/// <summary>

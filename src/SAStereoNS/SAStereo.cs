@@ -372,17 +372,17 @@ namespace SAStereoNS
 					// Cycles from the pending input when there is one, so quick repeated presses
 					// keep advancing. With 3 inputs, index 2 wraps to (2 + 1) % 3 = 0. With a
 					// single input the new index equals the current one, so nothing changes.
-					int currentIindex = -1;
+					int selectedIndex = -1;
 					iSAStereoInput selectedInput = upcomingInput ?? currentInput;
 					if (selectedInput != null)
 					{
-						currentIindex = availableInputs.IndexOf(selectedInput);
+						selectedIndex = availableInputs.IndexOf(selectedInput);
 					}
 
-					if (currentIindex != -1)
+					if (selectedIndex != -1)
 					{
-						int newIndex = (currentIindex + 1) % availableInputs.Count;
-						if (newIndex != currentIindex)
+						int newIndex = (selectedIndex + 1) % availableInputs.Count;
+						if (newIndex != selectedIndex)
 						{
 							ChangeInput(availableInputs[newIndex]);
 						}

@@ -205,7 +205,7 @@ namespace com.torvinex.pangolin.ui
             }
         }
         
-        private void OnProfileDetailsChanged(PlayerDetailsChangedEvent profile)
+        private void OnProfileDetailsChanged(PlayerDetailsChangedEvent detailsChanged)
         {
          SetupMyElements(App.Instance.GlobalLeaderboard);
         }
@@ -579,14 +579,12 @@ namespace com.torvinex.pangolin.ui
 
         private Vector3 GetTopElementPosition()
         {
-            Transform rectTransform = scrollRect.transform;
-            return rectTransform.InverseTransformPoint(entries.First().transform.position);
+            return scrollRect.transform.InverseTransformPoint(entries.First().transform.position);
         }
 
         private Vector3 GetBottomElementPosition()
         {
-            Transform rectTransform = scrollRect.transform;
-            return rectTransform.InverseTransformPoint(entries.Last().transform.position);
+            return scrollRect.transform.InverseTransformPoint(entries.Last().transform.position);
         }
 
         private Rect GetScrollRect()

@@ -23,7 +23,7 @@ namespace com.torvinex.pangolin.ui
             UpdateNotification();
         }
 
-        private void HandleNotificationUpdate(ShopItemNotificationUpdate obj)
+        private void HandleNotificationUpdate(ShopItemNotificationUpdate update)
         {
             UpdateNotification();
         }
@@ -33,7 +33,7 @@ namespace com.torvinex.pangolin.ui
             UpdateNotification();
         }
 
-        private void HandleItemRemoved(ShopItemRemovedEvent activation)
+        private void HandleItemRemoved(ShopItemRemovedEvent removal)
         {
             UpdateNotification();
         }
