@@ -105,7 +105,7 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 		GameSession.PickupSpawnStrategy.OnPickupCollected.AddListener(onPickupCollected);
 		GameSession.OnTransformationSpawned.AddListener(OnTransformationSpawned);
 		
-		nextVehicleSpawn = new float[5];
+		nextVehicleSpawn = new float[GameConstants.NumLanes];
 		nextObstacleSpawn = GameSession.ActiveZoneFauna.InitialNoObstacleInterval;
 
 		nextRivalSpawnMin = GameConfigHandler.Instance.BalanceConstants.RivalSpawnMinDistance;
@@ -150,9 +150,9 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 			if (levelDef != null && levelDef.type == com.torvinex.pangolin.config.ResourceType.Xp)
 			{				
 				int currentLevel = GameSession.Player.Resources.Level;
-				int playerLevel = GameSession.LeagueRoom.RivalLevel;
+				int rivalLevel = GameSession.LeagueRoom.RivalLevel;
 				
-				float finalAmount = GameSessionModel.GetFinalXP(levelDef.amount, currentLevel, playerLevel);
+				float finalAmount = GameSessionModel.GetFinalXP(levelDef.amount, currentLevel, rivalLevel);
 					
 				finalAmount += finalAmount * GameSession.RivalsBeaten.Count * GameConfigHandler.Instance.BalanceConstants.RivalXPBonusIncrease * GameSession.PlayerVehicle.Buffs.XPModifier;
 				
@@ -224,13 +224,13 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 	private int GetMostVacantLane()
 	{
 		int mostVacantLane = 0;
-		float dubStep = nextVehicleSpawn[0];
+		float lowestNextSpawn = nextVehicleSpawn[0];
 		for (int i = 1; i < nextVehicleSpawn.Length; i++)
 		{
-			if (dubStep > nextVehicleSpawn[i])
+			if (lowestNextSpawn > nextVehicleSpawn[i])
 			{
 				mostVacantLane = i;
-				dubStep = nextVehicleSpawn[i];
+				lowestNextSpawn = nextVehicleSpawn[i];
 			}
 		}
 		return mostVacantLane;
@@ -239,13 +239,13 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 	private int GetLeastVacantLane()
 	{
 		int leastVacantLane = 0;
-		float dubStep = nextVehicleSpawn[0];
+		float highestNextSpawn = nextVehicleSpawn[0];
 		for (int i = 1; i < nextVehicleSpawn.Length; i++)
 		{
-			if (dubStep < nextVehicleSpawn[i])
+			if (highestNextSpawn < nextVehicleSpawn[i])
 			{
 				leastVacantLane = i;
-				dubStep = nextVehicleSpawn[i];
+				highestNextSpawn = nextVehicleSpawn[i];
 			}
 		}
 		return leastVacantLane;
@@ -362,7 +362,7 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 
 	private void CheckVehicleSpawns()
 	{
-		for (int lane = 0; lane < 5; lane++)
+		for (int lane = 0; lane < GameConstants.NumLanes; lane++)
 		{
 			if(GameSession.IsBossSpawningOrPending || IsBossActive)
 				continue;
@@ -403,7 +403,7 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 			}
 			else if (GameSession.ActiveZoneFauna.SpawnMode == com.torvinex.pangolin.config.AISpawnMode.RightSideLanes)
 			{
-				if(vehicleModel.Runner.Position < -467.5f - vehicleModel.Template.worldSize)
+				if(vehicleModel.Runner.Position < GameConstants.RoadStart - vehicleModel.Template.worldSize)
 				{
 					GameSession.DestroyVehicleModel(vehicleModel);
 				}
@@ -417,7 +417,7 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 			}
 			else if (GameSession.ActiveZoneFauna.SpawnMode == com.torvinex.pangolin.config.AISpawnMode.LeftSideLanes)
 			{
-				if(vehicleModel.Runner.Position > 467.5f + vehicleModel.Template.worldSize)
+				if(vehicleModel.Runner.Position > -GameConstants.RoadStart + vehicleModel.Template.worldSize)
 				{
 					GameSession.DestroyVehicleModel(vehicleModel);
 				}
@@ -457,7 +457,7 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 		                          bool laneDisable3 = true,
 		                          bool laneDisable4 = true)
 	{
-		for (int lane = 0; lane < 5; lane++)
+		for (int lane = 0; lane < GameConstants.NumLanes; lane++)
 		{
 			bool laneDisable;
 			switch (lane)
@@ -560,17 +560,17 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 				{
 					int laneWidth = GameConstants.LaneWidth;
 					
-					float vehicleLane = (-(laneWidth * 2) + (lane * laneWidth));
-					vehicleModel.Runner.Position = vehicleLane;
+					float xPosition = (-(laneWidth * 2) + (lane * laneWidth));
+					vehicleModel.Runner.Position = xPosition;
 					vehicleModel.Runner.Distance = 2100.0f + spawnDistance;
 				}
 				else if (GameSession.ActiveZoneFauna.SpawnMode == com.torvinex.pangolin.config.AISpawnMode.RightSideLanes)
 				{
-					float laneWidth = 160.0f;
-					float startDistance = 400.0f;
+					float laneWidth = GameConstants.VerticalLaneWidth;
+					float startDistance = GameConstants.VerticalLaneStart;
 					
 					float lanePosition = 0 + (lane * laneWidth);
-					float xPosition = 467.5f;
+					float xPosition = -GameConstants.RoadStart;
 					vehicleModel.Runner.Position = xPosition + spawnDistance;
 					vehicleModel.Runner.Distance = startDistance + lanePosition;
 				}
@@ -587,11 +587,11 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 				}
 				else if (GameSession.ActiveZoneFauna.SpawnMode == com.torvinex.pangolin.config.AISpawnMode.LeftSideLanes)
 				{
-					float laneWidth = 160.0f;
-					float startDistance = 400.0f;
+					float laneWidth = GameConstants.VerticalLaneWidth;
+					float startDistance = GameConstants.VerticalLaneStart;
 					
 					float lanePosition = 0 + (lane * laneWidth);
-					float xPosition = -467.5f;
+					float xPosition = GameConstants.RoadStart;
 					vehicleModel.Runner.Position = xPosition - spawnDistance;
 					vehicleModel.Runner.Distance = startDistance + lanePosition;
 				}
@@ -662,7 +662,7 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 		}
 
 		//re-enable vehicle spawn lanes
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < GameConstants.NumLanes; i++)
 		{
 			GameSession.LaneVehicleDisable[i] = false;
 		}
@@ -770,13 +770,13 @@ public class AIVehicleSpawnStrategy : IAIVehicleSpawnStrategy, ITickable
 			return false;
 		
 		int laneCount = 0;
-		for (int l=0; l < 5; l++)
+		for (int l=0; l < GameConstants.NumLanes; l++)
 		{
 			if(GameSession.LaneVehicleDisable[l])
 				++laneCount;
 		}
 				
-		if (laneCount == 5)
+		if (laneCount == GameConstants.NumLanes)
 			return GameSession.ActiveEnemies > 0;
 
 		for (int i = 0; i < GameSession.Vehicles.Count; i++)

@@ -49,9 +49,9 @@ public class ArmorView : MonoBehaviour , IPoolableGameObject {
         var pooled = pool.TryGet(prefab.gameObject);
         pooled.transform.SetParent(parent.transform, false);
 
-        var go = pooled.gameObject.GetComponent<ArmorView>();
-        go.Init(model, pool);
-        return go;
+        var view = pooled.gameObject.GetComponent<ArmorView>();
+        view.Init(model, pool);
+        return view;
     }
     
     void Init(VehicleModel model, GameObjectPool pool) {

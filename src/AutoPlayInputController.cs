@@ -36,7 +36,7 @@ public class AutoPlayInputController : IInputController , ITickable {
 
 		if ( InputState == PlayerInputController.InputStates.Held ) {
 			// Sweeps the lateral position back and forth with game time, between -467.5 and 467.5.
-			var targetPosition = Mathf.Sin ( Time.time ) * 467.5f;
+			var targetPosition = Mathf.Sin ( Time.time ) * -GameConstants.RoadStart;
 
 			// Direct input
 			var lastPosition = Runner.Position;

@@ -136,7 +136,7 @@ public class ContinueHUD : BaseHUD
 		}
 		else
         {
-			GameSessionModel.ContinueRaceResult result = GameSession.ContinueRace(OpTypes.Real);
+			GameSession.ContinueRace(OpTypes.Real);
         }
     }
 

@@ -76,13 +76,13 @@ public class DroneView : MonoBehaviour, ITickable
         transform.localScale = new Vector3(size * (Model.DroneSlot % 2 == 0 ? 1f : -1f), size, 1);
 
         //drone colour
-        PlayerGarage progress = Model.GameSession.Player.Garage;
-        int level = progress.GetUpgradeLevel(Model.Definition, Model.Template.upgradeOptions[0].upgradeType);
+        PlayerGarage garage = Model.GameSession.Player.Garage;
+        int level = garage.GetUpgradeLevel(Model.Definition, Model.Template.upgradeOptions[0].upgradeType);
 
         // Every 10 upgrade levels select the next colour set, clamped to the last. Example: level
         // 23 with 2 sets gives 2, clamped to index 1.
-        int colorise = Mathf.Clamp(Mathf.Max(level) / 10, 0, Model.Template.colors.Length - 1);
-        VehicleSpriteUtil.SetupColours(Sprite, Model.Template.colors[colorise]);
+        int colourIndex = Mathf.Clamp(level / 10, 0, Model.Template.colors.Length - 1);
+        VehicleSpriteUtil.SetupColours(Sprite, Model.Template.colors[colourIndex]);
 
         Model.OnActiveChanged.AddListener(OnActiveChanged);
     }

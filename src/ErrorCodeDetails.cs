@@ -56,8 +56,7 @@ public class ErrorCodeDetails
         // Example: code 12 gives "ErrorCode12", or "RestartOrReinstall12" when a reinstall may be
         // needed.
         string prefix = (mayRequireReinstall ? "RestartOrReinstall" : "ErrorCode");
-        string text = prefix + code;
-        return text;    
+        return prefix + code;
     }
 
     /// <summary>

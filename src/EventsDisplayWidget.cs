@@ -152,7 +152,7 @@ public class EventStateElement : MonoBehaviour
 			return;
 		}
 		SpriteRenderer spriteRenderer = ResourceCache.Load<SpriteRenderer>(template.EventVehiclePrefab);
-		VehicleView component = spriteRenderer.GetComponent<VehicleView>();
+		VehicleView vehicleView = spriteRenderer.GetComponent<VehicleView>();
 		Vehicle.sprite = spriteRenderer.sprite;
 		Vehicle.material = spriteRenderer.sharedMaterial;
 		if (VehicleShadow != null)
@@ -161,10 +161,10 @@ public class EventStateElement : MonoBehaviour
 		}
 		if (VehicleDecal != null)
 		{
-			VehicleDecal.transform.localPosition = component.LeagueDecal.transform.localPosition;
-			VehicleDecal.transform.localScale = component.LeagueDecal.transform.localScale;
-			VehicleDecal.sprite = component.LeagueDecal.sprite;
-			VehicleDecal.color = component.LeagueDecal.color;
+			VehicleDecal.transform.localPosition = vehicleView.LeagueDecal.transform.localPosition;
+			VehicleDecal.transform.localScale = vehicleView.LeagueDecal.transform.localScale;
+			VehicleDecal.sprite = vehicleView.LeagueDecal.sprite;
+			VehicleDecal.color = vehicleView.LeagueDecal.color;
 			if (!string.IsNullOrEmpty(template.DecalSprite))
 			{
 				VehicleDecal.sprite = ResourceCache.Load<Sprite>(template.DecalSprite);
@@ -231,9 +231,9 @@ public class EventStateElement : MonoBehaviour
 			{
 				// Reward slots beyond the template's reward count are hidden; rewards beyond the
 				// slot count are not shown.
-				bool flag = template.Rewards.Length > i;
-				ResourceRewards[i].gameObject.SetActive(flag);
-				if (flag)
+				bool hasReward = template.Rewards.Length > i;
+				ResourceRewards[i].gameObject.SetActive(hasReward);
+				if (hasReward)
 				{
 					int amount = ((!template.RewardsScaleWithLevel) ? template.Rewards[i].amount : RewardUtil.GetModifiedCurrencyAmountAtCurrentLevel(template.Rewards[i]));
 					ResourceRewards[i].Set(template.Rewards[i].type, amount);
@@ -267,7 +267,7 @@ public class EventStateElement : MonoBehaviour
 				externalUrl = template.EventOverrides.ExternalLinkUrl;
 			}
 		}
-		if ((bool)rewardChestAmountIcon)
+		if (rewardChestAmountIcon)
 		{
 			// The chest icon appears only when the template has a chest reward the reward counter
 			// can still consume; otherwise Setup receives null.
@@ -476,12 +476,12 @@ public class EventsDisplayWidget : MonoBehaviour
 		// the showing event requires a higher player level.
 		if (Profile.Events.ShowingEvent != null)
 		{
-			EventTemplate eventDatabaseById = GameConfigHandler.Instance.Data.GetEventDatabaseById(Profile.Events.ShowingEvent.ActiveEvent);
-			if (eventDatabaseById != null && eventDatabaseById.MinPlayerLevel > Profile.Resources.Level)
+			EventTemplate showingTemplate = GameConfigHandler.Instance.Data.GetEventDatabaseById(Profile.Events.ShowingEvent.ActiveEvent);
+			if (showingTemplate != null && showingTemplate.MinPlayerLevel > Profile.Resources.Level)
 			{
 				ActiveElement = EventLevelLockedRoot;
 				// The required level is read from the same ShowingEvent template the check above uses.
-				EventLevelLockedText.text = Lang.Tran("event-playerlevellocked-desc", "levelreq", eventDatabaseById.MinPlayerLevel.ToString(), "Come back when you're level [levelreq] to join this event.");
+				EventLevelLockedText.text = Lang.Tran("event-playerlevellocked-desc", "levelreq", showingTemplate.MinPlayerLevel.ToString(), "Come back when you're level [levelreq] to join this event.");
 			}
 		}
 		// Exactly one state root stays active; each is toggled against ActiveElement so switching
@@ -563,8 +563,8 @@ public class EventsDisplayWidget : MonoBehaviour
 				ActiveElement.Set((EventTemplate)null);
 				return;
 			}
-			EventTemplate eventDatabaseById = GameConfigHandler.Instance.Data.GetEventDatabaseById(entry.ActiveEvent);
-			ActiveElement.Set(eventDatabaseById);
+			EventTemplate eventTemplate = GameConfigHandler.Instance.Data.GetEventDatabaseById(entry.ActiveEvent);
+			ActiveElement.Set(eventTemplate);
 			MissionEntryTO activeMission = entry.ActiveMission;
 			MissionTemplate template = null;
 			if (activeMission != null)
@@ -621,8 +621,7 @@ public class EventsDisplayWidget : MonoBehaviour
 		{
 			if (mission.Template != null && mission.Template.Rewards != null)
 			{
-				Resource[] rewards = mission.Template.Rewards;
-				foreach (Resource resource in rewards)
+				foreach (Resource resource in mission.Template.Rewards)
 				{
 					if (resource != null)
 					{

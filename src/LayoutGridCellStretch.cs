@@ -110,9 +110,9 @@ public class LayoutGridCellStretch : UIBehaviour{
 			grid.constraintCount = cols;
 
 			//update the  cell size property
-			var cellsize = grid.cellSize;
-			cellsize.x = cellSize;
-			grid.cellSize = cellsize;
+			var gridCellSize = grid.cellSize;
+			gridCellSize.x = cellSize;
+			grid.cellSize = gridCellSize;
 			
 		}
 	}

@@ -146,7 +146,7 @@ public class LeaderboardElement : MonoBehaviour, com.torvinex.utils.IPoolableGam
 		// Without a start sequence the coroutine ends at once, so callers yielding on it do not
 		// wait.
 		if(startMoving) {
-			var seq = startMoving.OnTriggerSequence();
+			startMoving.OnTriggerSequence();
 			while(startMoving.IsPlaying()) {
 				yield return null;
 			}
@@ -177,7 +177,7 @@ public class LeaderboardElement : MonoBehaviour, com.torvinex.utils.IPoolableGam
 
 	IEnumerator StopMovingTask() {
 		if(endMoving) {
-			var seq = endMoving.OnTriggerSequence();
+			endMoving.OnTriggerSequence();
 			while(endMoving.IsPlaying()) {
 				yield return null;
 			}

@@ -281,8 +281,8 @@ public class NetworkManager {
             // Offers recovery only when the server high score is strictly higher than the local
             // one.
             if (stat != null && stat.Amount > localScore ) {
-                var settingKey = "recover-via-highscore";
-                string msg = Lang.Tran(settingKey, new Dictionary<string, string>  {
+                var translationKey = "recover-via-highscore";
+                string msg = Lang.Tran(translationKey, new Dictionary<string, string>  {
                     {"ServerHighScore", StringUtils.AddCommasToLong(stat.Amount)},
                     {"LocalHighScore", StringUtils.AddCommasToLong(localScore)}
                 }, "We found an account on the server with a greater high-score ([ServerHighScore]) than on this device ([LocalHighScore]). Would you like to recover that account?");
@@ -837,8 +837,8 @@ public class NetworkTransactionLog {
             var filename = GetTransactionFilename( persistedId.ToString() );
             Type commandType = null;
             try {
-                var shborkRequest = System.IO.File.ReadAllBytes( filename );
-                var req = ProtoInput.FromBytes<BaseCommsPersistence>( shborkRequest, null );
+                var requestBytes = System.IO.File.ReadAllBytes( filename );
+                var req = ProtoInput.FromBytes<BaseCommsPersistence>( requestBytes, null );
 
                 // Files whose persisted type has no registered command type are kept on disk and
                 // not returned.

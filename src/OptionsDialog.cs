@@ -161,15 +161,15 @@ public class OptionsDialog : BaseDialog
 		// values passed in.
 		string subject = Lang.Tran("bug-report-subject2", "Clide", profile.GetServerOrLocalClide(), "Bug Report: [Clide]");
 		string key = "bug-report-body2";
-		Dictionary<string, string> dictionary = new Dictionary<string, string>();
-		dictionary.Add("Name", profile.Name);
-		dictionary.Add("ServerClide", profile.ServerClide);
-		dictionary.Add("LocalClide", profile.LocalClide);
-		dictionary.Add("DeviceModel", SystemInfo.deviceModel);
-		dictionary.Add("AppVersion", "1.35.1.5168");
-		dictionary.Add("Language", DeviceSettings.Language);
-		dictionary.Add("LeagueTier", profile.LeagueTier.ToString());
-		string body = Lang.Tran(key, dictionary, "Hi!\nWhile playing the game, I found the following bug:\n\n\n\nSincerely,\n[Name].\n\nPlease do not write below this line\n________________________________________________________________________\nClide: [ServerClide] [LocalClide]\nDevice: [DeviceModel]\nVersion: [AppVersion]\nLanguage: [Language]\nLeague: [LeagueTier]\n");
+		Dictionary<string, string> bodyValues = new Dictionary<string, string>();
+		bodyValues.Add("Name", profile.Name);
+		bodyValues.Add("ServerClide", profile.ServerClide);
+		bodyValues.Add("LocalClide", profile.LocalClide);
+		bodyValues.Add("DeviceModel", SystemInfo.deviceModel);
+		bodyValues.Add("AppVersion", "1.35.1.5168");
+		bodyValues.Add("Language", DeviceSettings.Language);
+		bodyValues.Add("LeagueTier", profile.LeagueTier.ToString());
+		string body = Lang.Tran(key, bodyValues, "Hi!\nWhile playing the game, I found the following bug:\n\n\n\nSincerely,\n[Name].\n\nPlease do not write below this line\n________________________________________________________________________\nClide: [ServerClide] [LocalClide]\nDevice: [DeviceModel]\nVersion: [AppVersion]\nLanguage: [Language]\nLeague: [LeagueTier]\n");
 		OptionsDialog.SendMail(subject, body);
 	}
 
@@ -236,9 +236,9 @@ public class OptionsDialog : BaseDialog
 	{
 		// The parts are built as subject then body, so the "&" on body is right only when a
 		// subject is present. An empty part is left out.
-		string text = "mailto:" + OptionsDialog.To() + "?" + OptionsDialog.URLPart("subject=", subject) + OptionsDialog.URLPart("&body=", body);
-		Debug.Log(text);
-		Application.OpenURL(text);
+		string mailtoUrl = "mailto:" + OptionsDialog.To() + "?" + OptionsDialog.URLPart("subject=", subject) + OptionsDialog.URLPart("&body=", body);
+		Debug.Log(mailtoUrl);
+		Application.OpenURL(mailtoUrl);
 	}
 
 	private static string To()

@@ -339,8 +339,7 @@ public class PlayerResources : ResourcesCollection, IProfileComponent
         // For example, with progress 0.25 and a KeyRechargeSeconds of 600, this gives 450 seconds.
         // Buff multipliers are not applied to this estimate.
         float timeFactionCurrentKey = (1.0f - GetCurrentKeyChargeProgress());
-        TimeSpan timeOfNextKey = TimeSpan.FromSeconds(timeFactionCurrentKey * GameConfigHandler.Instance.Data.GlobalConfig.KeyRechargeSeconds);
-        return timeOfNextKey;
+        return TimeSpan.FromSeconds(timeFactionCurrentKey * GameConfigHandler.Instance.Data.GlobalConfig.KeyRechargeSeconds);
     }
 
     /// <summary>

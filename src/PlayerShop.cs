@@ -104,17 +104,17 @@ public class PlayerShop : IProfileComponent, IDisposable
   {
     if (!nextOfferNotificationShouldBeShown || DateTime.UtcNow < nextOfferNotification)
       return;
-    bool flag = false;
-    List<ShopItemTemplate> list = GetActiveShopItems().ToList<ShopItemTemplate>();
-    foreach (ShopItemTemplate shopItemTemplate in list)
+    bool hasSpecialOffer = false;
+    List<ShopItemTemplate> activeShopItems = GetActiveShopItems().ToList<ShopItemTemplate>();
+    foreach (ShopItemTemplate shopItemTemplate in activeShopItems)
     {
       if (shopItemTemplate.IsSpecialOffer)
       {
-        flag = true;
+        hasSpecialOffer = true;
         break;
       }
     }
-    if (!flag)
+    if (!hasSpecialOffer)
       return;
     nextOfferNotificationShouldBeShown = false;
     NewOffersAvailable = true;
@@ -216,10 +216,10 @@ public class PlayerShop : IProfileComponent, IDisposable
   private bool TryActivateItem()
   {
     ShopItemTemplate shopItemTemplate = GameSessionModel.SelectWeighted(GameConfigHandler.Instance.Data.ShopItems.Where(si => Requirements.AreValid(si.VisibleRequirement, profile, si) && si.Duration > 0 && !IsShopItemActive(si)), template => template.Weighting);
-    bool flag = shopItemTemplate != null;
-    if (flag)
+    bool found = shopItemTemplate != null;
+    if (found)
       ActivateItem(shopItemTemplate);
-    return flag;
+    return found;
   }
 
   /// <summary>
@@ -343,11 +343,10 @@ public class PlayerShop : IProfileComponent, IDisposable
     {
       if (!File.Exists(path))
         return;
-      string s = File.ReadAllText(path);
-      if (string.IsNullOrEmpty(s))
+      string json = File.ReadAllText(path);
+      if (string.IsNullOrEmpty(json))
         return;
-      string[] strArray = JsonReader.Deserialize<string[]>(s);
-      lastSeenShopTemplateIds.AddRange(strArray);
+      lastSeenShopTemplateIds.AddRange(JsonReader.Deserialize<string[]>(json));
     }
     catch (Exception)
     {

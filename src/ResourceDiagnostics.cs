@@ -97,10 +97,10 @@ public class ResourceDiagnostics : MonoBehaviour
             for( int i = 0; i < resourceTypes.Length; ++i )
             {
                 int activeUIValue = GetActiveUIValue( resourceTypes[i] );
-                int limit = playerProfile.Resources.Get(resourceTypes[i]);
-                Color col = activeUIValue != -1 ? ( activeUIValue == limit ? Color.green : Color.red ) : Color.white;
+                int profileValue = playerProfile.Resources.Get(resourceTypes[i]);
+                Color col = activeUIValue != -1 ? ( activeUIValue == profileValue ? Color.green : Color.red ) : Color.white;
                 style.normal.textColor = col;
-                GUI.Label( displayRect, string.Format("{0}: {1}", resourceTypes[i], limit), style );
+                GUI.Label( displayRect, string.Format("{0}: {1}", resourceTypes[i], profileValue), style );
                 displayRect.y += height;
             }
         }

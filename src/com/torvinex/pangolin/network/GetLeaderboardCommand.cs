@@ -61,10 +61,10 @@ namespace com.torvinex.pangolin.network {
         protected override void HandleResponse(GetLeaderboardResp response) {
             Players = response.Players;
 
-            NameSanitizer sanit = new NameSanitizer(GameConfigHandler.Instance.Data.NameConfig);
+            NameSanitizer sanitizer = new NameSanitizer(GameConfigHandler.Instance.Data.NameConfig);
             foreach (var entry in Players) {
                 if (string.IsNullOrEmpty(entry.PlayerInfo.SanitisedName)){
-                    var sanitised = sanit.Sanitize(entry.PlayerInfo.Name);
+                    var sanitised = sanitizer.Sanitize(entry.PlayerInfo.Name);
                     if (sanitised != entry.PlayerInfo.Name){
                         entry.PlayerInfo.SanitisedName = sanitised;
                     }

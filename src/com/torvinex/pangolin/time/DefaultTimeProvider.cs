@@ -16,8 +16,7 @@ namespace com.torvinex.pangolin.time
         {
             // TickCount is milliseconds since startup as an int and wraps after about 24.9 days,
             // which shifts this boot time.
-            long bootTime = (DateTime.UtcNow.Ticks - DateTime.MinValue.Ticks) / 10000L - Environment.TickCount;
-            return bootTime;
+            return (DateTime.UtcNow.Ticks - DateTime.MinValue.Ticks) / 10000L - Environment.TickCount;
         }
     }
 }
