@@ -253,14 +253,6 @@ public class PlayerProfile : IPlayerProfile, IDisposable
 		ProfileImage = userProfile.ProfileImage;
 
 		LeagueTier = userProfile.LeagueTier;
-		// A saved tier of 0 is treated as tier 1. AddTierDelta(1) must follow so the counters
-		// account for the added tier.
-		if (LeagueTier == 0)
-		{
-			LeagueTier = 1;
-			AddTierDelta(1);
-		}
-
 		LeaguePosition = userProfile.LeaguePosition;
 		LeagueBossKilled = userProfile.LeagueBossKilled;
 		
@@ -280,6 +272,14 @@ public class PlayerProfile : IPlayerProfile, IDisposable
 		else
 		{
 			SetupCounters();
+		}
+
+		// A saved tier of 0 is treated as tier 1. AddTierDelta(1) follows the loaded
+		// resources and counters, so the counters account for the added tier.
+		if (LeagueTier == 0)
+		{
+			LeagueTier = 1;
+			AddTierDelta(1);
 		}
 
         // accum8 is recomputed on every load rather than trusted from the save, because its hash
