@@ -190,9 +190,9 @@ public class PlayerProfileUtil
         bool fileExists = File.Exists(saveFileName);
         if (fileExists)
         {
-            byte[] fileBytes = File.ReadAllBytes(saveFileName);
             try
             {
+                byte[] fileBytes = File.ReadAllBytes(saveFileName);
                 UserProfileTO loadedTO = ProtoInput.FromBytes<UserProfileTO>(fileBytes, null);
                 Profile = new PlayerProfile();
                 if (!Profile.PopulateFromTO(loadedTO))
