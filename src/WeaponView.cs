@@ -304,7 +304,7 @@ public class WeaponView : MonoBehaviour, ITickable, IPoolableGameObject
 
         if (Charges != null && Charges.Length > 0)
         {
-            // Charges stay hidden for the first 85% of the cooldown and fade over the last 15%.
+            // Charges wait for the first 85% of the cooldown and fade in over the last 15%.
             // For example, a 1 s cooldown gives a 0.85 s delay and a 0.15 s fade.
             chargesFadeDuration = fireTime * 0.15f; //i.e how long the charges fade in for.
             chargesFadeTimeRemaining = chargesFadeDuration;
@@ -418,7 +418,7 @@ public class WeaponView : MonoBehaviour, ITickable, IPoolableGameObject
                 var renderer = Charges[iter];
 
                 var c = renderer.color;
-                c.a = Mathf.Lerp(1f, 0f, Easing.OutQuad(chargesFadeDuration - chargesFadeTimeRemaining, chargesFadeDuration));
+                c.a = Mathf.Lerp(0f, 1f, Easing.OutQuad(chargesFadeDuration - chargesFadeTimeRemaining, chargesFadeDuration));
                 renderer.color = c;
             }
 
@@ -453,6 +453,7 @@ public class WeaponView : MonoBehaviour, ITickable, IPoolableGameObject
     {
         // Unhooks so a pooled view stops reacting to its old WeaponSystem.
         Weapons.OnHardpointFired.RemoveListener(OnHardpointFired);
+        Weapons.OnLaserBeamFired.RemoveListener(OnLaserBeamFired);
     }
 
     #endregion
